@@ -1,0 +1,36 @@
+using System;
+using System.Windows;
+using System.Windows.Markup;
+
+using Brarebex.EvdaDor.UI.Converter;
+
+#nullable enable
+
+namespace Brarebex.EvdaDor.UI.Extension
+{
+    /// <summary>
+    /// Binding shorthand that evaluates its source with ReturnVisibleIfPositive, although the class
+    /// name says it yields true.
+    /// </summary>
+    public class TrueIfPositiveBinding : BindingDecoratorBase
+    {
+        public TrueIfPositiveBinding(PropertyPath path)
+        {
+            Path = path;
+        }
+
+        public TrueIfPositiveBinding() : base()
+        {
+        }
+
+        public override object ProvideValue(IServiceProvider serviceProvider)
+        {
+            // Assigned on every ProvideValue call, so values set in markup for Converter or
+            // ConverterParameter do not survive.
+            Converter = new EvaluateConditionConverter();
+            ConverterParameter = EvaluateConditionConverterBehaviour.ReturnVisibleIfPositive;
+
+            return base.ProvideValue(serviceProvider);
+        }
+    }
+}

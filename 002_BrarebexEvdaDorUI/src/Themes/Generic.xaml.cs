@@ -1,0 +1,11 @@
+using System.Windows;
+
+namespace Brarebex.EvdaDor.UI.Themes
+{
+    public partial class Generic : ResourceDictionary
+    {
+        public Generic()
+        {
+        }
+    }
+}

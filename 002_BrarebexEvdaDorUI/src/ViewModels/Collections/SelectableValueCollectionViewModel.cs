@@ -1,0 +1,39 @@
+using System.Collections.Generic;
+
+namespace Brarebex.EvdaDor.UI.ViewModels.Collections
+{
+    /// <summary>
+    /// For value types; SaveToModel returns null when nothing is selected.
+    /// </summary>
+    public sealed class SelectableValueCollectionViewModel<T> : SelectableCollectionViewModelBase<T> where T : struct
+    {
+        public SelectableValueCollectionViewModel(IEnumerable<T> values, T recommendedValue)
+        {
+            ClearItemsAndAddRange(values);
+
+            foreach (var item in Items)
+            {
+                // Every item equal to the recommended value is selected, so duplicate values end
+                // up with several selected items.
+                item.IsSelected = item.Value.Equals(recommendedValue);
+            }
+        }
+
+        public void LoadFromModel(T value)
+        {
+            foreach (var item in Items)
+            {
+                item.IsSelected = item.Value.Equals(value);
+            }
+        }
+
+        public T? SaveToModel()
+        {
+            // SelectedItem is default(T) when nothing is selected; converting it to T? gives a
+            // value that has one, not null.
+            T? result = SelectedItem;
+
+            return result;
+        }
+    }
+}

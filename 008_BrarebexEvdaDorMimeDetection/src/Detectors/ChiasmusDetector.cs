@@ -1,0 +1,27 @@
+using System.IO;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+
+using Brarebex.EvdaDor.Mime.Detection.External;
+
+
+namespace Brarebex.EvdaDor.Mime.Detection.Detectors
+{
+	/// <summary>
+	/// Matches the signature at offset zero, and only for content still typed
+	/// application/octet-stream; otherwise the result is null.
+	/// </summary>
+	internal class ChiasmusDetector : Detector
+	{
+		private static readonly byte[] ChiasmusMagicBytes = { 0x58, 0x49, 0x41 };
+
+		/// <inheritdoc />
+		public override Task<DetectorResult> DetectAsync(string fileName, byte[] buffer, Stream stream, string mimeType, Encoding encoding, MimeDetectionFeatures features, CancellationToken cancellationToken)
+		{
+			return Task.FromResult(
+				MimeTypes.IsMimeType("application/octet-stream", mimeType) &&
+				MagicBytesAre(ChiasmusMagicBytes, buffer, 0) ? new DetectorResult("x-encrypted/chiasmus") : null);
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace Brarebex.EvdaDor.AbstractSyntaxNotationOne
+{
+    /// <summary>
+    /// Expected identifier.
+    /// </summary>
+    public class ExpectedIdentifier
+    {
+    }
+}

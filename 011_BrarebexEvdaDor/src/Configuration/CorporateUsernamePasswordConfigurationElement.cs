@@ -1,0 +1,47 @@
+using System;
+using System.Configuration;
+
+namespace Brarebex.EvdaDor.Configuration
+{
+    /// <summary>
+    /// Appropriate configuration element to define username/password authenticated SMTP logins.
+    /// </summary>
+    [Obsolete("Obsoleted in 14.0.")]
+    public class CorporateUsernamePasswordConfigurationElement : CorporateMailServerWithAssociatedDomainsConfigurationElement
+    {
+        public const string ElementName = "usernamePassword";
+
+        /// <summary>
+        /// Gets the configuration element name.
+        /// </summary>
+        /// <value>
+        /// The configuration element name.
+        /// </value>
+        public override string ConfigurationElementName
+        {
+            get { return ElementName; }
+        }
+
+        /// <summary>
+        /// The Id is built from the username, for example "Username: relay".
+        /// </summary>
+        public override string Id
+        {
+            get { return "Username: " + Username; }
+        }
+
+        [ConfigurationProperty("username")]
+        public string Username
+        {
+            get { return (string)this["username"]; }
+            set { this["username"] = value; }
+        }
+
+        [ConfigurationProperty("passwordHash")]
+        public string PasswordHash
+        {
+            get { return (string)this["passwordHash"]; }
+            set { this["passwordHash"] = value; }
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
+
+namespace Brarebex.EvdaDor.EdiAtEnergy
+{
+    /// <summary>
+    /// Certificate details used for AS4; it adds nothing to its base type.
+    /// </summary>
+    public class As4CertificateDetails : CertificateDetails
+    {
+    }
+}

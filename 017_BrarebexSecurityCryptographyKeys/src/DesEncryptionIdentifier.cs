@@ -1,0 +1,86 @@
+using Brarebex.Asn1.Primitives;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Security.Cryptography;
+
+namespace Brarebex.Security.Cryptography.Keys
+{
+	[Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+	public class DesEncryptionIdentifier
+		: EncryptionIdentifier
+	{
+		public DesEncryptionIdentifier()
+			: base(Oids.Algorithms.Des)
+		{
+		}
+
+		public DesEncryptionIdentifier(byte[] iv)
+			: base(Oids.Algorithms.Des, new Asn1OctetString(iv))
+		{
+		}
+
+		public DesEncryptionIdentifier(
+			BinaryReader reader, 
+			Asn1IdentifierValidation mode = Asn1IdentifierValidation.AllowDefault)
+			: base(reader, ReadElements, mode)
+		{
+		}
+
+		/// <summary>
+		/// The null and the octet string are each optional and are read in that order, so an
+		/// encoding may hold either, both or neither after the identifier.
+		/// </summary>
+		static IEnumerable<Asn1Object> ReadElements(
+			BinaryReader reader)
+		{
+			yield return new Asn1ObjectIdentifier(reader, Asn1IdentifierValidation.AllowDefault);
+			Asn1Object parms;
+			if (Asn1Optional.Read(reader, Asn1Factory<Asn1Null>.Default, out parms))
+				yield return parms;
+			if (Asn1Optional.Read(reader, Asn1Factory<Asn1OctetString>.Default, out parms))
+				yield return parms;
+		}
+
+		public override SymmetricAlgorithm CreateAlgorithm()
+		{
+			return System.Security.Cryptography.DES.Create();
+		}
+
+		/// <summary>
+		/// The IV is set before the key, so a missing IV throws before the key is checked for null.
+		/// </summary>
+		public override SymmetricAlgorithm GetAlgorithm(byte[] key)
+		{
+			var result = System.Security.Cryptography.DES.Create();
+			result.IV = GetIv();
+			result.Key = key ?? throw new ArgumentNullException(nameof(key));
+			return result;
+		}
+
+		/// <summary>
+		/// Throws when no parameter item was read or built. The cast fails if the second item is
+		/// the null rather than an octet string, as when a null precedes the IV.
+		/// </summary>
+		public override byte[] GetIv()
+		{
+			if (Items.Count < 2)
+				throw new InvalidOperationException("No IV is present.");
+			var octets = (Asn1OctetString)Items[1];
+			return octets.GetValue();
+		}
+
+		/// <summary>
+		/// Builds a new identifier carrying the IV of the given algorithm; this instance is left
+		/// unchanged.
+		/// </summary>
+		public override EncryptionIdentifier WithIV(SymmetricAlgorithm algorithm)
+		{
+			if (algorithm == null)
+				throw new ArgumentNullException(nameof(algorithm));
+			return new DesEncryptionIdentifier(algorithm.IV);
+		}
+
+		public override bool ProvidesAuthenticatedEncryption => false;
+	}
+}

@@ -1,0 +1,36 @@
+using Brarebex.Asn1.Primitives;
+using System.IO;
+using System.Security.Cryptography;
+
+namespace Brarebex.Security.Cryptography.Keys
+{
+	/// <summary>
+	/// Defines the Diffie-Hellman single pass SHA384 KDF <see cref="EncryptionSchemeAlgorithmIdentifier"/>.
+	/// </summary>
+	[Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+	public class DiffieHellmanCofactorSha384KdfSchemaIdentifier
+		: DiffieHellmanCofactorKdfSchemaIdentifier
+	{
+		/// <summary>
+		/// The scheme identifier passed here is the standard SHA384 one, not a cofactor identifier,
+		/// even though the class derives from the cofactor base.
+		/// </summary>
+		public DiffieHellmanCofactorSha384KdfSchemaIdentifier(OidSlim keyWrapAlgorithm)
+			: base(Oids.Algorithms.DiffieHellmanStandardSinglePassSha384KdfSchema, keyWrapAlgorithm)
+		{
+		}
+
+		/// <summary>
+		/// Parsing is done by the base class; this type only fixes the hash as SHA384.
+		/// </summary>
+		public DiffieHellmanCofactorSha384KdfSchemaIdentifier(BinaryReader reader, Asn1IdentifierValidation mode = Asn1IdentifierValidation.AllowDefault)
+			: base(reader, mode)
+		{
+		}
+
+		/// <summary>
+		/// Gets the SHA384 <see cref="HashAlgorithmName"/>.
+		/// </summary>
+		public override HashAlgorithmName HashAlgorithmName => HashAlgorithmName.SHA384;
+	}
+}

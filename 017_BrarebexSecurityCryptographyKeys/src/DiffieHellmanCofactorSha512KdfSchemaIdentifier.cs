@@ -1,0 +1,36 @@
+using Brarebex.Asn1.Primitives;
+using System.IO;
+using System.Security.Cryptography;
+
+namespace Brarebex.Security.Cryptography.Keys
+{
+	/// <summary>
+	/// Defines the Diffie-Hellman single pass SHA512 KDF <see cref="EncryptionSchemeAlgorithmIdentifier"/>.
+	/// </summary>
+	[Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+	public class DiffieHellmanCofactorSha512KdfSchemaIdentifier
+		: DiffieHellmanCofactorKdfSchemaIdentifier
+	{
+		/// <summary>
+		/// Parsing is done by the base class; this type only fixes the hash as SHA512.
+		/// </summary>
+		public DiffieHellmanCofactorSha512KdfSchemaIdentifier(BinaryReader reader, Asn1IdentifierValidation mode = Asn1IdentifierValidation.AllowDefault)
+			: base(reader, mode)
+		{
+		}
+
+		/// <summary>
+		/// The scheme identifier passed here is the standard SHA512 one, not a cofactor identifier,
+		/// even though the class derives from the cofactor base.
+		/// </summary>
+		public DiffieHellmanCofactorSha512KdfSchemaIdentifier(OidSlim keyWrapAlgorithm)
+			: base(Oids.Algorithms.DiffieHellmanStandardSinglePassSha512KdfSchema, keyWrapAlgorithm)
+		{
+		}
+
+		/// <summary>
+		/// Gets the SHA512 <see cref="HashAlgorithmName"/>.
+		/// </summary>
+		public override HashAlgorithmName HashAlgorithmName => HashAlgorithmName.SHA512;
+	}
+}

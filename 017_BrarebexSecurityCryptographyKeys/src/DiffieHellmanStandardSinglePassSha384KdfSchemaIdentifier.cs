@@ -1,0 +1,38 @@
+using Brarebex.Asn1.Primitives;
+using System.IO;
+using System.Security.Cryptography;
+
+namespace Brarebex.Security.Cryptography.Keys
+{
+	/// <summary>
+	/// Defines the standard Diffie-Hellman single pass SHA384 KDF <see cref="EncryptionSchemeAlgorithmIdentifier"/>.
+	/// 
+	/// The parameters for this identifier are:
+	/// - <see cref="HashAlgorithmName.SHA384"/>
+	/// - The key wrap algorithm given to the ctor.
+	/// </summary>
+	[Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+	public class DiffieHellmanStandardSinglePassSha384KdfSchemaIdentifier
+		: DiffieHellmanStandardSinglePassShaKdfSchemaIdentifier
+	{
+		/// <summary>
+		/// Parsing is done by the base class; this type only fixes the hash as SHA384.
+		/// </summary>
+		public DiffieHellmanStandardSinglePassSha384KdfSchemaIdentifier(
+			BinaryReader reader,
+			Asn1IdentifierValidation mode = Asn1IdentifierValidation.AllowDefault)
+			: base(reader, mode)
+		{
+		}
+
+		/// <summary>
+		/// Pairs the standard SHA384 scheme identifier with the given key wrap algorithm.
+		/// </summary>
+		public DiffieHellmanStandardSinglePassSha384KdfSchemaIdentifier(OidSlim keyWrapAlgorithm)
+			: base(Oids.Algorithms.DiffieHellmanStandardSinglePassSha384KdfSchema, keyWrapAlgorithm)
+		{
+		}
+
+		public override HashAlgorithmName HashAlgorithmName => HashAlgorithmName.SHA384;
+	}
+}

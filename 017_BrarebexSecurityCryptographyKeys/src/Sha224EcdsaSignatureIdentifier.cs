@@ -1,0 +1,23 @@
+using Brarebex.Asn1.Primitives;
+using System.IO;
+
+namespace Brarebex.Security.Cryptography.Keys
+{
+    /// <summary>
+    /// Only the OID is set here. This class defines no hash name, instance or integrity-check
+    /// mapping.
+    /// </summary>
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    public class Sha224EcdsaSignatureIdentifier : Asn1AlgorithmIdentifier
+    {
+        public Sha224EcdsaSignatureIdentifier()
+            : base(Oids.Algorithms.Sha224Ecdsa)
+        {
+        }
+
+        public Sha224EcdsaSignatureIdentifier(BinaryReader reader, Asn1IdentifierValidation mode = Asn1IdentifierValidation.Enforce)
+            : base(reader, mode)
+        {
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using Brarebex.Asn1.Primitives;
+using System.IO;
+using System.Security.Cryptography;
+
+namespace Brarebex.Security.Cryptography.Keys
+{
+    /// <summary>
+    /// DSA with SHA-256. It derives from the plain hash base rather than the RSA one, and the
+    /// overrides map it to SHA-256.
+    /// </summary>
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    public sealed class Sha256DsaSignatureAlgorithmIdentifier : HashAlgorithmIdentifier
+    {
+        /// <summary>
+        /// Only the OID is encoded, with no parameters element.
+        /// </summary>
+        public Sha256DsaSignatureAlgorithmIdentifier()
+            : base(Oids.Algorithms.Sha256Dsa)
+        {
+        }
+
+        public Sha256DsaSignatureAlgorithmIdentifier(BinaryReader reader, Asn1IdentifierValidation mode = Asn1IdentifierValidation.Enforce)
+            : base(reader, mode)
+        {
+        }
+
+        public override HashAlgorithm GetHashAlgorithm() => SHA256.Create();
+        public override HashAlgorithmName HashAlgorithmName => HashAlgorithmName.SHA256;
+        public override MessageIntegrityCheckAlgorithm MessageIntegrityCheckAlgorithm => MessageIntegrityCheckAlgorithm.Sha256;
+    }
+}
