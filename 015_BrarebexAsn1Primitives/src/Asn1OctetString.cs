@@ -83,7 +83,7 @@ namespace Brarebex.Asn1.Primitives
         /// Creates a constructed <see cref="Asn1OctetString"/> ready for decoding by <see cref="Streaming.Asn1StreamReader"/>.
         /// </summary>
         public Asn1OctetString()
-            : base(_ConstructedIdentifier, new Length(null))
+            : base(_ConstructedIdentifier, new Length((int?)null))
         {
             _IsWaitingForContent = true;
         }

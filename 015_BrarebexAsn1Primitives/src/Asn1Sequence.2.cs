@@ -41,7 +41,7 @@ namespace Brarebex.Asn1.Primitives
 				// Any indefinite-form item makes the whole sequence indefinite, so the loop stops
 				// early.
 				if (item.IsIndefiniteForm)
-					return new Length(null);
+					return new Length((int?)null);
 
 				// An item with no known byte count adds zero. For example, items of 2, 4 and null
 				// bytes give 6.

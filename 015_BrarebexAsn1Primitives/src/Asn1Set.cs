@@ -22,6 +22,11 @@ namespace Brarebex.Asn1.Primitives {
             : this(items as IReadOnlyList<Asn1Object>) {
         }
 
+        public Asn1Set(IReadOnlyList<Asn1Object> items)
+            : base(_Identifier, new Length(items.Any(x => x.IsIndefiniteForm) ? null : items.Sum(x => x.GetByteCount()))) {
+            Items = items;
+        }
+
         /// <summary>
         /// Every element is offered to each factory in turn; the first non-null result wins, and
         /// anything no factory accepts is kept as an unknown object.

@@ -3,6 +3,8 @@ using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Text;
 
+using Brarebex.IO;
+
 namespace Brarebex.Asn1.Primitives
 {
     // used to pool string builders

@@ -7,5 +7,7 @@ namespace System.Runtime.CompilerServices
         /// The single argument is stored as Version.
         /// </summary>
         public RefSafetyRulesAttribute(Int32 c) => Version = c;
+
+        public readonly Int32 Version;
     }
 }
