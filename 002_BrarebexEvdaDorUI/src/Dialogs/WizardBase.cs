@@ -30,6 +30,12 @@ namespace Brarebex.EvdaDor.UI.Dialogs
         /// </summary>
         private readonly PageCollection _Pages = new PageCollection();
 
+        static WizardBase()
+        {
+            // Wizards use their own theme style, whose template holds PART_Tabs.
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(WizardBase), new FrameworkPropertyMetadata(typeof(WizardBase)));
+        }
+
         /// <summary>
         ///     Initializes a new instance of the <see cref="T:Brarebex.EvdaDor.UI.Dialogs.WizardBase" /> class.
         /// </summary>

@@ -55,6 +55,16 @@ namespace Brarebex.EvdaDor.UI.ViewModels
 			return true;
 		}
 
+		protected T GetValue<T>(Expression<Func<T>> propertySelector)
+		{
+			return GetValue<T>(default, propertySelector.GetPropertyName());
+		}
+
+		protected bool SetValue<T>(T value, Expression<Func<T>> propertySelector)
+		{
+			return SetValue(value, propertySelector.GetPropertyName());
+		}
+
 		/// <summary>
 		/// Works on the 64-bit value of the enum. Example: value 0b0101, flag 0b0100, removing
 		/// gives 0b0001 and adding gives 0b0101 again.

@@ -1,0 +1,10 @@
+namespace Brarebex.EvdaDor.UI.MessageBoxWindow
+{
+    public enum MessageBoxType
+    {
+        Information,
+        QuestionMark,
+        Warning,
+        Error
+    }
+}
