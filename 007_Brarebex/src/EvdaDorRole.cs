@@ -4,7 +4,7 @@ namespace Brarebex
 	/// <summary>
 	/// An enumeration of the role a EvdaDor server can play. They are independent of the installed products.
 	/// </summary>
-	public enum EvdaDorRole
+	public enum EvdaDorRoles
 	{
 #pragma warning restore CA1008 // Sollte 0 sein, unmöglich zu ändern in existierenden Komponente
 

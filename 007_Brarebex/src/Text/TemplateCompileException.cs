@@ -1,6 +1,7 @@
 using System;
 using System.CodeDom.Compiler;
 using System.Text;
+using InfiniTec;
 
 namespace Brarebex.Text
 {

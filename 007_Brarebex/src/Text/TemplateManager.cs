@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Linq;
-using InfiniTec.Xml;
 using System;
 using System.Text;
 using System.Globalization;
@@ -27,8 +26,8 @@ namespace Brarebex.Text
          if (template.IsNullOrEmpty()) return template;
 
          // Line breaks are normalized to CRLF because the IF and FOREACH patterns require "\r\n"
-         // around their markers. Note that an existing "\r\n" becomes "\r\r\n".
-         string result = template.Replace("\n", "\r\n");
+         // around their markers.
+         string result = template.Replace("\r\n", "\n").Replace("\n", "\r\n");
 
          // FOREACH blocks are expanded before IF blocks and plain placeholders. Placeholders in a
          // loop body are resolved only against the loop item, so outer variables inside a loop are

@@ -2,8 +2,8 @@ using System;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
-using SolbeNex.Collection.Generic;
-using SolbeNex.Diagnostics;
+using InfiniTec.Collection.Generic;
+using InfiniTec.Diagnostics;
 using Brarebex.EvdaDor.Text;
 
 namespace Brarebex.EvdaDor.Security.X509Certificates
