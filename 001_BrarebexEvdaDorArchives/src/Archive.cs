@@ -607,7 +607,8 @@ namespace Brarebex.EvdaDor.Archives
             if (archiveFormat == ArchiveFormat.GZip)
             {
                 var compressedSize = archiveStream.Length;
-                var uncompressedSize = await archiveStream.GetGzipUncompressedFileSizeAsync(cancellationToken);
+                var uncompressedSize = await new System.IO.Compression.GZipStream(archiveStream,
+                    System.IO.Compression.CompressionMode.Decompress, true).GetUncompressedFileSizeAsync();
                 return (compressedSize, uncompressedSize);
             }
 
@@ -654,8 +655,10 @@ namespace Brarebex.EvdaDor.Archives
             return mimeType switch
             {
                 "application/zip" => true,
+                "application/x-zip-compressed" => true,
                 "application/zip-encrypted" => true,
                 "application/gzip" => true,
+                "application/x-gzip-compressed" => true,
                 "application/tar" => true,
                 "application/tar+gzip" => true,
                 "application/tar+bzip" => true,

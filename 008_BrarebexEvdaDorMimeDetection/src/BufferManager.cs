@@ -1,5 +1,7 @@
 using Microsoft.IO;
 
+using Brarebex.IO;
+
 namespace Brarebex.EvdaDor.Mime.Detection
 {
     internal static class BufferManager

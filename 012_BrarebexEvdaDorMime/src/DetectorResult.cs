@@ -5,8 +5,14 @@ using Brarebex.EvdaDor.Mime.Urls;
 
 namespace Brarebex.EvdaDor.Mime
 {
-    public readonly record struct DetectorResult(string? MimeType, IEnumerable<LocatedUrl> Urls, Dictionary<string, string> AdditionalData)
+    public record DetectorResult(string? MimeType, IEnumerable<LocatedUrl> Urls, Dictionary<string, string> AdditionalData)
     {
+        /// <summary>The detectors' form: the same as <see cref="Simple"/>, with the URLs when given.</summary>
+        public DetectorResult(string? mimeType, IEnumerable<LocatedUrl> urls = null)
+            : this(mimeType, urls ?? Array.Empty<LocatedUrl>(), new Dictionary<string, string>())
+        {
+        }
+
         /// <summary>
         /// Result carrying only a MIME type, with no URLs and a new empty additional-data
         /// dictionary.

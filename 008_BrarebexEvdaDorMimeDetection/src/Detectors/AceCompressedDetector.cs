@@ -30,7 +30,7 @@ namespace Brarebex.EvdaDor.Mime.Detection.Detectors
 		/// </summary>
 		private bool FindMagicBytes(byte[] buffer)
 		{
-			for (int i = 0; i < buffer.Length - AceMagicBytes.Length; i++)
+			for (int i = 0; i <= buffer.Length - AceMagicBytes.Length; i++)
 			{
 				if (MagicBytesAre(AceMagicBytes, buffer, i))
 				{

@@ -93,11 +93,10 @@ namespace Brarebex.EvdaDor.Mime.Detection.Detectors
                         }
 
                     case 38:
-                        if (chunk.Contains("application/vnd.oasis.opendocument.") || chunk.Contains("PK"))
+                        if (chunk.Contains("PK"))
                         {
                             // Everything before the next "PK" header marker is taken as the MIME
-                            // type string. If the chunk contains the OpenDocument prefix but no
-                            // "PK", IndexOf returns -1 and Substring throws.
+                            // type string.
                             string mimeType = chunk.Substring(0, chunk.IndexOf("PK", StringComparison.Ordinal));
 
                             // A "base" type is mapped to the database type below; any other stored

@@ -1,0 +1,12 @@
+using System;
+
+namespace Brarebex.EvdaDor.Archives.Exceptions
+{
+    public class ArchiveNestedTooDeeplyException : Exception
+    {
+        public ArchiveNestedTooDeeplyException()
+            : base("The archive is nested too deeply.")
+        {
+        }
+    }
+}
