@@ -1,4 +1,3 @@
-using Brarebex.Common;
 namespace Brarebex.MailGateway.OutlookAddIn
 {
     /// <summary>

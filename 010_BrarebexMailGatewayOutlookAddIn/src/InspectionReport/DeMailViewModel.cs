@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Xml.Linq;
 
+using Brarebex.EvdaDor.Common.ReportModel;
 using Brarebex.EvdaDor.UI.ViewModels;
 
 namespace Brarebex.MailGateway.OutlookAddIn.InspectionReport

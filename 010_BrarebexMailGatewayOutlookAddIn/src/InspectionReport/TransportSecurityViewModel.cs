@@ -35,7 +35,7 @@ namespace Brarebex.MailGateway.OutlookAddIn.InspectionReport
             // A "None" protocol leaves IsAvailable false and Signer unset, so the view treats the
             // report as having no transport security.
             var protocol = transportSecurity.GetTextOrEmpty("Protocol");
-            if (protocol == null || protocol.Equals("None"))
+            if (string.IsNullOrEmpty(protocol) || protocol.Equals("None"))
                 return;
             IsAvailable = true;
             // An unparsable name leaves Protocol as the enum default while IsAvailable is still
