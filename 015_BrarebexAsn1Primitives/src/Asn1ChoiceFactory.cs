@@ -10,7 +10,7 @@ namespace Brarebex.Asn1.Primitives
     public class Asn1ChoiceFactory : IAsn1Factory
     {
         private readonly IAsn1Factory[] _Factories;
-        public Asn1ChoiceFactory(IAsn1Factory[] factories)
+        public Asn1ChoiceFactory(params IAsn1Factory[] factories)
         {
             _Factories = factories;
         }

@@ -9,23 +9,23 @@ namespace Brarebex.Asn1.Primitives
     public static class Asn1Optional
     {
         /// <summary>
-        /// This method uses the <paramref name="factory"/> to decide what to do. If the <paramref name="factory"/> can
+        /// This method uses the <paramref name="asn1Factory"/> to decide what to do. If the <paramref name="asn1Factory"/> can
         /// figure out the specific type it is specialized for based on the <see cref="Identifier"/>, then the
-        /// <paramref name="reader"/> is used to decode the object. If the <paramref name="factory"/> does not handle
+        /// <paramref name="reader"/> is used to decode the object. If the <paramref name="asn1Factory"/> does not handle
         /// the identifier, the <paramref name="reader"/> is not touched.
         /// </summary>
         /// <typeparam name="T">The type to decode.</typeparam>
         /// <param name="reader">The reader to use it.</param>
-        /// <param name="factory">The factory used.</param>
-        /// <param name="result">The produced item or null.</param>
+        /// <param name="asn1Factory">The factory used.</param>
+        /// <param name="value">The produced item or null.</param>
         /// <returns>True if an item was read. False otherwise.</returns>
-        public static bool Read<T>(BinaryReader reader, IAsn1Factory factory, out T result)
+        public static bool Read<T>(BinaryReader reader, IAsn1Factory asn1Factory, out T value)
             where T : Asn1Object
         {
             // Arguments are checked before anything is peeked, so a bad call never moves the
             // reader.
             if (reader == null) throw new ArgumentNullException("reader");
-            if (factory == null) throw new ArgumentNullException("factory");
+            if (asn1Factory == null) throw new ArgumentNullException("asn1Factory");
 
             Identifier identifier;
             // An exhausted stream is treated like an absent optional element rather than an error.
@@ -33,20 +33,20 @@ namespace Brarebex.Asn1.Primitives
             {
                 if (!reader.TryPeekIdentifier(out identifier))
                 {
-                    result = null;
+                    value = null;
                     return false;
                 }
             }
             catch (EndOfStreamException)
             {
-                result = null;
+                value = null;
                 return false;
             }
 
             // The factory returns null for identifiers it does not handle; the cast then fails
             // only when it returns an object of another type.
-            result = (T)factory.Create(identifier, reader, Asn1IdentifierValidation.Validate);
-            return result != null;
+            value = (T)asn1Factory.Create(identifier, reader, Asn1IdentifierValidation.Validate);
+            return value != null;
         }
     }
 }

@@ -12,16 +12,18 @@ namespace Brarebex.Asn1.Primitives
         private static readonly Identifier _ConstructedIdentifier = new Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 28);
 
         /// <summary>
-        /// Encoding.Unicode here is UTF-16 little-endian, two bytes per code unit, so "A" becomes
-        /// the bytes 41 00.
+        /// UniversalString is UTF-32 big-endian, four bytes per character, so "A" becomes the
+        /// bytes 00 00 00 41.
         /// </summary>
+        private static readonly Encoding _Encoding = new UTF32Encoding(true, false);
+
         public Asn1UniversalString(string value)
-            : base(value, _PrimitiveIdentifier, Encoding.Unicode)
+            : base(value, _PrimitiveIdentifier, _Encoding)
         {
         }
 
         public Asn1UniversalString(IReadOnlyList<Asn1UniversalString> childItems)
-            : base(childItems, _ConstructedIdentifier, Encoding.Unicode)
+            : base(childItems, _ConstructedIdentifier, _Encoding)
         {
         }
 
@@ -29,7 +31,7 @@ namespace Brarebex.Asn1.Primitives
         /// Child strings of a constructed form are each decoded with the same encoding.
         /// </summary>
         public Asn1UniversalString(BinaryReader reader, Asn1IdentifierValidation mode = Asn1IdentifierValidation.Validate)
-            : base(reader, Encoding.Unicode, binaryReader => new Asn1UniversalString(binaryReader, Asn1IdentifierValidation.Validate), mode)
+            : base(reader, _Encoding, binaryReader => new Asn1UniversalString(binaryReader, Asn1IdentifierValidation.Validate), mode)
         {
         }
     }

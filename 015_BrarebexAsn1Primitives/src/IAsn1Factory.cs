@@ -7,6 +7,6 @@ namespace Brarebex.Asn1.Primitives
         /// <summary>
         /// The identifier is passed in separately, and mode selects how it is validated.
         /// </summary>
-        Asn1Object Create(Identifier identifier,BinaryReader reader, Asn1IdentifierValidation mode);
+        Asn1Object Create(Identifier identifier,BinaryReader reader, Asn1IdentifierValidation mode = Asn1IdentifierValidation.Validate);
     }
 }

@@ -8,6 +8,8 @@ namespace Brarebex.Asn1.Primitives
         Universal,
         Application,
         ContextSpecific,
-        Private
+        Private,
+        Context = ContextSpecific,
+        ContextDependent = ContextSpecific
     }
 }

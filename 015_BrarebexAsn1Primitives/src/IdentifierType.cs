@@ -8,7 +8,10 @@ namespace Brarebex.Asn1.Primitives
         /// </summary>
         None,
         Primitive,
-        Constructed
+        Constructed,
+        Composite = Constructed,
+        PC = Constructed,
+        Constructor = Constructed
     }
 
 }

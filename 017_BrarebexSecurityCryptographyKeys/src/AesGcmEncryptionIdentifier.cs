@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Security.Cryptography;
+using Security.Cryptography;
 
 namespace Brarebex.Security.Cryptography.Keys
 {
@@ -15,6 +16,16 @@ namespace Brarebex.Security.Cryptography.Keys
         /// Gets true, as this object uses the Galois/Counter authenticated encryption with additional data algorithm, aka GCM.
         /// </summary>
         public override bool ProvidesAuthenticatedEncryption => true;
+
+        /// <summary>
+        /// Maps "AuthenticatedAES" to the AES-GCM algorithm unless the machine has mapped it
+        /// already.
+        /// </summary>
+        static AesGcmEncryptionIdentifier()
+        {
+            if (CryptoConfig.CreateFromName("AuthenticatedAES") == null)
+                CryptoConfig.AddAlgorithm(typeof(AuthenticatedAesCng), "AuthenticatedAES");
+        }
 
         private static IEnumerable<Asn1Object> ReadElements(BinaryReader reader)
         {

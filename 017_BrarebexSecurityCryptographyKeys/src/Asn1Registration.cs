@@ -5,9 +5,19 @@ namespace Brarebex.Security.Cryptography.Keys
 {
     public static class Asn1Registration
     {
+        private static int _Registered;
+
+        /// <summary>
+        /// Registers the mappings once when the assembly is first used, before any read.
+        /// </summary>
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void Initialize() => Register();
 
         public static void Register()
         {
+            if (System.Threading.Interlocked.Exchange(ref _Registered, 1) != 0)
+                return;
+
             // Each entry maps a type to a constructor so generic reads of that type build the
             // concrete class. Entries that pass Asn1IdentifierValidation.Enforce ignore the
             // caller's mode and always check the identifier. Entries that pass mode follow the

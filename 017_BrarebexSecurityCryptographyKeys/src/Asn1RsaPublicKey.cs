@@ -8,7 +8,7 @@ using System.Security.Cryptography;
 
 namespace Brarebex.Security.Cryptography.Keys
 {
- [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int) IdentifierKind.Sequence)]
+ [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int) Asn1Type.Sequence)]
  public sealed class Asn1RsaPublicKey : Asn1PublicKey
  {
   private readonly Lazy<byte[]> _Modulus;

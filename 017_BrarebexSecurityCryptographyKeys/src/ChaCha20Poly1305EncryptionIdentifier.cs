@@ -57,5 +57,15 @@ namespace Brarebex.Security.Cryptography.Keys
 			return octets.GetValue();
 		}
 		public override bool ProvidesAuthenticatedEncryption => false;
+
+		/// <summary>
+		/// No SymmetricAlgorithm implements ChaCha20-Poly1305, so the identifier is only named and
+		/// parsed, never used to encrypt.
+		/// </summary>
+		public override SymmetricAlgorithm CreateAlgorithm() => throw new System.NotSupportedException("ChaCha20-Poly1305 is not supported.");
+
+		public override SymmetricAlgorithm GetAlgorithm(byte[] key) => throw new System.NotSupportedException("ChaCha20-Poly1305 is not supported.");
+
+		public override EncryptionIdentifier WithIV(SymmetricAlgorithm algorithm) => throw new System.NotSupportedException("ChaCha20-Poly1305 is not supported.");
 	}
 }

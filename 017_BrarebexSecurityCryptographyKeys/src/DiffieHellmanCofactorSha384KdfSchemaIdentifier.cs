@@ -12,11 +12,10 @@ namespace Brarebex.Security.Cryptography.Keys
 		: DiffieHellmanCofactorKdfSchemaIdentifier
 	{
 		/// <summary>
-		/// The scheme identifier passed here is the standard SHA384 one, not a cofactor identifier,
-		/// even though the class derives from the cofactor base.
+		/// Uses the cofactor SHA384 scheme identifier together with the given key wrap algorithm.
 		/// </summary>
 		public DiffieHellmanCofactorSha384KdfSchemaIdentifier(OidSlim keyWrapAlgorithm)
-			: base(Oids.Algorithms.DiffieHellmanStandardSinglePassSha384KdfSchema, keyWrapAlgorithm)
+			: base(Oids.Algorithms.DiffieHellmanCofactorSinglePassSha384KdfSchema, keyWrapAlgorithm)
 		{
 		}
 

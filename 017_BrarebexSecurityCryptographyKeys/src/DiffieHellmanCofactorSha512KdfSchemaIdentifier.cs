@@ -20,11 +20,10 @@ namespace Brarebex.Security.Cryptography.Keys
 		}
 
 		/// <summary>
-		/// The scheme identifier passed here is the standard SHA512 one, not a cofactor identifier,
-		/// even though the class derives from the cofactor base.
+		/// Uses the cofactor SHA512 scheme identifier together with the given key wrap algorithm.
 		/// </summary>
 		public DiffieHellmanCofactorSha512KdfSchemaIdentifier(OidSlim keyWrapAlgorithm)
-			: base(Oids.Algorithms.DiffieHellmanStandardSinglePassSha512KdfSchema, keyWrapAlgorithm)
+			: base(Oids.Algorithms.DiffieHellmanCofactorSinglePassSha512KdfSchema, keyWrapAlgorithm)
 		{
 		}
 

@@ -33,7 +33,7 @@ namespace Brarebex.Security.Cryptography.Keys {
 		public ECPublicKeyIdentifier(BinaryReader reader, Asn1IdentifierValidation mode = Asn1IdentifierValidation.Oid)
 			: base(reader, mode: mode, initialize: true) {
 			RegisterObjectIdentifier();
-			if(TryRegister(Asn1ChoiceFactory, out var item) && item is Asn1ObjectIdentifier oi) {
+			if(TryRegister(Asn1ChoiceFactory, out Asn1Object item) && item is Asn1ObjectIdentifier oi) {
 				CurveId = oi.Value;
 			}
 			Freeze();

@@ -268,7 +268,7 @@ namespace Brarebex.Security.Cryptography.Keys
         };
     }
 
-    [Asn1Identifier( IdentifierClass.Universal, IdentifierType.Constructed, (Int32) UniversalTypeTag.Sequence)]
+    [Asn1Identifier( IdentifierClass.Universal, IdentifierType.Constructed, (Int32) Asn1Type.Sequence)]
     public sealed class X25519AlgorithmIdentifier: Asn1AlgorithmIdentifier
     {
         /// <summary>
@@ -285,7 +285,7 @@ namespace Brarebex.Security.Cryptography.Keys
             : base( reader, mode ) {}
     }
 
-    [Asn1Identifier( IdentifierClass.Universal, IdentifierType.Constructed, (Int32) UniversalTypeTag.Sequence)]
+    [Asn1Identifier( IdentifierClass.Universal, IdentifierType.Constructed, (Int32) Asn1Type.Sequence)]
     public class X25519PublicKeyIdentifier: Asn1AlgorithmIdentifier
     {
         public static readonly X25519PublicKeyIdentifier Default

@@ -4,7 +4,7 @@ using System.Security.Cryptography;
 using Brarebex.Asn1.Primitives;
 
 namespace Brarebex.Security.Cryptography.Keys {
-    [Asn1Identifier(class_: IdentifierClass.ContextSpecific, type: IdentifierType.Constructor, context_specific_tag_value: 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
     public class Md5HashAlgorithmIdentifier : RsaHashAlgorithmIdentifier {
 
         /// <summary>

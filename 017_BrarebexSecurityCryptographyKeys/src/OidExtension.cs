@@ -27,7 +27,8 @@ namespace Brarebex.Security.Cryptography.Keys
             .Cast<EncryptionAlgorithm>().Where(a => a != EncryptionAlgorithm.None &&
                                                     a != EncryptionAlgorithm.Blowfish && a != EncryptionAlgorithm.Cast5 && a != EncryptionAlgorithm.Twofish256 &&
                                                     a != EncryptionAlgorithm.Idea &&
-                                                    a != EncryptionAlgorithm.RC4_64 && a != EncryptionAlgorithm.RC4_128 && a != EncryptionAlgorithm.RC4_40)
+                                                    a != EncryptionAlgorithm.RC4_64 && a != EncryptionAlgorithm.RC4_128 && a != EncryptionAlgorithm.RC4_40 &&
+                                                    a != EncryptionAlgorithm.Rsa && a != EncryptionAlgorithm.EcDhSha256Kek128 && a != EncryptionAlgorithm.EcDhSha256Kek256 && a != EncryptionAlgorithm.Unknown)
             .Select(a => new { Oid = a.ToOid(), Algorithm = a })
             .Distinct(arg => arg.Oid)
             .ToDictionary(a => a.Oid, algorithm => algorithm.Algorithm);

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 
 using Brarebex.Asn1.Primitives;
@@ -10,7 +11,12 @@ namespace Brarebex.Security.Cryptography.Keys
     public sealed class Pkcs9ContentType : MessageAttribute
     {
         private static readonly Asn1Factory<Asn1ObjectIdentifier>[] _ParserFactories = new Asn1Factory<Asn1ObjectIdentifier>[] { Asn1Factory<Asn1ObjectIdentifier>.Default };
-        public static OidSlim ObjectIdentifier = new OidSlim("1.2.840.113549.1.9.3", copy: false);
+        public static OidSlim ObjectIdentifier = new OidSlim("1.2.840.113549.1.9.3", isRelative: false);
+
+        public Pkcs9ContentType(BinaryReader reader, Asn1IdentifierValidation mode = Asn1IdentifierValidation.Validate) : base(reader, _ParserFactories, mode)
+        {
+            AnalyzeValues();
+        }
 
         public Pkcs9ContentType(OidSlim contentType) : base(ObjectIdentifier, new Asn1ObjectIdentifier(contentType))
         {

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 
 using Brarebex.Asn1.Primitives;
@@ -9,8 +10,13 @@ namespace Brarebex.Security.Cryptography.Keys
     /// </summary>
     public sealed class Pkcs9MessageDigest : MessageAttribute
     {
-        public static OidSlim ObjectIdentifier = new OidSlim("1.2.840.113549.1.9.4", copy: false);
+        public static OidSlim ObjectIdentifier = new OidSlim("1.2.840.113549.1.9.4", isRelative: false);
         private static readonly Asn1Factory<Asn1OctetString>[] _ParserFactories = { Asn1Factory<Asn1OctetString>.Default };
+
+        public Pkcs9MessageDigest(BinaryReader reader, Asn1IdentifierValidation mode = Asn1IdentifierValidation.Validate) : base(reader, _ParserFactories, mode)
+        {
+            AnalyzeValues();
+        }
 
         public Pkcs9MessageDigest(byte[] digest) :
             base(ObjectIdentifier, new Asn1OctetString(digest))

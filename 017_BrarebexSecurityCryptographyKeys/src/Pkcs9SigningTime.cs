@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 
 using Brarebex.Asn1.Primitives;
 
@@ -9,8 +10,13 @@ namespace Brarebex.Security.Cryptography.Keys
     /// </summary>
     public class Pkcs9SigningTime : MessageAttribute
     {
-        public static OidSlim ObjectIdentifier = new OidSlim("1.2.840.113549.1.9.5", copy: false);
+        public static OidSlim ObjectIdentifier = new OidSlim("1.2.840.113549.1.9.5", isRelative: false);
         private static readonly Asn1Factory<Asn1UniversalTime>[] _ParserFactories = new Asn1Factory<Asn1UniversalTime>[] { Asn1Factory<Asn1UniversalTime>.Default };
+
+        public Pkcs9SigningTime(BinaryReader reader, Asn1IdentifierValidation mode = Asn1IdentifierValidation.Validate) : base(reader, _ParserFactories, mode)
+        {
+            AnalyzeValues();
+        }
 
         public Pkcs9SigningTime(DateTime time) : base(ObjectIdentifier, new Asn1UniversalTime(time))
         {

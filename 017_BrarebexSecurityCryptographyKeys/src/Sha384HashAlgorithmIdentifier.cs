@@ -8,7 +8,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// <summary>
     /// Written as an ASN.1 SEQUENCE: an OID followed by optional parameters.
     /// </summary>
-    [Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Composite, UniversalTags.Sequence)]
+    [Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Composite, (int)Asn1Type.Sequence)]
     public class Sha384HashAlgorithmIdentifier : RsaHashAlgorithmIdentifier
     {
         /// <summary>

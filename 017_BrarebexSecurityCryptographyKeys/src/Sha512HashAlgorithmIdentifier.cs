@@ -5,7 +5,7 @@ using Brarebex.Asn1.Primitives;
 
 namespace Brarebex.Security.Cryptography.Keys
 {
-    [Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Composite, UniversalTags.Sequence)]
+    [Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Composite, (int)Asn1Type.Sequence)]
     public class Sha512HashAlgorithmIdentifier : RsaHashAlgorithmIdentifier
     {
         /// <summary>

@@ -5,7 +5,7 @@ using Brarebex.Asn1.Primitives;
 
 namespace Brarebex.Security.Cryptography.Keys
 {
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Composite, UniversalTags.Sequence)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Composite, (int)Asn1Type.Sequence)]
     public class SignedAndEnvelopedData : Asn1Sequence
     {
         public SignedAndEnvelopedData(BinaryReader reader, Asn1IdentifierValidation mode = Asn1IdentifierValidation.Relaxed)

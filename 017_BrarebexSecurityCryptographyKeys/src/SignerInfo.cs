@@ -8,7 +8,7 @@ using Brarebex.Asn1.Primitives;
 
 namespace Brarebex.Security.Cryptography.Keys
 {
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Composite, UniversalTags.Sequence)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Composite, (int)Asn1Type.Sequence)]
     public class SignerInfo : Asn1Sequence
     {
         /// <summary>

@@ -6,11 +6,14 @@ using System.Security.Cryptography;
 
 namespace Brarebex.Security.Cryptography.Keys
 {
-    [Asn1Identifier( IdentifierClass.Universal, IdentifierType.Constructed, (Int32) UniversalTypeTag.Sequence)]
+    [Asn1Identifier( IdentifierClass.Universal, IdentifierType.Constructed, (Int32) Asn1Type.Sequence)]
     public partial class TripleDesEncryptionIdentifier: EncryptionIdentifier
     {
         public TripleDesEncryptionIdentifier()
             : base( Oids.Algorithms.TripleDes ) {}
+
+        public TripleDesEncryptionIdentifier( Byte[] iv )
+            : base( Oids.Algorithms.TripleDes, new Asn1OctetString( iv ) ) {}
 
         public TripleDesEncryptionIdentifier( BinaryReader reader, Asn1IdentifierValidation mode = Asn1IdentifierValidation.Strict )
             : base( reader, ReadElements, mode ) {}

@@ -13,7 +13,7 @@ namespace Brarebex.EvdaDor.AbstractSyntaxNotationOne.Certificate
     /// <summary>
     /// Provides means to send a revocation request to a certificate authority.
     /// </summary>
-    [Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Constructed, (int) Asn1UniversalType.Sequence)]
+    [Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Constructed, (int) Asn1Type.Sequence)]
     public class RevokeRequest: Asn1Sequence
     {
         private readonly Lazy<BigInteger> _SerialNumber;

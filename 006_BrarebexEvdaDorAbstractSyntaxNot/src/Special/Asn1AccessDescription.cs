@@ -7,7 +7,7 @@ namespace Brarebex.EvdaDor.AbstractSyntaxNotationOne.Special
     /// <summary>
     /// An access method OID followed by a location given as a general name.
     /// </summary>
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (Asn1Number)Asn1Encoding.Sequence)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public class Asn1AccessDescription : Asn1Sequence
     {
         public Asn1AccessDescription(BinaryReader reader)

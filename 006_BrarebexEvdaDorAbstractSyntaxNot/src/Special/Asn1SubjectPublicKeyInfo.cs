@@ -6,7 +6,7 @@ using Brarebex.Security.Cryptography.Keys;
 
 namespace Brarebex.EvdaDor.AbstractSyntaxNotationOne.Special
 {
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, AsnUniversalTag.Sequence)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public class Asn1SubjectPublicKeyInfo : Asn1Sequence
     {
         public Asn1SubjectPublicKeyInfo(BinaryReader reader, Asn1IdentifierValidation mode = Asn1IdentifierValidation.StrictValidation)

@@ -6,7 +6,7 @@ using Brarebex.Asn1.Primitives;
 
 namespace Brarebex.EvdaDor.AbstractSyntaxNotationOne.Special
 {
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, AsnUniversalTag.Sequence)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public class Asn1Validity : Asn1Sequence
     {
         /// <summary>

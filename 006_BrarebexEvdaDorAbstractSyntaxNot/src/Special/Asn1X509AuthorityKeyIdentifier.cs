@@ -9,7 +9,7 @@ using Brarebex.Security.Cryptography.X509Certificates;
 
 namespace Brarebex.EvdaDor.AbstractSyntaxNotationOne.Special
 {
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, AsnUniversalTag.Sequence)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public class Asn1X509AuthorityKeyIdentifier : Asn1Sequence
     {
         /// <summary>

@@ -7,7 +7,7 @@ using Brarebex.Security.Cryptography.Keys;
 
 namespace Brarebex.EvdaDor.AbstractSyntaxNotationOne.Special
 {
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, AsnUniversalTag.Sequence)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public class Asn1X509Certificate : Asn1Sequence
     {
         /// <summary>

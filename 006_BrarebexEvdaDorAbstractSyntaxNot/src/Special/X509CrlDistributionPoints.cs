@@ -9,7 +9,7 @@ using Brarebex.Security.Cryptography.X509Certificates;
 
 namespace Brarebex.EvdaDor.AbstractSyntaxNotationOne.Special
 {
-    [Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Constructed, (int) Asn1UniversalType.Sequence)]
+    [Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Constructed, (int) Asn1Type.Sequence)]
     class Asn1X509CrlDistributionPoint: Asn1Sequence
     {
         public Asn1X509CrlDistributionPoint(BinaryReader reader): base(reader)
@@ -41,7 +41,7 @@ namespace Brarebex.EvdaDor.AbstractSyntaxNotationOne.Special
         public Asn1BitString CrlReasons { get; }
     }
 
-    [Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Constructed, (int) Asn1UniversalType.Sequence)]
+    [Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Constructed, (int) Asn1Type.Sequence)]
     class Asn1X509CrlDistributionPointName: Asn1Sequence
     {
         /// <summary>
@@ -71,7 +71,7 @@ namespace Brarebex.EvdaDor.AbstractSyntaxNotationOne.Special
     /// <summary>
     /// SEQUENCE OF Asn1X509CrlDistributionPoint
     /// </summary>
-    [Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Constructed, (int) Asn1UniversalType.Sequence)]
+    [Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Constructed, (int) Asn1Type.Sequence)]
     public class Asn1X509CrlDistributionPoints: Asn1Sequence
     {
         private readonly IReadOnlyCollection<Asn1X509CrlDistributionPoint> _DistributionPoints;

@@ -8,7 +8,7 @@ namespace Brarebex.EvdaDor.AbstractSyntaxNotationOne.Special
     /// <summary>
     /// Public key information
     /// </summary>
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1.Primitives.UniversalTags.Sequence)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1.Primitives.Asn1Type.Sequence)]
     public class Asn1SubjectPublicKeyInfo : Asn1Sequence
     {
         /// <summary>

@@ -11,7 +11,7 @@ namespace Brarebex.EvdaDor.AbstractSyntaxNotationOne.Special
     /// <summary>
     /// Represents the X.509v3 Authority Information Access extension - RFC 3280 / 5280
     /// </summary>
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1.Primitives.UniversalTags.Sequence)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1.Primitives.Asn1Type.Sequence)]
     public class Asn1X509AuthorityInformationAccess : Asn1Sequence
     {
         private readonly IReadOnlyCollection<Asn1AccessDescription> _Endpoints;
