@@ -4,8 +4,19 @@ namespace Brarebex.Security.Cryptography.X509Certificates
 {
     public static class Asn1Registration
     {
+        private static int _Registered;
+
+        /// <summary>
+        /// Registers the mappings once when the assembly is first used, before any read.
+        /// </summary>
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void Initialize() => Register();
+
         public static void Register()
         {
+            if (System.Threading.Interlocked.Exchange(ref _Registered, 1) != 0)
+                return;
+
             // Registers a reader-based factory for every name type so the ASN.1 layer can build
             // them by type; this must run before any extension is parsed.
             Asn1FactoryMapping.Register<Asn1GeneralNames>((reader, mode) => new Asn1GeneralNames(reader, mode));

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 using Brarebex.Security.Cryptography.Keys;
+using Brarebex.Security.Cryptography.X509Certificates;
 using Xunit;
 
 namespace Security.Tests
@@ -34,6 +35,20 @@ namespace Security.Tests
 
             // A UniversalString value is UTF-32 big-endian
             Assert.Equal("CN=A", new Asn1X500DistinguishedName(Reader(Convert.FromHexString("300F310D300B06035504031C0400000041"))).ToString());
+        }
+
+        [Fact]
+        public void ParsesAndBuildsSubjectAlternativeNames()
+        {
+            var der = Convert.FromHexString("3015" + "8106" + Convert.ToHexString("a@b.de"u8) + "820B" + Convert.ToHexString("example.com"u8));
+
+            var extension = new X509SubjectAlternativeName(X509SubjectAlternativeName.ObjectIdentifier, der, false);
+            Assert.Equal(new[] { (SubjectAlternativeNameQualifier.Rfc822, "a@b.de"), (SubjectAlternativeNameQualifier.Dns, "example.com") },
+                extension.Names.Select(n => (n.Qualifier, n.Value)));
+            Assert.Equal(new[] { "example.com" }, extension.GetNamePartsOfType<SubjectAlternativeDnsName>());
+
+            var built = new Asn1GeneralNames(new ISubjectAlternativeName[] { new SubjectAlternativeRfc822Name("a@b.de"), new SubjectAlternativeDnsName("example.com") });
+            Assert.Equal(der, built.Save());
         }
     }
 }

@@ -56,7 +56,7 @@ namespace Brarebex.EvdaDor.AbstractSyntaxNotationOne
             // to the list.
             switch (qualifier)
             {
-                case SubjectAlternativeNameQualifier.MailAddress:
+                case SubjectAlternativeNameQualifier.Rfc822:
                     _SubjectAlternativeNames.Add(new SubjectAlternativeRfc822Name(value));
                     break;
 

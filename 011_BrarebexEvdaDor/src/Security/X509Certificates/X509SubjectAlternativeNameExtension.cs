@@ -40,7 +40,7 @@ namespace Brarebex.EvdaDor.Security.X509Certificates
 			// A null names sequence makes the whole query null; entries that are not SMTP names,
 			// or whose value fails to parse, are dropped here.
 			var emailAddresses = alternativeName
-				?.Where(e => e.Qualifier == SubjectAlternativeNameQualifier.Smtp)
+				?.Where(e => e.Qualifier == SubjectAlternativeNameQualifier.Rfc822)
 				.Select(e =>
 				{
 					// The value is trimmed before parsing so surrounding whitespace in the
