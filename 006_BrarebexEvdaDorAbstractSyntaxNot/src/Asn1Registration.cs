@@ -9,12 +9,23 @@ namespace Brarebex.EvdaDor.AbstractSyntaxNotationOne
 {
     public static class Asn1Registration
     {
+        private static int _Registered;
+
         /// <summary>
-        /// Call once before parsing any structure that holds the types below. The shared library
-        /// registrations run first, then this assembly's own parsers.
+        /// Registers the mappings once when the assembly is first used, before any read.
+        /// </summary>
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void Initialize() => Register();
+
+        /// <summary>
+        /// Runs once; the module initializer calls it before any structure below is parsed. The
+        /// shared library registrations run first, then this assembly's own parsers.
         /// </summary>
         public static void Register()
         {
+            if (System.Threading.Interlocked.Exchange(ref _Registered, 1) != 0)
+                return;
+
             Brarebex.Security.Cryptography.X509Certificates.Asn1Registration.Register();
             Brarebex.Security.Cryptography.Keys.Asn1Registration.Register();
             

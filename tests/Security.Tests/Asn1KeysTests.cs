@@ -124,6 +124,12 @@ namespace Security.Tests
             var sharedInfo = ECDiffieHellmanUniqueKeyMaterialGenerator.CalculateUniqueKeyMaterial(
                 new Asn1OctetString(new byte[] { 1, 2 }), DiffieHellmanStandardSinglePassSha256KdfSchemaIdentifier.DefaultWithAes128.Parameters, 16, 1);
             Assert.Equal("00000001" + "301D" + "300D06096086480165030401050500" + "A00404020102" + "A206040400000080", Convert.ToHexString(sharedInfo));
+
+            // The cofactor schemes carry their own OIDs, so they read back as themselves
+            var cofactor = new DiffieHellmanCofactorSha384KdfSchemaIdentifier(Oids.KeyWrapAlgorithms.Aes256);
+            Assert.Equal("1.3.132.1.14.2", cofactor.Oid.ToString());
+            var read = Assert.IsType<DiffieHellmanCofactorSha384KdfSchemaIdentifier>(Asn1AlgorithmIdentifier.Read(Reader(cofactor.Save())));
+            Assert.Equal(32, read.KeyWrapKeyLength);
         }
     }
 }

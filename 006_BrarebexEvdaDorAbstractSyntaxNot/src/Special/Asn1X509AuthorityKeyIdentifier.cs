@@ -55,7 +55,7 @@ namespace Brarebex.EvdaDor.AbstractSyntaxNotationOne.Special
         /// Takes only the first directory-name entry. Returns null if there are no names or no
         /// directory name among them.
         /// </summary>
-        public Asn1X500DistinguishedName IssuerName => _IssuerName?.Items.OfType<Asn1TaggedValue<Asn1X500DistinguishedName>>().FirstOrDefault()?.Value;
+        public Asn1X500DistinguishedName IssuerName => _IssuerName?.GetNamesOfType<SubjectAlternativeDirectoryName>().FirstOrDefault()?.Name;
 
         /// <summary>
         /// Null when the encoding has no serial number.
