@@ -46,7 +46,8 @@ namespace Security.Tests
         [Fact]
         public void BuildsSignedCertificateRequest()
         {
-            using var builder = new Asn1X509CertificateRequestBuilder(RSA.Create(2048));
+            var key = RSA.Create(2048);
+            using var builder = new Asn1X509CertificateRequestBuilder(key);
             builder.AddDistinguishedNameComponent(WellknownX500NameComponentQualifiers.CommonName, "Test");
             builder.AddDistinguishedNameComponent(WellknownX500NameComponentQualifiers.CountryName, "DE");
             builder.AddSubjectAlternativeName(SubjectAlternativeNameQualifier.Rfc822, "a@b.de");
@@ -62,6 +63,10 @@ namespace Security.Tests
             var read = new Asn1X509CertificateRequest(Reader(request.Save()));
             Assert.Equal(request.Save(), read.Save());
             Assert.Equal(2, read.RequestInfo.Subject.Components.Count());
+
+            using var exported = RSA.Create();
+            exported.ImportRSAPrivateKey(builder.GetPrivateKey(), out _);
+            Assert.Equal(key.ExportParameters(true).D, exported.ExportParameters(true).D);
         }
 
         [Fact]
