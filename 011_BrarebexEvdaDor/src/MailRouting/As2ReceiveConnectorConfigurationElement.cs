@@ -23,10 +23,10 @@ namespace Brarebex.EvdaDor.MailRouting
         /// The type converter lets the configuration string parse into an EmailAddress.
         /// </summary>
         [ConfigurationProperty("recipient")]
-        [System.ComponentModel.TypeConverter(typeof(Net.EmailAddressTypeConverter))]
-        public Net.EmailAddress Recipient
+        [System.ComponentModel.TypeConverter(typeof(Brarebex.Net.EmailAddressTypeConverter))]
+        public Brarebex.Net.EmailAddress Recipient
         {
-            get => (Net.EmailAddress)this["recipient"];
+            get => (Brarebex.Net.EmailAddress)this["recipient"];
             set => this["recipient"] = value;
         }
 

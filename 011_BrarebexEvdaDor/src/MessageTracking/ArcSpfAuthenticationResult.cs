@@ -26,7 +26,7 @@ namespace Brarebex.EvdaDor.MessageTracking
 				{
 					return HeloHostName;
 				}
-				if (!Net.EmailAddress.TryParse(EnvelopeFrom, out var emailAddress, false))
+				if (!Brarebex.Net.EmailAddress.TryParse(EnvelopeFrom, out var emailAddress, false))
 				{
 					return EnvelopeFrom;
 				}

@@ -157,7 +157,7 @@ namespace Brarebex.EvdaDor.Security
                 CertificateStatus,
                 Certificate is null ? SubjectIdentifier : null,
                 Certificate is null
-                ? Enumerable.Empty<Net.EmailAddress>()
+                ? Enumerable.Empty<Brarebex.Net.EmailAddress>()
                 : Certificate.GetAssociatedEmailAddresses());
 
             return result;
