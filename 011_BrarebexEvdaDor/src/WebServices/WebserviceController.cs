@@ -31,11 +31,11 @@ namespace Brarebex.EvdaDor.WebServices
 			// Handlers are matched by exact exception type, so subclasses of these exceptions fall
 			// through to the generic fault. The certificate-related faults carry the affected
 			// certificate's public part (X509ContentType.Cert) so the client can identify it.
-			AddExceptionHandler<CertificatePasswordInvalidException>(_ => new WebServiceInvocationFault(WellknownError.OperationForbidden));
+			AddExceptionHandler<CertificatePasswordInvalidException>(_ => new WebServiceInvocationFault(WellknownError.CertificatePasswordIncorrect));
 			AddExceptionHandler<PinNotSupportedException>(ex => new WebServiceInvocationFault(WellknownError.PinNotSupported) { AffectedCertificate = ex.Certificate.Export(X509ContentType.Cert) });
-			AddExceptionHandler<KeysetNotFoundException>(ex => new WebServiceInvocationFault(WellknownError.CertificateLinkMissing) { AffectedCertificate = ex.Certificate.Export(X509ContentType.Cert) });
-			AddExceptionHandler<InvalidSmartcardPinException>(ex => new WebServiceInvocationFault(WellknownError.InvalidPin) { AffectedCertificate = ex.Certificate.Export(X509ContentType.Cert) });
-			AddExceptionHandler<SmartCardMissingException>(ex => new WebServiceInvocationFault(WellknownError.SmartCardNotPresent) { AffectedCertificate = ex.Certificate.Export(X509ContentType.Cert) });
+			AddExceptionHandler<KeysetNotFoundException>(ex => new WebServiceInvocationFault(WellknownError.PrivateKeyNotFound) { AffectedCertificate = ex.Certificate.Export(X509ContentType.Cert) });
+			AddExceptionHandler<InvalidSmartcardPinException>(ex => new WebServiceInvocationFault(WellknownError.SmartcardPinIncorrect) { AffectedCertificate = ex.Certificate.Export(X509ContentType.Cert) });
+			AddExceptionHandler<SmartCardMissingException>(ex => new WebServiceInvocationFault(WellknownError.SmartcardMissing) { AffectedCertificate = ex.Certificate.Export(X509ContentType.Cert) });
 		}
 
 		private readonly Dictionary<Type, Func<Exception, WebServiceInvocationFault>> _AdditionalExceptionHandlers = new Dictionary<Type, Func<Exception, WebServiceInvocationFault>>();

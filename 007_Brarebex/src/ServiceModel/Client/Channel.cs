@@ -435,7 +435,7 @@ namespace Brarebex.ServiceModel.Client
         {
             var methodName = code.GetMethodName();
 
-            return UseServiceAsync<TChannel, TResult>((IClientChannel clientChannel) => PerformAsyncExecution<TResult>(clientChannel, methodName), serviceName);
+            return UseServiceAsync<TChannel, TResult>((IClientChannel clientChannel) => PerformAsyncExecution<TChannel, TResult>(clientChannel, methodName), serviceName);
         }
 
         /// <summary>
@@ -454,7 +454,7 @@ namespace Brarebex.ServiceModel.Client
         {
             var methodName = code.GetMethodName();
 
-            return UseServiceAsync<TChannel, TResult>((IClientChannel clientChannel) => PerformAsyncExecution<TResult>(clientChannel, methodName, arg1), serviceName);
+            return UseServiceAsync<TChannel, TResult>((IClientChannel clientChannel) => PerformAsyncExecution<TChannel, TResult>(clientChannel, methodName, arg1), serviceName);
         }
 
         /// <summary>
@@ -475,7 +475,7 @@ namespace Brarebex.ServiceModel.Client
         {
             var methodName = code.GetMethodName();
 
-            return UseServiceAsync<TChannel, TResult>((IClientChannel clientChannel) => PerformAsyncExecution<TResult>(clientChannel, methodName, arg1, arg2), serviceName);
+            return UseServiceAsync<TChannel, TResult>((IClientChannel clientChannel) => PerformAsyncExecution<TChannel, TResult>(clientChannel, methodName, arg1, arg2), serviceName);
         }
 
         /// <summary>
@@ -498,7 +498,7 @@ namespace Brarebex.ServiceModel.Client
         {
             var methodName = code.GetMethodName();
 
-            return UseServiceAsync<TChannel, TResult>((IClientChannel clientChannel) => PerformAsyncExecution<TResult>(clientChannel, methodName, arg1, arg2, arg3), serviceName);
+            return UseServiceAsync<TChannel, TResult>((IClientChannel clientChannel) => PerformAsyncExecution<TChannel, TResult>(clientChannel, methodName, arg1, arg2, arg3), serviceName);
         }
 
         /// <summary>
@@ -511,7 +511,7 @@ namespace Brarebex.ServiceModel.Client
         {
             var methodName = code.GetMethodName();
 
-            await UseServiceAsync<TChannel, object>((IClientChannel clientChannel) => PerformAsyncExecution<object>(clientChannel, methodName), serviceName);
+            await UseServiceAsync<TChannel, object>((IClientChannel clientChannel) => PerformAsyncExecution<TChannel, object>(clientChannel, methodName), serviceName);
         }
 
         /// <summary>
@@ -526,7 +526,7 @@ namespace Brarebex.ServiceModel.Client
         {
             var methodName = code.GetMethodName();
 
-            await UseServiceAsync<TChannel, object>((IClientChannel clientChannel) => PerformAsyncExecution<object>(clientChannel, methodName, arg1), serviceName);
+            await UseServiceAsync<TChannel, object>((IClientChannel clientChannel) => PerformAsyncExecution<TChannel, object>(clientChannel, methodName, arg1), serviceName);
         }
 
         /// <summary>
@@ -543,7 +543,7 @@ namespace Brarebex.ServiceModel.Client
         {
             var methodName = code.GetMethodName();
 
-            await UseServiceAsync<TChannel, object>((IClientChannel clientChannel) => PerformAsyncExecution<object>(clientChannel, methodName, arg1, arg2), serviceName);
+            await UseServiceAsync<TChannel, object>((IClientChannel clientChannel) => PerformAsyncExecution<TChannel, object>(clientChannel, methodName, arg1, arg2), serviceName);
         }
 
         /// <summary>
@@ -564,7 +564,7 @@ namespace Brarebex.ServiceModel.Client
             var methodName = code.GetMethodName();
 
 
-            await UseServiceAsync<TChannel, object>((IClientChannel clientChannel) => PerformAsyncExecution<object>(clientChannel, methodName, arg1, arg2, arg3), serviceName);
+            await UseServiceAsync<TChannel, object>((IClientChannel clientChannel) => PerformAsyncExecution<TChannel, object>(clientChannel, methodName, arg1, arg2, arg3), serviceName);
         }
 
         /// <summary>
@@ -585,7 +585,7 @@ namespace Brarebex.ServiceModel.Client
         {
             var methodName = code.GetMethodName();
 
-            await UseServiceAsync<TChannel, object>((IClientChannel clientChannel) => PerformAsyncExecution<object>(clientChannel, methodName, arg1, arg2, arg3, arg4), serviceName);
+            await UseServiceAsync<TChannel, object>((IClientChannel clientChannel) => PerformAsyncExecution<TChannel, object>(clientChannel, methodName, arg1, arg2, arg3, arg4), serviceName);
         }
 
         /// <summary>
@@ -593,22 +593,25 @@ namespace Brarebex.ServiceModel.Client
         /// can be provided using the <paramref name="channel"/> parameter.
         /// </summary>
         /// <typeparam name="T">The type of the result.</typeparam>
+        /// <typeparam name="TChannel">The synchronous service contract.</typeparam>
         /// <param name="channel">The channel.</param>
         /// <param name="methodName">Name of the method.</param>
         /// <param name="parameters">The parameters.</param>
         /// <returns></returns>
-        private static Task<T> PerformAsyncExecution<T>(object channel, string methodName, params object[] parameters)
+        private static Task<T> PerformAsyncExecution<TChannel, T>(object channel, string methodName, params object[] parameters)
         {
             T endMethodResult;
             var tcs = new TaskCompletionSource<T>();
 
             var beginMethodName = "Begin" + methodName;
             var endMethodName = "End" + methodName;
-            var endMethod = channel.GetType().GetMethod(endMethodName);
+            // The methods come from the asynchronous contract: Mono's channel proxy reports IClientChannel as its type.
+            var channelType = _AsyncInterfaceBuilder.Get<TChannel>();
+            var endMethod = channelType.GetMethod(endMethodName);
 
             try
             {
-                var asyncMethodResult = (IAsyncResult)channel.GetType().GetMethod(beginMethodName).Invoke(channel, 
+                var asyncMethodResult = (IAsyncResult)channelType.GetMethod(beginMethodName).Invoke(channel, 
                     parameters.Concat(new object[]
                         {
                             new AsyncCallback(ar =>
@@ -1151,7 +1154,8 @@ namespace Brarebex.ServiceModel.Client
                 }
             }
 
-            factory = (ChannelFactory)Activator.CreateInstance(typeof(ChannelFactory<>).MakeGenericType(type));
+            // The endpoint is handed in: Mono's parameterless ChannelFactory<T>() leaves Endpoint null.
+            factory = (ChannelFactory)Activator.CreateInstance(typeof(ChannelFactory<>).MakeGenericType(type), new System.ServiceModel.Description.ServiceEndpoint(System.ServiceModel.Description.ContractDescription.GetContract(type)));
 
             switch (_ChannelType)
             {

@@ -213,7 +213,7 @@ namespace Brarebex.ServiceModel.Server
 		/// clients alike otherwise only 65536 items can be transferred (important if many attachments are uploaded)
 		/// </summary>
 		/// <param name="endpoint"></param>
-		public static void ConfigureSerializationBehavior(ServiceEndpoint endpoint)
+		public static void ConfigureSerializationBehavior(this ServiceEndpoint endpoint)
 		{
 			// A serializer behavior is added where missing, so the limit reaches every operation.
 			// The limit is 1,000,000 graph items instead of the 65536 default.
