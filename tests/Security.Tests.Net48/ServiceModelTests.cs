@@ -1,7 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
 using System.IdentityModel.Policy;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
