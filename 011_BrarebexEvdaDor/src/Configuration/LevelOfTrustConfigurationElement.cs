@@ -2,7 +2,6 @@ using System.Configuration;
 using System.ComponentModel;
 
 using Brarebex.Configuration;
-using Brarebex.EvdaDor.SecureCommunication;
 
 namespace Brarebex.EvdaDor.Configuration
 {

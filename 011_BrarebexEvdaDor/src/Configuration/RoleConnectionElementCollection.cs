@@ -24,6 +24,8 @@ namespace Brarebex.EvdaDor.Configuration
             RegisterType<WebRoleConnectionConfigurationElement>("webRole");
             RegisterType<KeyManagementRoleConnectionConfigurationElement>("keyManagementRole");
             RegisterType<ExternalProcessManagerConnectionConfigurationElement>("externalProcessManager");
+            RegisterType<ExchangeServiceConnectionConfigurationElement>("exchangeService");
+            RegisterType<RecallServiceConnectionConfigurationElement>("recallService");
         }
 
         /// <summary>

@@ -60,7 +60,7 @@ namespace Brarebex.EvdaDor.Diagnostics
 		/// </summary>
 		private static Regex ParameterChecker => _ParameterChecker ?? (_ParameterChecker = new Regex(@"(?<expression>\{
 						(?<param>\w+)			#Capture the name of the parameter
-						(:(?<formatting>.+))?	#if present, capture the formatting string
+						(:(?<formatting>[^}]+))?	#if present, capture the formatting string
 						\})
 					", RegexOptions.Compiled | RegexOptions.ExplicitCapture | RegexOptions.IgnorePatternWhitespace));
 

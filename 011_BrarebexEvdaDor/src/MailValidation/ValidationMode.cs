@@ -1,0 +1,10 @@
+namespace Brarebex.EvdaDor.MailValidation
+{
+    /// <summary>
+    /// The validation mode of a rule.
+    /// </summary>
+    public enum ValidationMode
+    {
+        Default
+    }
+}

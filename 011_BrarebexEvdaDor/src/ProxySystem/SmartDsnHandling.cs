@@ -1,0 +1,10 @@
+namespace Brarebex.EvdaDor.ProxySystem
+{
+    /// <summary>
+    /// The behaviour of the SmartDSN feature.
+    /// </summary>
+    public enum SmartDsnHandling
+    {
+        Automatic
+    }
+}
