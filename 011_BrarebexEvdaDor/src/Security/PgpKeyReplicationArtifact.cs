@@ -1,6 +1,6 @@
 using System;
 using Brarebex.EvdaDor.Replication;
-using Brarebex.EvdaDor.Replication.ReplicationArtifact;
+using static Brarebex.EvdaDor.Replication.ReplicationArtifact;
 
 namespace Brarebex.EvdaDor.Security
 {

@@ -1,6 +1,6 @@
 using System;
 using Newtonsoft.Json;
-using Brarebex.EvdaDor.Replication.ReplicationArtifact;
+using static Brarebex.EvdaDor.Replication.ReplicationArtifact;
 
 namespace Brarebex.EvdaDor.Security
 {

@@ -5,7 +5,7 @@ using InfiniTec.Collection;
 using InfiniTec.Collection.Generic;
 
 using Brarebex.EvdaDor.Replication;
-using Brarebex.EvdaDor.Replication.ReplicationArtefact;
+using static Brarebex.EvdaDor.Replication.ReplicationArtifact;
 using Brarebex.EvdaDor.WebServices;
 
 namespace Brarebex.EvdaDor.Security.Cryptography

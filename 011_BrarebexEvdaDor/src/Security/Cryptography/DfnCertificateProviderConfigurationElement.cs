@@ -4,7 +4,6 @@ using System.Configuration;
 using System.Security.Cryptography;
 using System.Text;
 using Brarebex.Configuration;
-using Brarebex.EvdaDor.Security.Extensions;
 
 namespace Brarebex.EvdaDor.Security.Cryptography
 {

@@ -1,3 +1,4 @@
+using Brarebex.EvdaDor.Legal;
 using Brarebex.EvdaDor.Security.KeyManagement;
 using Brarebex.EvdaDor.WebServices;
 

@@ -4,7 +4,7 @@ using System.Net;
 using System.Security.Cryptography.X509Certificates;
 
 using Brarebex.EvdaDor.Replication;
-using Brarebex.EvdaDor.Replication.ReplicationArtifact;
+using static Brarebex.EvdaDor.Replication.ReplicationArtifact;
 
 namespace Brarebex.EvdaDor.Security.Cryptography
 {

@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Configuration;
 
-using Brarebex.Common;
 
 namespace Brarebex.EvdaDor.Security.Cryptography
 {

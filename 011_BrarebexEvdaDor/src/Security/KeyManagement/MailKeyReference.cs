@@ -59,7 +59,7 @@ namespace Brarebex.EvdaDor.Security.KeyManagement
 					case KeyType.X509Certificate:
 						// A certificate that is not found yields null metadata instead of an
 						// exception.
-						var certificateInfo = certificateService.FindX509CertificateByThumbprint(tenantId, thumbprint, CertificateStoreId.Auto, CertificateStoreLocations.Service);
+						var certificateInfo = certificateService.FindX509CertificateByThumbprint(tenantId, thumbprint, CertificateStoreId.Auto, storeLocations: CertificateStoreLocations.Service);
 						return certificateInfo != null ? new X509CertificateMetadata(certificateInfo) : null;
 					case KeyType.PgpKey:
 						// PGP keys are searched only in the My store, unlike certificates, which

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using Brarebex.Configuration;
+using JetBrains.Annotations;
 
 namespace Brarebex.EvdaDor.Security.PublicKeyLookup
 {

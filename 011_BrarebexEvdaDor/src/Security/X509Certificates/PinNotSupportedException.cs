@@ -1,5 +1,6 @@
 using System;
 using System.Security.Cryptography.X509Certificates;
+using JetBrains.Annotations;
 
 namespace Brarebex.EvdaDor.Security.X509Certificates
 {

@@ -12,7 +12,6 @@ using InfiniTec.Collection.Generic;
 using Brarebex.Asn1.Primitives;
 using Brarebex.Net;
 using Brarebex.EvdaDor.AbstractSyntaxNotationOne.Special;
-using Brarebex.EvdaDor.Asn1.Rfc3337;
 using Brarebex.EvdaDor.WebServices;
 using Brarebex.Security.Cryptography;
 using Brarebex.Security.Cryptography.Keys;
@@ -164,6 +163,16 @@ namespace Brarebex.EvdaDor.Security.X509Certificates
             {
                 return new Asn1X509AuthorityKeyIdentifier(reader);
             }
+        }
+
+        /// <summary>
+        /// Gets the subject alternative name extension of the certificate, or null when it has none.
+        /// </summary>
+        public static X509SubjectAlternativeName GetSubjectAlternativeName(this X509Certificate2 certificate)
+        {
+            X509Extension extension = certificate.Extensions[X509SubjectAlternativeName.ObjectIdentifier.Value];
+
+            return extension == null ? null : new X509SubjectAlternativeName(extension, extension.Critical);
         }
 
         /// <summary>

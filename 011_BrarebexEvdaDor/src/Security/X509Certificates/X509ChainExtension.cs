@@ -2,9 +2,11 @@ using System;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
+using InfiniTec;
 using InfiniTec.Collection.Generic;
 using InfiniTec.Diagnostics;
 using Brarebex.EvdaDor.Text;
+using JetBrains.Annotations;
 
 namespace Brarebex.EvdaDor.Security.X509Certificates
 {

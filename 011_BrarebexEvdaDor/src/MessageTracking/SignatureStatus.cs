@@ -1,0 +1,13 @@
+namespace Brarebex.EvdaDor.MessageTracking
+{
+    /// <summary>
+    /// Result of the validation of a signature.
+    /// </summary>
+    public enum SignatureStatus
+    {
+        Valid,
+        Invalid,
+        SignatureKeyMissing,
+        UnsupportedSignatureAlgorithm
+    }
+}

@@ -1,0 +1,13 @@
+namespace Brarebex.EvdaDor.Security
+{
+    /// <summary>
+    /// Outcome of loading a key for a <see cref="WebServices.SerializedKeyEntry"/>.
+    /// </summary>
+    public enum CertificateLoadResult
+    {
+        NoCertificateSelected,
+        Success,
+        NotFound,
+        Corrupted
+    }
+}
