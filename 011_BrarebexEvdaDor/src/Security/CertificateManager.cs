@@ -12,19 +12,19 @@ using Brarebex.Collections.Generic;
 namespace Brarebex.EvdaDor.Security
 {
     /// <summary>
-    /// Read-only view of one local certificate store; dispose it to close the store.
+    /// View of one local certificate store; dispose it to close the store.
     /// </summary>
     public sealed class CertificateManager : IEnumerable<X509Certificate2>, IDisposable
     {
         private X509Store _Store;
 
         /// <summary>
-        /// The store is opened read-only here.
+        /// The store is opened with the highest access allowed, so that Add works where the store may be written.
         /// </summary>
         public CertificateManager([NotNull] StoreName storeName, StoreLocation storeLocation)
         {
             _Store = new X509Store(storeName, storeLocation);
-            _Store.Open(OpenFlags.ReadOnly);
+            _Store.Open(OpenFlags.MaxAllowed);
         }
 
         [CanBeNull]
@@ -57,7 +57,7 @@ namespace Brarebex.EvdaDor.Security
 
                 if (found == null)
                 {
-                    throw new CertificateNotFoundException(X509FindType.FindBySubjectDistinguishedName, thumbprintOrSubjectDistinguishedName, _Store.Name, _Store.Location);
+                    throw new CertificateNotFoundException(X509FindType.FindByThumbprint, thumbprintOrSubjectDistinguishedName, _Store.Name, _Store.Location);
                 }
 
                 return found;

@@ -20,9 +20,9 @@ namespace Brarebex.EvdaDor.Security
                 throw new ArgumentNullException(nameof(rsa));
             }
 
-            // A CNG key that allows decryption returns false; every other RSA implementation, and
-            // CNG keys without that flag, return true.
-            if (rsa is RSACng cng && cng.Key.KeyUsage.HasFlag(CngKeyUsages.Decryption))
+            // A CNG key that does not allow decryption returns false; every other RSA implementation,
+            // and CNG keys with that flag, return true.
+            if (rsa is RSACng cng && !cng.Key.KeyUsage.HasFlag(CngKeyUsages.Decryption))
             {
                 return false;
             }

@@ -21,6 +21,9 @@ namespace Brarebex.EvdaDor.Security.Cryptography
             RegisterType<PgpKeyCertificateProviderConfigurationElement>("pgpKeyProvider");
             RegisterType<WindowsCAProviderConfigurationElement>("windowsCAProvider");
             RegisterType<Office365IdentityCertificateProviderConfigurationElement>("office365identification");
+            RegisterType<AcmeTlsCertificateProviderConfigurationElement>(AcmeTlsCertificateProviderConfigurationElement.ElementName);
+            RegisterType<DfnCertificateProviderConfigurationElement>(DfnCertificateProviderConfigurationElement.ElementName);
+            RegisterType<SslPlusCertificateProviderConfigurationElement>(SslPlusCertificateProviderConfigurationElement.ElementName);
         }
 
         /// <summary>

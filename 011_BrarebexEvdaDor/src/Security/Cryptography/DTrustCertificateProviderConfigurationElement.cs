@@ -2,6 +2,7 @@ using System.ComponentModel;
 using System.Configuration;
 
 using Brarebex.Configuration;
+using Brarebex.EvdaDor.WebServices;
 
 namespace Brarebex.EvdaDor.Security.Cryptography
 {
@@ -50,6 +51,16 @@ namespace Brarebex.EvdaDor.Security.Cryptography
         {
             get => (string)this["certificateTemplateName"];
             set => this["certificateTemplateName"] = value;
+        }
+
+        /// <summary>
+        /// Kind of the certificate template.
+        /// </summary>
+        [ConfigurationProperty("templateType")]
+        public DTrustCertificateEnrollmentTemplateType TemplateType
+        {
+            get => (DTrustCertificateEnrollmentTemplateType)this["templateType"];
+            set => this["templateType"] = value;
         }
 
         /// <summary>

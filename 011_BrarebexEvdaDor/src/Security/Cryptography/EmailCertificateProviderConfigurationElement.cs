@@ -27,5 +27,25 @@ namespace Brarebex.EvdaDor.Security.Cryptography
                 this["publishToOpenKeys"] = value;
             }
         }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether the names are left out of requested certificates.
+        /// </summary>
+        [ConfigurationProperty("omitNames", DefaultValue = false)]
+        public bool OmitNames
+        {
+            get => (bool)this["omitNames"];
+            set => this["omitNames"] = value;
+        }
+
+        /// <summary>
+        /// Gets or sets the prefix of the pseudonym in requested certificates.
+        /// </summary>
+        [ConfigurationProperty("pseudoPrefix")]
+        public string PseudoPrefix
+        {
+            get => (string)this["pseudoPrefix"];
+            set => this["pseudoPrefix"] = value;
+        }
     }
 }

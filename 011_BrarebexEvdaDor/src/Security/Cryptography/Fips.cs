@@ -29,8 +29,16 @@ namespace Brarebex.EvdaDor.Security.Cryptography
             // A missing key or value yields the default 0, so FIPS counts as disabled unless the
             // value is the integer 1. The result is cached by the Lazy above, so a later registry
             // change is not seen until the process restarts.
-            object enabled = Registry.GetValue(@"HKEY_LOCAL_MACHINE\System\CurrentControlSet\Control\Lsa\FIPSAlgorithmPolicy", "Enabled", 0);
-            return enabled is int value && value == 1;
+            try
+            {
+                object enabled = Registry.GetValue(@"HKEY_LOCAL_MACHINE\System\CurrentControlSet\Control\Lsa\FIPSAlgorithmPolicy", "Enabled", 0);
+                return enabled is int value && value == 1;
+            }
+            catch (PlatformNotSupportedException)
+            {
+                // A system without a registry has no such policy.
+                return false;
+            }
         }
     }
 }

@@ -8,5 +8,6 @@ namespace Brarebex.EvdaDor.Security.Cryptography
         None,
         Rsa,
         DsaWithElgamal,
+        EccNistP256,
     }
 }

@@ -112,6 +112,16 @@ namespace Brarebex.EvdaDor.Security.Cryptography
         }
 
         /// <summary>
+        /// The URL of the Sectigo service, if not the default one.
+        /// </summary>
+        [ConfigurationProperty("serviceUrlOverride")]
+        public string ServiceUrlOverride
+        {
+            get => (string)base["serviceUrlOverride"];
+            set => base["serviceUrlOverride"] = value;
+        }
+
+        /// <summary>
         /// Requested validity of the certificate in days.
         /// </summary>
         [ConfigurationProperty("validity")]

@@ -729,8 +729,16 @@ namespace Brarebex.EvdaDor.Security.X509Certificates
             }
 
             uint propertyLength = 0;
-            // A true result only means the smartcard property exists. Its contents are not read.
-            return SafeNativeMethods.CertGetCertificateContextProperty(certificate.Handle, CryptParameter.SmartcardInfo, IntPtr.Zero, ref propertyLength);
+            try
+            {
+                // A true result only means the smartcard property exists. Its contents are not read.
+                return SafeNativeMethods.CertGetCertificateContextProperty(certificate.Handle, CryptParameter.SmartcardInfo, IntPtr.Zero, ref propertyLength);
+            }
+            catch (DllNotFoundException)
+            {
+                // Without crypt32 there is no smartcard key store: the key is a software key.
+                return false;
+            }
         }
 
         /// <summary>
@@ -778,6 +786,12 @@ namespace Brarebex.EvdaDor.Security.X509Certificates
                             return (cngRsaKey.Key.ExportPolicy & CngExportPolicies.AllowPlaintextExport) != 0 || (cngRsaKey.Key.ExportPolicy & CngExportPolicies.AllowExport) != 0;
                         }
 
+                        // Without CAPI and CNG the key is a software key of the system's library.
+                        if (!RuntimeInformation.IsOSPlatform(OSPlatform.Windows))
+                        {
+                            return CanExportPrivateParameters(() => rsa.ExportParameters(true));
+                        }
+
                         // Next catch. Don't handle unknown keys.
                         throw CreateExceptionForUnsupportedRsaImplementation(rsa);
                     }
@@ -790,6 +804,11 @@ namespace Brarebex.EvdaDor.Security.X509Certificates
                             return (ecdsaCng.Key.ExportPolicy & CngExportPolicies.AllowPlaintextExport) != 0 || (ecdsaCng.Key.ExportPolicy & CngExportPolicies.AllowExport) != 0;
                         }
 
+                        if (!RuntimeInformation.IsOSPlatform(OSPlatform.Windows))
+                        {
+                            return CanExportPrivateParameters(() => rsa.ExportParameters(true));
+                        }
+
                         // ECDSA keys that are not CNG throw NotSupportedException. Ed25519 and
                         // X25519 keys reach the default branch and throw as well.
                         throw CreateExceptionForUnsupportedRsaImplementation(rsa);
@@ -797,6 +816,22 @@ namespace Brarebex.EvdaDor.Security.X509Certificates
 
                 default:
                     throw new NotSupportedException($"The certificate with a key of type {certificate.GetKeyType()} is not supported.");
+            }
+        }
+
+        /// <summary>
+        /// A software key is exportable when its private parameters can be read.
+        /// </summary>
+        private static bool CanExportPrivateParameters(Action export)
+        {
+            try
+            {
+                export();
+                return true;
+            }
+            catch (CryptographicException)
+            {
+                return false;
             }
         }
 
