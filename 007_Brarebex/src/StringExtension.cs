@@ -1,6 +1,7 @@
 namespace Brarebex;
 
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -27,6 +28,14 @@ public static class StringExtension
     public static bool IsNotNullOrWhiteSpace(this string text)
     {
         return !string.IsNullOrWhiteSpace(text);
+    }
+
+    /// <summary>
+    /// Joins the texts separated by commas.
+    /// </summary>
+    public static string Join(this IEnumerable<string> texts)
+    {
+        return string.Join(",", texts);
     }
 
     /// <summary>

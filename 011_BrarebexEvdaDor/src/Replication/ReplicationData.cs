@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 
 using Brarebex.Collections.Generic;
+using InfiniTec.Collection.Generic;
 
 namespace Brarebex.EvdaDor.Replication
 {

@@ -7,7 +7,7 @@ namespace Brarebex.EvdaDor.Replication
     /// </summary>
     [Serializable]
     [ReplicationArtefactConfigurationAttribute(ReplicationTargetRoles.GatewayRole)]
-    public class RequestMailDeliveryConfigurationReplicationArtifact : ReplicationArtifact
+    public class RequestMailDeliveryConfigurationReplicationArtifact : ReplicationArtifact.Global
     {
     }
 }

@@ -10,6 +10,7 @@ namespace Brarebex.EvdaDor.Replication
     /// </summary>
     [Serializable]
     [KnownType(typeof(string[]))]
+    [Obsolete("Obsoleted in 15.0 after removing Telekom DeMail provider.", true)]
     public class TelekomDeMailProvider : TelekomDeMailProviderConfiguration
     {
         /// <summary>

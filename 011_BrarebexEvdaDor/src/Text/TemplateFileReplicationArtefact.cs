@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Brarebex.EvdaDor.Replication;
-using Brarebex.EvdaDor.Replication.ReplicationArtifact;
+using static Brarebex.EvdaDor.Replication.ReplicationArtifact;
 
 namespace Brarebex.EvdaDor.Text
 {

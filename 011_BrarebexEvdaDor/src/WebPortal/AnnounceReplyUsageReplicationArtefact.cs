@@ -4,7 +4,7 @@ using JetBrains.Annotations;
 
 using Brarebex.Net;
 using Brarebex.EvdaDor.Replication;
-using Brarebex.EvdaDor.Smtp;
+using Brarebex.EvdaDor.Net.Smtp;
 
 namespace Brarebex.EvdaDor.WebPortal
 {

@@ -1,4 +1,5 @@
 using Brarebex.EvdaDor.Configuration;
+using Brarebex.EvdaDor.Security.Storage;
 
 using Newtonsoft.Json;
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using Brarebex.Net;
+using Brarebex.EvdaDor.MailRouting;
 using Brarebex.EvdaDor.Security;
 using Brarebex.EvdaDor.Security.KeyManagement;
 
