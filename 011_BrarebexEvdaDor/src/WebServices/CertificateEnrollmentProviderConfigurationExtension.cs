@@ -263,6 +263,42 @@ namespace Brarebex.EvdaDor.WebServices
                         PseudoPrefix = sectigoCertificateEnrollmentProviderConfiguration.PseudoPrefix
                     };
 
+                case DfnCertificateEnrollmentProviderConfiguration dfn:
+                    return new DfnCertificateProviderConfigurationElement
+                    {
+                        Id = dfn.Id,
+                        Name = dfn.Name,
+                        ProviderStatus = dfn.ProviderStatus,
+                        OperatorCertificateThumbprint = dfn.OperatorCertificateThumbprint,
+                        CaName = dfn.CaName,
+                        RegistrationAuthorityId = dfn.RegistrationAuthorityId,
+                        CertificateRole = dfn.CertificateRole,
+                        RevocationPasswordHash = dfn.RevocationPasswordHash,
+                        PublishToDfnDirectory = dfn.PublishToDfnDirectory,
+                        DepartmentOverride = dfn.DepartmentOverride,
+                        OrganizationOverride = dfn.OrganizationOverride,
+                        CityOverride = dfn.CityOverride,
+                        StateOrProvinceOverride = dfn.StateOrProvinceOverride,
+                        PublishToOpenKeys = dfn.PublishToOpenKeys
+                    };
+                case SslPlusCertificateEnrollmentProviderConfiguration sslPlus:
+                    return new SslPlusCertificateProviderConfigurationElement
+                    {
+                        Id = sslPlus.Id,
+                        Name = sslPlus.Name,
+                        ProviderStatus = sslPlus.ProviderStatus,
+                        Years = sslPlus.Years,
+                        ProductId = sslPlus.ProductId,
+                        ProductName = sslPlus.ProductName,
+                        ProductCaName = sslPlus.ProductCaName,
+                        ApiKeySecretId = sslPlus.ApiKeySecretId,
+                        DepartmentOverride = sslPlus.DepartmentOverride,
+                        OrganizationOverride = sslPlus.OrganizationOverride,
+                        CityOverride = sslPlus.CityOverride,
+                        StateOrProvinceOverride = sslPlus.StateOrProvinceOverride,
+                        PublishToOpenKeys = sslPlus.PublishToOpenKeys
+                    };
+
                 // Any new provider settings type must get a case above, or storing it throws.
                 default:
                     throw new NotSupportedException($"The type {configuration.GetType().FullName} is not supported.");

@@ -171,6 +171,9 @@ public static class CertificateProviderConfigurationElementExtension
 							SignatureKeySize = pgp.SignatureKeySize
 						};
 						break;
+					case PgpKeyCreationAlgorithm.EccNistP256:
+						result.KeyConfiguration = new EccKeyConfiguration();
+						break;
 					default:
 						throw new InvalidOperationException($"The key algorithm {pgp.KeyAlgorithm} is not supported.");
 				}
@@ -191,6 +194,47 @@ public static class CertificateProviderConfigurationElementExtension
 					DepartmentOverride = windowsCA.DepartmentOverride,
 					CityOverride = windowsCA.CityOverride,
 					PublishToOpenKeys = windowsCA.PublishToOpenKeys
+				};
+
+			case GlobalSignAtlasCertificateProviderConfigurationElement globalSignAtlas:
+				return new GlobalSignAtlasCertificateEnrollmentProviderConfiguration
+				{
+					Id = globalSignAtlas.Id,
+					Name = globalSignAtlas.Name,
+					ProviderStatus = globalSignAtlas.ProviderStatus,
+					ApiKey = globalSignAtlas.ApiKey,
+					ApiSecretId = globalSignAtlas.ApiSecretId,
+					MTlsCertificateThumbprint = globalSignAtlas.MTlsCertificateThumbprint,
+					ValidityInMonth = globalSignAtlas.ValidityInMonth,
+					CityOverride = globalSignAtlas.LocalityOverride,
+					CountryOverride = globalSignAtlas.CountryOverride,
+					DepartmentOverride = globalSignAtlas.OrganitzationalUnitOverride,
+					OrganizationOverride = globalSignAtlas.OrganizationOverride,
+					StateOrProvinceOverride = globalSignAtlas.StateOverride,
+					PublishToOpenKeys = globalSignAtlas.PublishToOpenKeys,
+					OmitNames = globalSignAtlas.OmitNames,
+					PseudoPrefix = globalSignAtlas.PseudoPrefix
+				};
+
+			case SectigoCertificateProviderConfigurationElement sectigo:
+				return new SectigoCertificateEnrollmentProviderConfiguration
+				{
+					Id = sectigo.Id,
+					Name = sectigo.Name,
+					ProviderStatus = sectigo.ProviderStatus,
+					Username = sectigo.Username,
+					SecretId = sectigo.SecretId,
+					CustomerUri = sectigo.CustomerUri,
+					SectigoOrganizationId = sectigo.SectigoOrganizationId,
+					SectigoOrganizationName = sectigo.SectigoOrganizationName,
+					SectigoProfileId = sectigo.SectigoProfileId,
+					SectigoProfileName = sectigo.SectigoProfileName,
+					SectigoKeyType = sectigo.SectigoKeyType,
+					ServiceUrlOverride = sectigo.ServiceUrlOverride,
+					Validity = sectigo.Validity,
+					PublishToOpenKeys = sectigo.PublishToOpenKeys,
+					OmitNames = sectigo.OmitNames,
+					PseudoPrefix = sectigo.PseudoPrefix
 				};
 
 			default:

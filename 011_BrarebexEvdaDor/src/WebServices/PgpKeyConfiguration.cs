@@ -9,6 +9,7 @@ namespace Brarebex.EvdaDor.WebServices
 	/// </summary>
 	[KnownType(typeof(RsaPgpKeyConfiguration))]
 	[KnownType(typeof(DsaWithElgamalPgpKeyConfiguration))]
+	[KnownType(typeof(EccKeyConfiguration))]
 	public abstract class PgpKeyConfiguration
 	{
 	}

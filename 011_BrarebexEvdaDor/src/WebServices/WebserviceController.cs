@@ -60,8 +60,10 @@ namespace Brarebex.EvdaDor.WebServices
 				var result = action();
 
 				// The success audit entry is written only when a caller identity exists, and only
-				// after the action has returned without throwing.
-				var identity = OperationContext.Current?.ServiceSecurityContext?.PrimaryIdentity;
+				// after the action has returned without throwing. The security context is read from
+				// the message properties, since Mono's ServiceSecurityContext throws where the
+				// binding has no security.
+				var identity = OperationContext.Current?.IncomingMessageProperties?.Security?.ServiceSecurityContext?.PrimaryIdentity;
 				if (identity != null)
 				{
 					_AuditLog.Value.LogSuccess(OperationContext.Current.GetTenantId(), GetActionType(actionName), actionName, identity);
@@ -149,7 +151,7 @@ namespace Brarebex.EvdaDor.WebServices
 				{
 					action();
 
-					var identity = OperationContext.Current?.ServiceSecurityContext?.PrimaryIdentity;
+					var identity = OperationContext.Current?.IncomingMessageProperties?.Security?.ServiceSecurityContext?.PrimaryIdentity;
 					if (identity != null)
 					{
 						_AuditLog.Value.LogSuccess(OperationContext.Current.GetTenantId(), GetActionType(caller), caller, identity);

@@ -1,0 +1,74 @@
+using System;
+using System.IO;
+using System.Text;
+using Brarebex.EvdaDor.IO;
+using Xunit;
+
+namespace Security.Tests
+{
+    public class EvdaDorIOTests
+    {
+        private static string ReadAll(Stream stream, int chunkSize)
+        {
+            var result = new MemoryStream();
+            var buffer = new byte[chunkSize];
+            int read;
+            while ((read = stream.Read(buffer, 0, buffer.Length)) > 0)
+                result.Write(buffer, 0, read);
+            return Encoding.ASCII.GetString(result.ToArray());
+        }
+
+        [Theory]
+        [InlineData(1, 3)]
+        [InlineData(2, 4)]
+        [InlineData(4096, 4096)]
+        public void TransparencyStreamStuffsAndRemovesLeadingDots(int chunkSize, int readSize)
+        {
+            var encoded = new MemoryStream();
+            var writer = new Rfc2821TransparencyStream(encoded);
+            var text = Encoding.ASCII.GetBytes(".a\r\n.b\r\nc.\r\n..d");
+            for (var offset = 0; offset < text.Length; offset += chunkSize)
+                writer.Write(text, offset, Math.Min(chunkSize, text.Length - offset));
+            writer.Flush();
+            Assert.Equal("..a\r\n..b\r\nc.\r\n...d", Encoding.ASCII.GetString(encoded.ToArray()));
+
+            encoded.Position = 0;
+            Assert.Equal(".a\r\n.b\r\nc.\r\n..d", ReadAll(new Rfc2821TransparencyStream(encoded), readSize));
+        }
+
+        [Theory]
+        [InlineData(1)]
+        [InlineData(4096)]
+        public void CrLfFixReadStreamTurnsBareLineFeedsIntoCrLf(int chunkSize)
+        {
+            var inner = new MemoryStream(Encoding.ASCII.GetBytes("a\nb\r\nc\n\nd"));
+            Assert.Equal("a\r\nb\r\nc\r\n\r\nd", ReadAll(new CrLfFixReadStream(inner), chunkSize));
+        }
+
+        [Fact]
+        public void FileAndPathHelpers()
+        {
+            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+            try
+            {
+                Assert.Equal("report.pdf", FilenameAndPath.GetUniqueFilename(folder, "report.pdf"));
+                File.WriteAllText(Path.Combine(folder, "report.pdf"), "");
+                File.WriteAllText(Path.Combine(folder, "report(1).pdf"), "");
+                Assert.Equal("report(2).pdf", FilenameAndPath.GetUniqueFilename(folder, "report.pdf"));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+
+            Assert.True(FilenameAndPath.IsUncPath(@"\\server\share"));
+            Assert.False(FilenameAndPath.IsUncPath(@"C:\share"));
+            Assert.False(FilenameAndPath.IsUncPath(null));
+            Assert.True(FilenameAndPath.IsFilenameValid("report.pdf", false));
+            Assert.False(FilenameAndPath.IsFilenameValid("...", false));
+            Assert.False(FilenameAndPath.IsFilenameValid(" ", false));
+            Assert.False(FilenameAndPath.IsFilenameValid("a/b.pdf", true));
+            Assert.Equal(@"C:\data\", FilenameAndPath.EnsureDirectorySeparatorCharOnPathEnd(@"C:\data"));
+        }
+    }
+}
