@@ -24,7 +24,7 @@ namespace EvdaDor.Common.Data
         private readonly string _VersionPropertyName;
 
         private readonly static Version SqlServerAzure = new(12, 0);
-        private readonly static Version SqlServer2016 = new(13, 0, 4001, 0);
+        private readonly static Version SqlServer2016 = new(13, 0, 4001);
         private readonly static Version SqlServer2025 = new(17, 0);
 
         private const long MaximumToleratedSqlExpressDatabaseSize = 48128L; // 47 GB

@@ -1,5 +1,7 @@
 using System;
 
+using EvdaDor.Common.Data;
+
 namespace Brarebex.EvdaDor.Data
 {
 	/// <summary>

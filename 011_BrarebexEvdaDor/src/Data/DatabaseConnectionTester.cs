@@ -9,6 +9,8 @@ using System.Threading.Tasks;
 
 using InfiniTec;
 
+using EvdaDor.Common.Data;
+
 namespace Brarebex.EvdaDor.Data
 {
     /// <summary>
@@ -43,7 +45,7 @@ namespace Brarebex.EvdaDor.Data
         /// Minimum for engines other than Express and Azure. Build 4001 is part of the limit, so an
         /// earlier 13.0 build counts as too low.
         /// </summary>
-        private static readonly Version SqlServer2016 = new Version(13, 0, 4001, 0);
+        private static readonly Version SqlServer2016 = new Version(13, 0, 4001);
         /// <summary>
         /// Express needs a newer major version than the other on-premises editions.
         /// </summary>
@@ -281,7 +283,7 @@ namespace Brarebex.EvdaDor.Data
                             // Greater than, so a database of exactly 7168 MB still passes.
                             if (databaseSize > MaximumToleratedSqlExpressDatabaseSize)
                             {
-                                return new DatabaseConnectionTestResultInfo(DatabaseConnectionTestResult.SqlExpressLimitExceeded, null, null, false);
+                                return new DatabaseConnectionTestResultInfo(DatabaseConnectionTestResult.DatabaseToLarge, null, null, false);
                             }
                         }
 
@@ -595,7 +597,7 @@ namespace Brarebex.EvdaDor.Data
                 _Logger("SQL Server version too low.");
                 // The engine kind is known here, so the Azure flag is filled. The SQL
                 // authentication flag stays unknown.
-                result = new DatabaseConnectionTestResultInfo(DatabaseConnectionTestResult.VersionTooLow, null, null, engineType == EngineType.Azure);
+                result = new DatabaseConnectionTestResultInfo(DatabaseConnectionTestResult.SqlServerVersionToLow, null, null, engineType == EngineType.Azure);
                 return true;
             }
 

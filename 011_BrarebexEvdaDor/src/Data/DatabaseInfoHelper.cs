@@ -1,8 +1,6 @@
 using System;
 using System.Data;
 
-using Brarebex.EvdaDor.Diagnostics;
-
 namespace Brarebex.EvdaDor.Data
 {
 	public static class DatabaseInfoHelper

@@ -1,6 +1,6 @@
 using System;
 
-namespace Brarebex.EvdaDor.Data
+namespace EvdaDor.Common.Data
 {
 	/// <summary>
 	/// Is thrown when a method requiring a working database connection was called with an invalid connection.

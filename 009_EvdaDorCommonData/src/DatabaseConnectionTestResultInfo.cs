@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace Brarebex.EvdaDor.Data
+namespace EvdaDor.Common.Data
 {
 	/// <summary>
 	/// Represents detailed results of a database connection test.

@@ -1,16 +1,16 @@
 using System;
 
-namespace Brarebex.EvdaDor.Data
+namespace EvdaDor.Common.Data
 {
 	/// <summary>
 	/// Represents a permission claimed by the EvdaDor user that is not needed / should not be present. A best practice recommendation.
 	/// </summary>
-	public sealed class ExcessivePermission
+	public sealed partial class ExcessivePermission
 	{
 		/// <summary>
 		/// Gets a permission indicator for the server role  "ServerRole" claimed by the EvdaDor user.
 		/// </summary>
-		public static readonly ExcessivePermission ServerRoles = new ExcessivePermission(ExcessivePermissionType.ServerRole, null);
+		public static readonly ExcessivePermission ServerRoles = new ExcessivePermission(ExcessivePermissionType.ServerRole, null) { Description = "assigned to server-level roles" };
 
 		/// <summary>
 		/// Gets a permission indicator for the database role "dbcreator" claimed by the EvdaDor user for the database with the provided name.
@@ -19,7 +19,7 @@ namespace Brarebex.EvdaDor.Data
 		{
 			// A null name is rejected, so DatabaseName is null only for the shared ServerRoles
 			// instance.
-			return new ExcessivePermission(ExcessivePermissionType.DatabaseRole, databaseName ?? throw new ArgumentNullException(nameof(databaseName)));
+			return new ExcessivePermission(ExcessivePermissionType.DatabaseRole, databaseName ?? throw new ArgumentNullException(nameof(databaseName))) { Description = "assigned to database-level roles" };
 		}
 
 		/// <summary>
