@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Text.RegularExpressions;
 using JetBrains.Annotations;
-using Brarebex.Extensions;
+using static Brarebex.Extensions;
 
 namespace Brarebex.EvdaDor
 {

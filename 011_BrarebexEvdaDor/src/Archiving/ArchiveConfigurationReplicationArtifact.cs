@@ -5,7 +5,7 @@ using InfiniTec.Collection.Generic;
 
 using Brarebex.EvdaDor.Configuration;
 using Brarebex.EvdaDor.Replication;
-using Brarebex.EvdaDor.Replication.ReplicationArtifact;
+using static Brarebex.EvdaDor.Replication.ReplicationArtifact;
 
 namespace Brarebex.EvdaDor.Archiving
 {

@@ -1,6 +1,8 @@
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 
+using Brarebex.EvdaDor.Net.Security;
+
 namespace Brarebex.EvdaDor.EdiAtEnergy
 {
     /// <summary>

@@ -9,7 +9,7 @@ namespace Brarebex.EvdaDor.Licensing
 	/// </summary>
 	[ReplicationArtefactConfiguration(ReplicationTargetRoles.GatewayRole | ReplicationTargetRoles.WebPortal | ReplicationTargetRoles.UserManagementRole, ReplicationPriority = ReplicationPriority.High)]
 	[Serializable]
-	public sealed class LicenceReplicationArtifact : ReplicationArtifact
+	public sealed class LicenceReplicationArtifact : ReplicationArtifact.Global
 	{
 		/// <summary>
 		///   Creates a new LicenceReplicationArtifact.

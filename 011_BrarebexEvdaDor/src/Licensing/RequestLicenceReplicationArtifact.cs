@@ -9,7 +9,7 @@ namespace Brarebex.EvdaDor.Licensing
 	/// </summary>
 	[ReplicationArtefactConfiguration(ReplicationTargetRoles.UserManagementRole, ReplicationPriority = ReplicationPriority.High)]
 	[Serializable]
-	public sealed class RequestLicenceReplicationArtifact : ReplicationArtifact
+	public sealed class RequestLicenceReplicationArtifact : ReplicationArtifact.Global
 	{
 	}
 }

@@ -7,7 +7,8 @@ namespace Brarebex.EvdaDor.MessageTracking
     {
         Inbound = 1,
         Outbound = 2,
-        Internal = 4
+        Internal = 4,
+        All = Inbound | Outbound | Internal
     }
 
     public static class MailDirectionExtension

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Runtime.CompilerServices;
 
 namespace Brarebex.EvdaDor.Telemetry
 {
@@ -10,8 +11,19 @@ namespace Brarebex.EvdaDor.Telemetry
     public readonly struct HistogramTimer : IDisposable
     {
         private Stopwatch Stopwatch { get; }
-        private TagList Tags { get; }
+        private StrongBox<TagList> Tags { get; }
         private readonly Action<Stopwatch, TagList> _onDispose;
+
+        /// <summary>
+        /// Starts a timer whose elapsed time and tags are handed to <paramref name="onDispose"/>,
+        /// e.g. to record them in a histogram.
+        /// </summary>
+        public HistogramTimer(Action<Stopwatch, TagList> onDispose)
+        {
+            _onDispose = onDispose ?? throw new ArgumentNullException(nameof(onDispose));
+            Tags = new StrongBox<TagList>(new TagList());
+            Stopwatch = Stopwatch.StartNew();
+        }
 
         /// <summary>
         /// Sets a tag on this timer and on the current activity.
@@ -20,10 +32,9 @@ namespace Brarebex.EvdaDor.Telemetry
         /// <param name="value">The value of the tag.</param>
         public void SetTag(string name, object value)
         {
-            // Tags is read from a get-only property on a readonly struct, so a value-type TagList
-            // may be added to through a copy; check that added tags actually reach the dispose
-            // callback.
-            Tags.Add(new KeyValuePair<string, object>(name, value));
+            // The TagList is kept in a box shared by all copies of this struct, so a tag added
+            // through any copy reaches the dispose callback.
+            Tags.Value.Add(new KeyValuePair<string, object>(name, value));
             Activity.Current?.AddTag(name, value);
         }
 
@@ -32,7 +43,7 @@ namespace Brarebex.EvdaDor.Telemetry
         {
             // A default-constructed timer has no callback, so disposing it does nothing instead of
             // throwing.
-            _onDispose?.Invoke(Stopwatch, Tags);
+            _onDispose?.Invoke(Stopwatch, Tags.Value);
         }
     }
 }

@@ -2,7 +2,6 @@ using System;
 
 using Brarebex.EvdaDor.Replication;
 using Brarebex.Text;
-using Brarebex.Text.Email.Templates;
 
 using Newtonsoft.Json;
 

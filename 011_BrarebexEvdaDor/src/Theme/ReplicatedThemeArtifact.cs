@@ -1,9 +1,8 @@
 using System;
 
 using Brarebex.EvdaDor.Replication;
-using Brarebex.EvdaDor.Replication.ReplicationArtifact;
+using static Brarebex.EvdaDor.Replication.ReplicationArtifact;
 using Brarebex.Text;
-using Brarebex.Text.Email.Templates;
 
 using Newtonsoft.Json;
 

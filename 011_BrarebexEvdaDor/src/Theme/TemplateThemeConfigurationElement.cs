@@ -3,7 +3,6 @@ using System.Configuration;
 
 using Brarebex.Configuration;
 using Brarebex.Text;
-using Brarebex.Text.Email.Templates;
 
 namespace Brarebex.EvdaDor.Theme
 {

@@ -7,6 +7,7 @@ namespace  Brarebex.EvdaDor.Theme
     /// <summary>
     /// An extension class to handle conversions from <see cref="TemplateThemeConfiguration"/> and <see cref="TemplateThemeConfigurationElement"/>.
     /// </summary>
+    [Obsolete("Obsoleted in 14.0")]
     public static class TemplateThemeConfigurationExtension
     {
         /// <summary>

@@ -4,8 +4,7 @@ using System.Collections.Generic;
 using InfiniTec.Collection.Generic;
 
 using Brarebex.EvdaDor.Replication;
-using Brarebex.EvdaDor.Replication.ReplicationArtifact;
-using Brarebex.Text.Email.Templates;
+using static Brarebex.EvdaDor.Replication.ReplicationArtifact;
 
 namespace Brarebex.EvdaDor.Theme
 {

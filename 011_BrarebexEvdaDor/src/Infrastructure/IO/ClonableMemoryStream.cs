@@ -120,7 +120,28 @@ public sealed class ClonableMemoryStream : ClonableStream
 	/// <inheritdoc />
 	public override void Write(byte[] buffer, int offset, int count)
 	{
+		if (!_IsReadOnly && _InnerStream.Position + count > Capacity)
+		{
+			Grow(_InnerStream.Position + count);
+		}
+
 		_InnerStream.Write(buffer, offset, count);
+	}
+
+	/// <summary>
+	/// Moves this stream to a larger buffer of its own; its clones keep the old one, which holds
+	/// all they can read.
+	/// </summary>
+	private void Grow(long minimumCapacity)
+	{
+		long position = _InnerStream.Position;
+		long length = _InnerStream.Length;
+		MemoryStreamSharedState sharedState = new MemoryStreamSharedState((int)Math.Max(minimumCapacity, 2 * Capacity), this);
+
+		Array.Copy(_SharedState.Buffer, sharedState.Buffer, length);
+		_SharedState.RemoveReference();
+		Initialize(sharedState, length);
+		_InnerStream.Position = position;
 	}
 
 	/// <inheritdoc />

@@ -3,6 +3,8 @@ using System.IO;
 
 using InfiniTec.IO;
 
+using Brarebex.IO;
+
 namespace Brarebex.EvdaDor.Infrastructure.IO;
 
 /// <summary>
