@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Brarebex;
+using Brarebex.EvdaDor.Data;
 using Brarebex.EvdaDor.Diagnostics;
 using Brarebex.EvdaDor.Replication;
 using Newtonsoft.Json;
@@ -55,6 +56,9 @@ namespace Security.Tests
                 Assert.True(ReplicateOnlyToBridgeheadGatewayRole.IsDefined(artifact));
             }
             Assert.Throws<ArgumentNullException>(() => new LogDisabledEventArgs(DisabledLogTypes.None, null, 0, 0, StressLevel.Normal));
+
+            var fillGrades = new[] { 70, 80, 95 }.Select(grade => new DatabaseFillGradeModel(EvdaDorRoles.Gateway, "db", grade, 1, 70, 90));
+            Assert.Equal(new[] { (false, false), (true, false), (false, true) }, fillGrades.Select(m => (m.IsInformation, m.IsWarning)));
         }
     }
 }
