@@ -2,11 +2,11 @@ using System;
 
 namespace Brarebex.EvdaDor
 {
-    /// <summary>
-    /// Describes an exception so that it can be transferred.
-    /// </summary>
-    [Serializable]
-    public class ExceptionDescription
-    {
-    }
+	/// <summary>
+	/// Describes an exception where the exception itself is not handed on, e.g. in a service response or a stored result.
+	/// </summary>
+	[Serializable]
+	public class ExceptionDescription
+	{
+	}
 }

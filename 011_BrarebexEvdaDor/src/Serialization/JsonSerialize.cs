@@ -1,38 +1,16 @@
-using System;
-using System.Linq;
-
 using Brarebex.EvdaDor.Replication;
-using Brarebex.EvdaDor.WebServices;
 
 using Newtonsoft.Json;
 
 namespace Brarebex.EvdaDor.Serialization
 {
     /// <summary>
-    /// Makes the JSON serializers of the product. With type names, a value is written with the name
-    /// of its type where that differs from the declared one (so a replication artifact written as
-    /// <see cref="ReplicationArtifact"/> reads back as its own type); <see cref="KnownTypesBinder"/>
-    /// admits only the types registered in <see cref="KnownTypesManager"/>, which holds every
-    /// replication artifact of this assembly.
+    /// Serializers over the settings of <see cref="JsonSerializerSettingsFactory"/>. With type names, a
+    /// value is written with the name of its type where that differs from the declared one, so a
+    /// replication artifact written as <see cref="ReplicationArtifact"/> reads back as its own type.
     /// </summary>
     public static class JsonSerialize
     {
-        static JsonSerialize()
-        {
-            KnownTypesManager.RegisterKnownTypes(typeof(ReplicationArtifact).Assembly.GetTypes()
-                .Where(t => !t.IsAbstract && typeof(ReplicationArtifact).IsAssignableFrom(t)));
-        }
-
-        public static JsonSerializerSettings CreateSettings(bool includeTypeNames)
-        {
-            return new JsonSerializerSettings
-            {
-                TypeNameHandling = includeTypeNames ? TypeNameHandling.Auto : TypeNameHandling.None,
-                Binder = new KnownTypesBinder(),
-                Converters = { new IPAddressJsonConverter() }
-            };
-        }
-
         /// <summary>
         /// Creates the serializer that <see cref="SerializedArtefact"/> writes replication artifacts with.
         /// </summary>
@@ -44,6 +22,13 @@ namespace Brarebex.EvdaDor.Serialization
         public static T Deserialize<T>(string value, bool includeTypeNames)
         {
             return JsonConvert.DeserializeObject<T>(value, CreateSettings(includeTypeNames));
+        }
+
+        private static JsonSerializerSettings CreateSettings(bool includeTypeNames)
+        {
+            var settings = JsonSerializerSettingsFactory.Create();
+            settings.TypeNameHandling = includeTypeNames ? TypeNameHandling.Auto : TypeNameHandling.None;
+            return settings;
         }
     }
 }

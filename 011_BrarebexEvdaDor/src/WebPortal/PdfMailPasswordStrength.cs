@@ -1,11 +1,10 @@
 namespace Brarebex.EvdaDor.WebPortal
 {
-	/// <summary>
-	/// The strength that passwords of PDF mails must have.
-	/// </summary>
-	public enum PdfMailPasswordStrength
-	{
-		Simple = 0,
-		Secure = 1
-	}
+    /// <summary>
+    /// The strength of the passwords generated for PDF mails.
+    /// </summary>
+    public enum PdfMailPasswordStrength
+    {
+        Secure
+    }
 }
