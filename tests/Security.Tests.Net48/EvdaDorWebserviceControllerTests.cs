@@ -31,6 +31,8 @@ namespace Security.Tests
             failWithMissingKey ? throw new KeysetNotFoundException(new X509Certificate2(Convert.FromBase64String(Certificate))) : "value");
     }
 
+    // Mono opens service hosts through shared tables that are not thread-safe, so the hosting tests run one after another.
+    [Collection("ServiceHost")]
     public class EvdaDorWebserviceControllerTests
     {
         [Fact]

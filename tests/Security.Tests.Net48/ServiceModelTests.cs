@@ -82,6 +82,7 @@ namespace Security.Tests
         }
     }
 
+    [Collection("ServiceHost")]
     public class ServiceModelTests
     {
         private static ServiceHost Host<TService, TContract>(out int port)
