@@ -39,4 +39,14 @@ public static class ObjectExtension
 
         return (T)info.GetValue(name, typeof(T));
     }
+
+    /// <summary>
+    /// Reads the value stored under the name of the property the lambda reads, e.g. "Sender" for () =&gt; Sender.
+    /// </summary>
+    public static T GetValue<T>(this SerializationInfo info, Expression<Func<T>> property)
+    {
+        if (property == null) { throw new ArgumentNullException(nameof(property)); }
+
+        return info.GetValue<T>(((MemberExpression)property.Body).Member.Name);
+    }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 
 namespace Brarebex.EvdaDor.Configuration
@@ -10,6 +11,16 @@ namespace Brarebex.EvdaDor.Configuration
     public class CorporateUsernamePasswordConfigurationElement : CorporateMailServerWithAssociatedDomainsConfigurationElement
     {
         public const string ElementName = "usernamePassword";
+
+        public CorporateUsernamePasswordConfigurationElement()
+        {
+        }
+
+        public CorporateUsernamePasswordConfigurationElement(string username, string passwordHash, string comment, IEnumerable<string> associatedOwnedDomains) : base(comment, associatedOwnedDomains)
+        {
+            Username = username;
+            PasswordHash = passwordHash;
+        }
 
         /// <summary>
         /// Gets the configuration element name.

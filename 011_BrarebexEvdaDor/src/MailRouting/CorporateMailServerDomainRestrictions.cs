@@ -35,8 +35,8 @@ namespace Brarebex.EvdaDor.MailRouting
         }
 
         /// <summary>
-        /// Used for JSON. It also reads the older isRestricted flag. Missing gives None and ignores
-        /// mode. False keeps mode. True forces SpecificCorporateDomains.
+        /// Used for JSON. It also reads the older isRestricted flag. Missing keeps mode. False gives
+        /// None. True forces SpecificCorporateDomains.
         /// </summary>
         [JsonConstructor]
         private CorporateMailServerDomainRestrictions(
@@ -49,9 +49,9 @@ namespace Brarebex.EvdaDor.MailRouting
 #pragma warning restore CS0618 // Type or member is obsolete
 #pragma warning disable CS0618 // Type or member is obsolete
             Mode = isRestricted.HasValue == false
-                        ? CorporateMailServerDomainRestrictionMode.None
+                        ? mode
                         : isRestricted.GetValueOrDefault() == false
-                            ? mode
+                            ? CorporateMailServerDomainRestrictionMode.None
                             : CorporateMailServerDomainRestrictionMode.SpecificCorporateDomains;
 #pragma warning restore CS0618 // Type or member is obsolete
         }

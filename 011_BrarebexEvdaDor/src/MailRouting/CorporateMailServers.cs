@@ -140,7 +140,6 @@ namespace Brarebex.EvdaDor.MailRouting
             {
                 result = new CorporateMailOffice365Tenant
                 {
-                    EndpointType = officeTenant.EndpointType,
                     TenantName = officeTenant.TenantName,
                     CertificateRevocationCheck = officeTenant.CertificateRevocationCheck,
                     CertificateRevocationScope = officeTenant.CertificateRevocationScope,
@@ -223,7 +222,7 @@ namespace Brarebex.EvdaDor.MailRouting
                     // checked like the address cases.
                     return new CorporateMailCertificateConfigurationElement(cert.Certificate.Thumbprint, cert.Comment, cert.AssociatedDomains);
                 case CorporateMailOffice365Tenant officeTenant:
-                    return new CorporateMailOffice365TenantConfigurationElement(officeTenant.EndpointType, officeTenant.TenantName, officeTenant.Comment, officeTenant.AssociatedDomains)
+                    return new CorporateMailOffice365TenantConfigurationElement(officeTenant.TenantName, officeTenant.Comment, officeTenant.AssociatedDomains)
                     {
                         CertificateRevocationCheck = officeTenant.CertificateRevocationCheck,
                         CertificateRevocationScope = officeTenant.CertificateRevocationScope,

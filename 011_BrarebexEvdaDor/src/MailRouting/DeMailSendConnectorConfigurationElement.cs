@@ -1,5 +1,6 @@
 using System;
 using System.Configuration;
+using System.Runtime.Serialization;
 using Brarebex.EvdaDor.Configuration;
 
 namespace Brarebex.EvdaDor.MailRouting
@@ -45,6 +46,13 @@ namespace Brarebex.EvdaDor.MailRouting
         /// Build a new instance.
         /// </summary>
         protected DeMailSendConnectorConfigurationElement()
+        {
+        }
+
+        /// <summary>
+        /// Restores the element from its serialized configuration XML.
+        /// </summary>
+        protected DeMailSendConnectorConfigurationElement(SerializationInfo info, StreamingContext context) : base(info, context)
         {
         }
 

@@ -12,7 +12,7 @@ namespace Brarebex.EvdaDor.MailRouting
     [Serializable]
     [ReplicationArtefactConfiguration(ReplicationTargetRoles.GatewayRole | ReplicationTargetRoles.UserManagementRole)]
     [SuppressMessage("Microsoft.Performance", "CA1822:MarkMembersAsStatic", Justification = "DataContractSerializer doesn't work with static classes.")]
-    public sealed class InternalSendersReplicationArtifact : ReplicationArtifact
+    public sealed class InternalSendersReplicationArtifact : ReplicationArtifact.Global
     {
         public IEnumerable<CorporateMailServer> InternalSenders { get; private set; }
 

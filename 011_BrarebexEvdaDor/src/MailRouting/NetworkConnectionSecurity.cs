@@ -5,6 +5,7 @@ namespace Brarebex.EvdaDor.MailRouting
     /// </summary>
     public enum NetworkConnectionSecurity
     {
-        None
+        None,
+        OptionalStartTls
     }
 }

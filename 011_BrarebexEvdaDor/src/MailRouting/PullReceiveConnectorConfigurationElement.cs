@@ -1,5 +1,6 @@
 using System;
 using System.Configuration;
+using System.Runtime.Serialization;
 
 namespace Brarebex.EvdaDor.MailRouting
 {
@@ -9,6 +10,17 @@ namespace Brarebex.EvdaDor.MailRouting
     [Serializable]
     public abstract class PullReceiveConnectorConfigurationElement : ReceiveConnectorConfigurationElement
     {
+        protected PullReceiveConnectorConfigurationElement()
+        {
+        }
+
+        /// <summary>
+        /// Restores the element from its serialized configuration XML.
+        /// </summary>
+        protected PullReceiveConnectorConfigurationElement(SerializationInfo info, StreamingContext context) : base(info, context)
+        {
+        }
+
         /// <summary>
         /// Defaults to 30 minutes between download runs.
         /// </summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Configuration;
+using System.Runtime.Serialization;
 
 using Brarebex.Configuration;
 
@@ -11,6 +12,17 @@ namespace Brarebex.EvdaDor.MailRouting
     [Serializable]
     public abstract class ReceiveConnectorConfigurationElement : SerializableConfigurationElement
     {
+        protected ReceiveConnectorConfigurationElement()
+        {
+        }
+
+        /// <summary>
+        /// Restores the element from its serialized configuration XML.
+        /// </summary>
+        protected ReceiveConnectorConfigurationElement(SerializationInfo info, StreamingContext context) : base(info, context)
+        {
+        }
+
         [ConfigurationProperty("name")]
         public string Name
         {

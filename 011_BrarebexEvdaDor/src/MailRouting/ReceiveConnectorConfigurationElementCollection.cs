@@ -19,6 +19,7 @@ namespace Brarebex.EvdaDor.MailRouting
             RegisterType<Pop3ReceiveConnectorConfigurationElement>(Pop3ReceiveConnectorConfigurationElement.ElementName);
             RegisterType<MentanaClaimsoftDeMailReceiveConnectorConfigurationElement>(MentanaClaimsoftDeMailReceiveConnectorConfigurationElement.ElementName);
             RegisterType<As2ReceiveConnectorConfigurationElement>("as2ReceiveConnector");
+            RegisterType<TelekomDeMailReceiveConnectorConfigurationElement>(TelekomDeMailReceiveConnectorConfigurationElement.ElementName);
         }
 
         /// <summary>

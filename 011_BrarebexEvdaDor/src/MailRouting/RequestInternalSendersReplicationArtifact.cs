@@ -8,7 +8,7 @@ namespace Brarebex.EvdaDor.MailRouting
     /// </summary>
     [Serializable]
     [ReplicationArtefactConfiguration(ReplicationTargetRoles.GatewayRole)]
-    public class RequestInternalSendersReplicationArtifact : ReplicationArtifact
+    public class RequestInternalSendersReplicationArtifact : ReplicationArtifact.Global
     {
     }
 }

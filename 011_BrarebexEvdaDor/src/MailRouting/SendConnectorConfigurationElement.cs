@@ -1,5 +1,6 @@
 using System;
 using System.Configuration;
+using System.Runtime.Serialization;
 using Brarebex.Configuration;
 
 namespace Brarebex.EvdaDor.MailRouting
@@ -11,6 +12,17 @@ namespace Brarebex.EvdaDor.MailRouting
     [Obsolete("Obsoleted in 14.0")]
     public abstract class SendConnectorConfigurationElement : SerializableConfigurationElement
     {
+        protected SendConnectorConfigurationElement()
+        {
+        }
+
+        /// <summary>
+        /// Restores the element from its serialized configuration XML.
+        /// </summary>
+        protected SendConnectorConfigurationElement(SerializationInfo info, StreamingContext context) : base(info, context)
+        {
+        }
+
         /// <summary>
         /// Accepting isEnabled without storing it keeps old configuration files loadable.
         /// </summary>

@@ -22,6 +22,8 @@ namespace Brarebex.EvdaDor.MailRouting
 			RegisterType<DoiSendConnectorConfigurationElement>("doiConnector");
 			RegisterType<MentanaClaimsoftDeMailSendConnectorConfigurationElement>("mentanaClaimsoftDeMailSendConnector");
 			RegisterType<Office365InboundSendConnectorConfigurationElement>("office365Inbound");
+			RegisterType<AS2SendConnectorConfigurationElement>(AS2SendConnectorConfigurationElement.ElementName);
+			RegisterType<TelekomDeMailSendConnectorConfigurationElement>(TelekomDeMailSendConnectorConfigurationElement.ElementName);
 		}
 
 		/// <summary>

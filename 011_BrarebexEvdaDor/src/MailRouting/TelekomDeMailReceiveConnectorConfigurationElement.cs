@@ -7,7 +7,6 @@ using System.Runtime.Serialization;
 using System.Security.Cryptography.X509Certificates;
 using Brarebex.Configuration;
 using Brarebex.EvdaDor.Security;
-using Brarebex.EvdaDor.Xml;
 using Newtonsoft.Json;
 
 namespace Brarebex.EvdaDor.MailRouting

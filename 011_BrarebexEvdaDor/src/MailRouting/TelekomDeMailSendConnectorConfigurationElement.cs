@@ -3,7 +3,6 @@ using System.Configuration;
 using System.Runtime.Serialization;
 using System.Security.Cryptography.X509Certificates;
 using Brarebex.Configuration;
-using Brarebex.EvdaDor.Xml;
 
 namespace Brarebex.EvdaDor.MailRouting
 {

@@ -6,6 +6,7 @@ using System.Linq;
 using InfiniTec.Collection.Generic;
 
 using Brarebex.EvdaDor.Configuration;
+using Brarebex.EvdaDor.Replication.ContentFilter;
 using Brarebex.EvdaDor.Serialization;
 using Brarebex.EvdaDor.ServiceConfiguration;
 

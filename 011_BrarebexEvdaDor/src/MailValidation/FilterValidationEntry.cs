@@ -10,6 +10,7 @@ namespace Brarebex.EvdaDor.MailValidation
     /// </summary>
     [KnownType(typeof(LevelOfTrustValidationEntry))]
     [KnownType(typeof(GreylistValidationEntry))]
+    [DataContract]
     public class FilterValidationEntry : ValidationEntry
     {
         [DataMember]

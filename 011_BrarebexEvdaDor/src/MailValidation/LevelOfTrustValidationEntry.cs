@@ -15,7 +15,7 @@ namespace Brarebex.EvdaDor.MailValidation
     [KnownType(typeof(LevelOfTrustValidationEntry))]
     [Serializable]
     [DataContract(Name = "FilterValidationEntry")]
-    public class LevelOfTrustValidationEntry : FilterValidationEntry
+    public class LevelOfTrustValidationEntry : FilterValidationEntry, ILevelOfTrustValidationResult
     {
         /// <summary>
         /// This field is not a DataMember, so explicit trust is lost on serialization and applies

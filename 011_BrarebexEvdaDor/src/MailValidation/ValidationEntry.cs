@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 using Newtonsoft.Json;
 
 namespace Brarebex.EvdaDor.MailValidation
@@ -7,18 +8,24 @@ namespace Brarebex.EvdaDor.MailValidation
     /// Base for one filter or action outcome stored in a validation result. Type is internal so
     /// only this assembly decides the concrete kind.
     /// </summary>
+    [DataContract]
     public abstract class ValidationEntry
     {
         protected internal abstract ValidationEntryType Type { get; }
 
+        [DataMember]
         public string Name { get; set; }
 
+        [DataMember]
         public string Id { get; set; }
 
+        [DataMember]
         public string Message { get; set; }
 
+        [DataMember]
         public TimeSpan ExecutionTime { get; set; }
 
+        [DataMember]
         public ExceptionDescription Error { get; set; }
 
         /// <summary>
@@ -28,6 +35,7 @@ namespace Brarebex.EvdaDor.MailValidation
         [JsonIgnore]
         public Func<string> LocalizedMessageProvider { get; set; }
 
+        [DataMember]
         public bool TimedOut { get; set; }
     }
 }

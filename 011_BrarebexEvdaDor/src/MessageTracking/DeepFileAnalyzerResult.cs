@@ -20,7 +20,7 @@ namespace Brarebex.EvdaDor.MessageTracking
 		string ReasonCategory,
 		Dictionary<string, string> ReasonDescription,
 		string Error,
-		MaliciousAttachmentAction? Action)
+		SandboxMaliciousAttachmentAction? Action)
 	{
 		/// <summary>
 		/// Creates a result for a file that was not analyzed. Every rating, the reason fields and
@@ -46,7 +46,7 @@ namespace Brarebex.EvdaDor.MessageTracking
 		/// unchanged, but the copy is shallow, so ReasonDescription still points at the same
 		/// dictionary.
 		/// </summary>
-		public DeepFileAnalyzerResult CloneWithAction(MaliciousAttachmentAction action)
+		public DeepFileAnalyzerResult CloneWithAction(SandboxMaliciousAttachmentAction action)
 		{
 			return this with
 			{

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using Brarebex.Common;
 using Brarebex.Net;
 using Brarebex.EvdaDor.MailValidation;
 

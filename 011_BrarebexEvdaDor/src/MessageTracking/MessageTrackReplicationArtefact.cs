@@ -11,7 +11,7 @@ namespace Brarebex.EvdaDor.MessageTracking
     [Serializable]
     [ReplicationArtefactConfiguration(ReplicationTargetRoles.UserManagementRole, ReplicationPriority = ReplicationPriority.BelowNormal)]
     [Obsolete("Replaced by MessageTrack2ReplicationArtefact in 12.0")]
-    public class MessageTrackReplicationArtefact : ReplicationArtifact
+    public class MessageTrackReplicationArtefact : ReplicationArtifact.Global
     {
         /// <summary>
         /// Message track des Gateways

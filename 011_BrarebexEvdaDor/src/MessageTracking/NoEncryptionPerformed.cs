@@ -46,6 +46,6 @@ namespace Brarebex.EvdaDor.MessageTracking
         /// <summary>
         /// Always None, since no encryption took place.
         /// </summary>
-        public override Security.Cryptography.Keys.EncryptionAlgorithm EncryptionAlgorithm => Security.Cryptography.Keys.EncryptionAlgorithm.None;
+        public override Brarebex.Security.Cryptography.Keys.EncryptionAlgorithm EncryptionAlgorithm => Brarebex.Security.Cryptography.Keys.EncryptionAlgorithm.None;
     }
 }

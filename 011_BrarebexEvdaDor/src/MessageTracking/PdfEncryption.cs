@@ -9,8 +9,6 @@ using JetBrains.Annotations;
 
 using Brarebex.Net;
 using Brarebex.EvdaDor.Security.Cryptography;
-using Brarebex.NotNull;
-using Brarebex.NotNull.Compatibility;
 
 using Newtonsoft.Json;
 
@@ -22,7 +20,7 @@ namespace Brarebex.EvdaDor.MessageTracking
     /// </summary>
     public sealed class PdfEncryption : SymmetricEncryption
     {
-        private readonly Security.Cryptography.Keys.EncryptionAlgorithm _EncryptionAlgorithm;
+        private readonly Brarebex.Security.Cryptography.Keys.EncryptionAlgorithm _EncryptionAlgorithm;
         private IEnumerable<EmailAddress> _Recipients = Enumerable.Empty<EmailAddress>();
 
         /// <summary>
@@ -54,7 +52,7 @@ namespace Brarebex.EvdaDor.MessageTracking
         [Browsable(false)]
         public PdfEncryption([NotNull] string filename, [NotNull] string userPassword,
             [NotNull] string ownerPassword, PdfRestrictions modificationRestrictions,
-            Security.Cryptography.Keys.EncryptionAlgorithm encryptionAlgorithm,
+            Brarebex.Security.Cryptography.Keys.EncryptionAlgorithm encryptionAlgorithm,
             SymmetricEncryptionStatus encryptionStatus = SymmetricEncryptionStatus.Success,
             IEnumerable<EmailAddress> recipients = null, SymmetricPasswordType passwordType = SymmetricPasswordType.None, string error = null)
             : base(filename, encryptionStatus, error)
@@ -91,20 +89,20 @@ namespace Brarebex.EvdaDor.MessageTracking
         public string OwnerPassword { get; }
 
         public PdfRestrictions ModificationRestrictions { get; }
-        public override Security.Cryptography.Keys.EncryptionAlgorithm EncryptionAlgorithm => _EncryptionAlgorithm;
+        public override Brarebex.Security.Cryptography.Keys.EncryptionAlgorithm EncryptionAlgorithm => _EncryptionAlgorithm;
 
         protected override OperationType OperationType => OperationType.PdfEncryption;
 
-        private static Security.Cryptography.Keys.EncryptionAlgorithm ConvertEncryptionAlgorithm(PdfEncryptionAlgorithm algorithm)
+        private static Brarebex.Security.Cryptography.Keys.EncryptionAlgorithm ConvertEncryptionAlgorithm(PdfEncryptionAlgorithm algorithm)
         {
             switch (algorithm)
             {
                 case PdfEncryptionAlgorithm.Aes_128Bit:
-                    return Security.Cryptography.Keys.EncryptionAlgorithm.Aes128;
+                    return Brarebex.Security.Cryptography.Keys.EncryptionAlgorithm.Aes128;
                 case PdfEncryptionAlgorithm.Aes_256Bit:
-                    return Security.Cryptography.Keys.EncryptionAlgorithm.Aes256;
+                    return Brarebex.Security.Cryptography.Keys.EncryptionAlgorithm.Aes256;
                 default:
-                    return Security.Cryptography.Keys.EncryptionAlgorithm.None;
+                    return Brarebex.Security.Cryptography.Keys.EncryptionAlgorithm.None;
             }
         }
 

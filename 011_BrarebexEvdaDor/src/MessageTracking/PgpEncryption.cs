@@ -7,8 +7,6 @@ using JetBrains.Annotations;
 
 using Brarebex.Net;
 using Brarebex.EvdaDor.Security;
-using Brarebex.NotNull;
-using Brarebex.NotNull.Compatibility;
 
 using Newtonsoft.Json;
 
@@ -35,7 +33,7 @@ namespace Brarebex.EvdaDor.MessageTracking
         [JsonConstructor]
         [Browsable(false)]
         public PgpEncryption([NotNull] string recipient,
-            Security.Cryptography.Keys.EncryptionAlgorithm encryptionAlgorithm,
+            Brarebex.Security.Cryptography.Keys.EncryptionAlgorithm encryptionAlgorithm,
             IEnumerable<PgpKeyMessageTrackSummary> pgpKeys,
             byte[] pgpKey)
             : base(null)
@@ -50,7 +48,7 @@ namespace Brarebex.EvdaDor.MessageTracking
         /// Copies pgpKeys into a list so that later changes to the caller's sequence do not affect
         /// the entry.
         /// </summary>
-        public PgpEncryption([NotNull] string recipient, Security.Cryptography.Keys.EncryptionAlgorithm encryptionAlgorithm, IEnumerable<PgpKeyMessageTrackSummary> pgpKeys)
+        public PgpEncryption([NotNull] string recipient, Brarebex.Security.Cryptography.Keys.EncryptionAlgorithm encryptionAlgorithm, IEnumerable<PgpKeyMessageTrackSummary> pgpKeys)
             : base(null)
         {
             if (pgpKeys == null)
@@ -67,7 +65,7 @@ namespace Brarebex.EvdaDor.MessageTracking
         /// </summary>
         public string Recipient { get; }
 
-        public override Security.Cryptography.Keys.EncryptionAlgorithm EncryptionAlgorithm { get; }
+        public override Brarebex.Security.Cryptography.Keys.EncryptionAlgorithm EncryptionAlgorithm { get; }
 
         protected override OperationType OperationType => OperationType.PgpEncryption;
 

@@ -3,7 +3,6 @@ using System;
 using JetBrains.Annotations;
 
 using Brarebex.Net;
-using Brarebex.NotNull;
 using Newtonsoft.Json;
 
 namespace Brarebex.EvdaDor.MessageTracking

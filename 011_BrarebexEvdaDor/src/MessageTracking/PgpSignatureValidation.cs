@@ -9,8 +9,6 @@ using JetBrains.Annotations;
 
 using Brarebex.Net;
 using Brarebex.EvdaDor.Security;
-using Brarebex.NotNull;
-using Brarebex.NotNull.Compatibility;
 
 using Newtonsoft.Json;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Security.Cryptography.X509Certificates;
 
-using Brarebex.Io;
+using Brarebex.IO;
 using Brarebex.EvdaDor.Security;
 using Brarebex.EvdaDor.Security.Cryptography;
 

@@ -1,0 +1,11 @@
+namespace Brarebex.EvdaDor.MailRouting
+{
+    /// <summary>
+    /// The Office 365 cloud a tenant lives in.
+    /// </summary>
+    public enum Office365EndpointType
+    {
+        Worldwide,
+        Germany,
+    }
+}

@@ -1,0 +1,12 @@
+namespace Brarebex.EvdaDor.MessageTracking
+{
+    /// <summary>
+    /// The state of the deep file analysis of an attachment.
+    /// </summary>
+    public enum DeepFileAnalyzerStatus
+    {
+        NotAnalyzed,
+        Analyzed,
+        Failed,
+    }
+}
