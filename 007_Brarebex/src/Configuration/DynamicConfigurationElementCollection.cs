@@ -50,13 +50,22 @@ namespace Brarebex.Configuration
 
         protected override bool OnDeserializeUnrecognizedElement(string elementName, XmlReader reader)
         {
-            var element = _ElementTypes.TryGetValue(elementName, out var type)
-                              ? (SerializableConfigurationElement)Activator.CreateInstance(type, true)
-                              : OnUnknownElement(elementName, reader);
-            if (element == null)
+            SerializableConfigurationElement element;
+            if (_ElementTypes.TryGetValue(elementName, out var type))
             {
-                var consumed = reader.NodeType != XmlNodeType.Element || reader.Name != elementName;
-                return consumed || base.OnDeserializeUnrecognizedElement(elementName, reader);
+                element = (SerializableConfigurationElement)Activator.CreateInstance(type, true);
+            }
+            else
+            {
+                // The handler reads the element as a reader of its own, so skipping it stops on the
+                // element's last node, where the caller expects the reader.
+                var subtree = reader.ReadSubtree();
+                subtree.Read();
+                element = OnUnknownElement(elementName, subtree);
+                if (element == null)
+                {
+                    return subtree.ReadState == ReadState.EndOfFile || base.OnDeserializeUnrecognizedElement(elementName, reader);
+                }
             }
 
             element.ReadFrom(reader);

@@ -2,6 +2,7 @@ using System.Configuration;
 using System.Linq;
 using System.Net;
 using Brarebex.Configuration;
+using Brarebex.Net;
 using Brarebex.EvdaDor.Configuration;
 
 namespace Brarebex.EvdaDor.MailRouting
@@ -26,7 +27,7 @@ namespace Brarebex.EvdaDor.MailRouting
         /// </summary>
         protected override object GetElementKey(RoutingOptionConfigurationElement element)
         {
-            return element.Subnet;
+            return new Subnet(element.Address, element.SubnetSize);
         }
     }
 }

@@ -5,6 +5,7 @@ namespace Brarebex.EvdaDor.MailValidation
     /// <summary>
     /// A validation entry that records the action decided for a mail and, if rejected, the reason.
     /// </summary>
+    [KnownType(typeof(ContentFilterValidationEntry))]
     [DataContract]
     public class ActionValidationEntry : ValidationEntry
     {

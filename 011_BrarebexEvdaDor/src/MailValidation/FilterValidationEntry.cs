@@ -6,11 +6,12 @@ namespace Brarebex.EvdaDor.MailValidation
 {
     /// <summary>
     /// Filter result that carries the spam confidence level. The KnownType attributes let the
-    /// data-contract serializer accept the listed subclasses in its place.
+    /// data-contract serializer accept the listed subclasses in its place. Its contract name differs
+    /// from the type name because LevelOfTrustValidationEntry is written under that name.
     /// </summary>
     [KnownType(typeof(LevelOfTrustValidationEntry))]
     [KnownType(typeof(GreylistValidationEntry))]
-    [DataContract]
+    [DataContract(Name = "FilterValidationEntryBase")]
     public class FilterValidationEntry : ValidationEntry
     {
         [DataMember]

@@ -16,6 +16,7 @@ namespace Brarebex.EvdaDor.MessageTracking
     /// Enthält die Informationen, die EvdaDor über ein erfolgreich zugestelltes bzw. abgelehntes Mail gesammelt hat.
     /// </summary>
     [Localizable(false)]
+    [KnownType(typeof(EmailAddress))]
     [KnownType(typeof(List<EmailAddress>))]
     [KnownType(typeof(MessageTrackDetails))]
     [KnownType(typeof(DeliveryStatus))]
