@@ -1,13 +1,10 @@
 namespace Brarebex.EvdaDor.MessageTracking
 {
-    /// <summary>
-    /// The action an IP reputation query recommends.
-    /// </summary>
-    public enum IpReputationAction
-    {
-        None,
-        Accept,
-        TemporaryReject,
-        PermanentReject,
-    }
+	/// <summary>
+	/// The action an IP reputation query recommends for the connecting address.
+	/// </summary>
+	public enum IpReputationAction
+	{
+		None
+	}
 }
