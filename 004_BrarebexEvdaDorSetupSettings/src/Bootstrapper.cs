@@ -87,11 +87,11 @@ namespace Brarebex.EvdaDor.Setup.Settings
                 InstallationType result;
                 if (installedVersion == null)
                 {
-                    result = InstallationType.Install;
+                    result = InstallationType.New;
                 }
                 else if (installedVersion == BundleVersion)
                 {
-                    result = InstallationType.Repair;
+                    result = InstallationType.Modify;
                 }
                 else if (installedVersion < BundleVersion)
                 {
@@ -99,7 +99,7 @@ namespace Brarebex.EvdaDor.Setup.Settings
                 }
                 else if (installedVersion > BundleVersion)
                 {
-                    result = InstallationType.Install;
+                    result = InstallationType.New;
                 }
                 else
                 {

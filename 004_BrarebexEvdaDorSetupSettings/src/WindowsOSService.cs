@@ -38,7 +38,7 @@ namespace Brarebex.EvdaDor.Setup.Settings
             return installationType switch
             {
                 "Server" => OperatingSystemType.Server,
-                "Client" => OperatingSystemType.Desktop,
+                "Client" => OperatingSystemType.Client,
                 _ => OperatingSystemType.Server
             };
         }

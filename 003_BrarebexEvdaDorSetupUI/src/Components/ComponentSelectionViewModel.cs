@@ -301,12 +301,10 @@ namespace Brarebex.EvdaDor.Setup.UI.Components
         public ObservableCollection<DatabaseIssue> DatabaseIssues { get; }
 
         /// <summary>
-        /// Snapshot isolation, missing admin credentials or any oversized Express database block
-        /// database setup. Other server block types are listed but do not block.
+        /// Missing admin credentials or any oversized Express database block database setup. Other server block types are listed but do not block.
         /// </summary>
         public bool AreDatabaseSetupBlockersPresent =>
-            DatabaseServerIssues.Any(e => e.BlockType == UpdateBlockType.SnapshotIsolationNotSet
-                                          || e.BlockType == UpdateBlockType.AdminCredentialsRequired
+            DatabaseServerIssues.Any(e => e.BlockType == UpdateBlockType.AdminCredentialsRequired
                                           || e.BlockType == UpdateBlockType.SqlExpressDatabaseTooBig)
             || DatabaseIssues.Any();
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using Brarebex.Common;
+using Brarebex.EvdaDor.UI;
 using Brarebex.EvdaDor.Setup.UI.Database;
 using Brarebex.EvdaDor.Setup.UI.Installer;
 using Brarebex.EvdaDor.Setup.UI.Settings;

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 
 using Brarebex.EvdaDor.Setup.UI.Properties;
-using Brarebex.EvdaDor.UI.Buttons;
 using Brarebex.EvdaDor.UI.Dialogs;
 
 namespace Brarebex.EvdaDor.Setup.UI.Database

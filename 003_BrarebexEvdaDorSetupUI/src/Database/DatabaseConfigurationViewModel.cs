@@ -153,12 +153,10 @@ namespace Brarebex.EvdaDor.Setup.UI.Database
 
 				var result = await Credentials.CheckAccessAsync();
 
-				// Accepted results are success, a missing or empty database, and a required
-				// upgrade. Any other result for any entry keeps the wizard on the page.
+				// Accepted results are success and a missing database. Any other result for any
+				// entry keeps the wizard on the page.
 				if (result.Any(e => e.Item2 != DatabaseConnectionTestResult.Success
-					&& e.Item2 != DatabaseConnectionTestResult.DatabaseDoesNotExist
-					&& e.Item2 != DatabaseConnectionTestResult.DatabaseIsEmpty
-					&& e.Item2 != DatabaseConnectionTestResult.UpgradeRequired))
+					&& e.Item2 != DatabaseConnectionTestResult.SuccessButDatabaseDoesNotExist))
 				{
 					return false;
 				}

@@ -90,26 +90,25 @@ namespace Brarebex.EvdaDor.Setup.UI.Database
             if (_Location.SqlServer.IsNotNullOrWhiteSpace())
             {
                 // The predicate passed in accepts a test run only when no database reported
-                // ConnectionFailure or Unknown. Which outcomes count as reachable is decided here,
+                // ConnectionFailed. Which outcomes count as reachable is decided here,
                 // not in the admin view model.
-                var results = await AdminUser.TestAdminCredentialsAsync(x => x.All(i => i.connectionTestResult.Result != DatabaseConnectionTestResult.ConnectionFailure &&
-                                                                                        i.connectionTestResult.Result != DatabaseConnectionTestResult.Unknown));
+                var results = await AdminUser.TestAdminCredentialsAsync(x => x.All(i => i.Info.Result != DatabaseConnectionTestResult.ConnectionFailed));
 
                 // Only the first database's result is used to decide whether SQL authentication is
                 // offered. A null answer from the server test counts as not available.
-                IsSqlAuthenticationAvailable = results.First().connectionTestResult.IsSqlAuthenticationEnabled ?? false;
+                IsSqlAuthenticationAvailable = results.First().Info.IsSqlAuthenticationEnabled ?? false;
 
                 // A database that does not exist yet is accepted as well as Ok, because the
                 // administrator account creates it later. Runtime user syntax only matters for a
                 // remote server; on a local server that check is skipped.
-                IsConfigurationValid = results.All(e => e.connectionTestResult.Result == DatabaseConnectionTestResult.SelectedDatabaseDoesNotExist ||
-                                                        e.connectionTestResult.Result == DatabaseConnectionTestResult.Ok) &&
+                IsConfigurationValid = results.All(e => e.Info.Result == DatabaseConnectionTestResult.SuccessButDatabaseDoesNotExist ||
+                                                        e.Info.Result == DatabaseConnectionTestResult.Success) &&
                                        AdminUser.AreAdministrativeCredentialsValid &&
                                        (!IsServerRemote || RuntimeUser.IsSyntaxValid);
 
                 // Callers see only the database name and the bare result code, not the SQL
                 // authentication detail.
-                return results.Select(e => (e.databaseName, e.connectionTestResult.Result));
+                return results.Select(e => (e.DatabaseName, e.Info.Result));
             }
 
             IsSqlAuthenticationAvailable = false;
@@ -163,10 +162,10 @@ namespace Brarebex.EvdaDor.Setup.UI.Database
                 return false;
             }
 
-            // Same acceptance rule as IsConfigurationValid: only SelectedDatabaseDoesNotExist and
+            // Same acceptance rule as IsConfigurationValid: only SuccessButDatabaseDoesNotExist and
             // Ok pass. No error dialog is raised on this path.
-            if ((await CheckAccessAsync()).Any(e => e.connectionTestResult != DatabaseConnectionTestResult.SelectedDatabaseDoesNotExist &&
-                                                    e.connectionTestResult != DatabaseConnectionTestResult.Ok))
+            if ((await CheckAccessAsync()).Any(e => e.connectionTestResult != DatabaseConnectionTestResult.SuccessButDatabaseDoesNotExist &&
+                                                    e.connectionTestResult != DatabaseConnectionTestResult.Success))
             {
                 return false;
             }

@@ -71,7 +71,7 @@ namespace Brarebex.EvdaDor.Setup.UI.Database
                 // disappear instead of piling up across refreshes.
                 AvailableDatabases.Clear();
                 AvailableDatabases.AddRange(databases);
-            }, null);
+            });
         }
 
         /// <summary>

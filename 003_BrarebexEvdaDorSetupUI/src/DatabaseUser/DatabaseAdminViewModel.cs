@@ -5,6 +5,7 @@ using Brarebex.EvdaDor.Setup.UI.Components;
 using Brarebex.EvdaDor.Setup.UI.Database;
 using Brarebex.EvdaDor.Setup.UI.Properties;
 using Brarebex.EvdaDor.Setup.UI.Settings;
+using Brarebex.EvdaDor.UI;
 using Brarebex.EvdaDor.UI.Dialogs;
 using Brarebex.EvdaDor.UI.ViewModels;
 using EvdaDor.Common.Data;
@@ -153,7 +154,7 @@ namespace Brarebex.EvdaDor.Setup.UI.DatabaseUser
             var adminCredentialsResults = await TestAdminCredentialsCoreAsync();
             // A database that does not exist yet counts as acceptable, because it can be created
             // later; any other non-success result makes the credentials invalid.
-            this.AreAdministrativeCredentialsValid = adminCredentialsResults.All(e => e.Info.Result == DatabaseConnectionTestResult.Success || e.Info.Result == DatabaseConnectionTestResult.DatabaseDoesNotExist);
+            this.AreAdministrativeCredentialsValid = adminCredentialsResults.All(e => e.Info.Result == DatabaseConnectionTestResult.Success || e.Info.Result == DatabaseConnectionTestResult.SuccessButDatabaseDoesNotExist);
 
             UpdateBlockStatus(adminCredentialsResults);
         }
@@ -167,7 +168,7 @@ namespace Brarebex.EvdaDor.Setup.UI.DatabaseUser
                 var databaseName = DatabaseName;
                 switch (e.info.Result)
                 {
-                    case DatabaseConnectionTestResult.FailedToConnect:
+                    case DatabaseConnectionTestResult.ConnectionFailed:
                         return (databaseName, UpdateBlockType.DatabaseConnectionFailed);
                     case DatabaseConnectionTestResult.SqlServerVersionToLow:
                         return (databaseName, UpdateBlockType.SqlVersionTooLow);
@@ -175,12 +176,12 @@ namespace Brarebex.EvdaDor.Setup.UI.DatabaseUser
                         return (databaseName, UpdateBlockType.AdminCredentialsRequired);
                     case DatabaseConnectionTestResult.InsufficientPermissions:
                         return (databaseName, UpdateBlockType.AdminCredentialsRequired);
-                    case DatabaseConnectionTestResult.DatabaseTooBig:
+                    case DatabaseConnectionTestResult.DatabaseToLarge:
                         return (databaseName, UpdateBlockType.SqlExpressDatabaseTooBig);
                     case DatabaseConnectionTestResult.SqlError:
                         return (databaseName, UpdateBlockType.DatabaseConnectionFailed);
                     default:
-                        // Success, DatabaseDoesNotExist and InvalidMachineName produce no block
+                        // Success, SuccessButDatabaseDoesNotExist and InvalidMachineNameProperty produce no block
                         // and are filtered out below.
                         return (databaseName, UpdateBlockType.None);
                 }
@@ -209,13 +210,13 @@ namespace Brarebex.EvdaDor.Setup.UI.DatabaseUser
 
         /// <summary>
         /// Stops at the first database that failed and reports only that one. It returns true only
-        /// if every result is Success or DatabaseDoesNotExist; an empty list also gives true.
+        /// if every result is Success or SuccessButDatabaseDoesNotExist; an empty list also gives true.
         /// </summary>
         private bool ShowErrorResult(IEnumerable<(string DatabaseName, DatabaseConnectionTestResultInfo Info)> testResults, bool showErrorWindow)
         {
             foreach ((var databaseName, var info) in testResults)
             {
-                if (info.Result != DatabaseConnectionTestResult.Success && info.Result != DatabaseConnectionTestResult.DatabaseDoesNotExist)
+                if (info.Result != DatabaseConnectionTestResult.Success && info.Result != DatabaseConnectionTestResult.SuccessButDatabaseDoesNotExist)
                 {
                     if (!showErrorWindow)
                     {
@@ -224,7 +225,7 @@ namespace Brarebex.EvdaDor.Setup.UI.DatabaseUser
 
                     switch (info.Result)
                     {
-                        case DatabaseConnectionTestResult.FailedToConnect:
+                        case DatabaseConnectionTestResult.ConnectionFailed:
                             {
                                 HandleValidationError(Resources.DatabaseConnectionTestResult_ConnectionFailed, string.Format(Resources.DatabaseConnectionTestResult_ServerReturnedError, info.Error));
                                 break;
@@ -241,7 +242,7 @@ namespace Brarebex.EvdaDor.Setup.UI.DatabaseUser
                                 HandleValidationError(Resources.DatabaseConnectionTestResult_SqlServerVersionToLow, Resources.DatabaseConnectionTestResult_RequiredSqlServerVersion);
                                 break;
                             }
-                        case DatabaseConnectionTestResult.InvalidMachineName:
+                        case DatabaseConnectionTestResult.InvalidMachineNameProperty:
                             {
                                 HandleValidationError(Resources.DatabaseConnectionTestResult_InvalidMachineName, Resources.DatabaseConnectionTestResult_RenamedSqlServerDetected);
                                 break;
@@ -257,7 +258,7 @@ namespace Brarebex.EvdaDor.Setup.UI.DatabaseUser
                                 HandleValidationError(Resources.DatabaseConnectionTestResult_LoginFailed, Resources.DatabaseConnectionTestResult_SqlError_Text);
                                 break;
                             }
-                        case DatabaseConnectionTestResult.DatabaseTooBig:
+                        case DatabaseConnectionTestResult.DatabaseToLarge:
                             {
                                 HandleValidationError(Resources.DatabaseConnectionTestResult_DatabaseTooBig_Headline,
                                     string.Format(Resources.DatabaseAdminViewModel_ShowErrorResult_DatabaseTooBig_Text, databaseName, Location.SqlServer));
@@ -267,7 +268,7 @@ namespace Brarebex.EvdaDor.Setup.UI.DatabaseUser
 
                         default:
                             // Reached only while dialogs are enabled, for a result that has no
-                            // message here. DatabaseDoesNotExist never gets this far.
+                            // message here. SuccessButDatabaseDoesNotExist never gets this far.
                             throw new ArgumentOutOfRangeException();
                     }
 

@@ -14,7 +14,7 @@ namespace Brarebex.EvdaDor.Setup.UI.Installer
     public class DatabaseIssueViewModel : MailGatewayViewModelBase
     {
         public DatabaseConfigurationViewModel DatabaseConfiguration { get; }
-        public readonly ObservableCollection<(string, UpdateBlockType)> UpdateBlocks = new ObservableCollection<(string, UpdateBlockType)>();
+        public readonly ObservableCollection<(string DatabaseName, UpdateBlockType UpdateBlock)> UpdateBlocks = new ObservableCollection<(string, UpdateBlockType)>();
 
         public bool AreAdminCredentialsRequired => UpdateBlocks.Any(e => e.Item2 == UpdateBlockType.AdminCredentialsRequired);
 

@@ -33,18 +33,18 @@ namespace Brarebex.EvdaDor.Setup.UI.Installer
 
         private void OnClosing(object sender, CancelEventArgs e)
         {
-            // The window stays open whenever TryCancel returns true.
-            e.Cancel = ViewModel.TryCancel();
+            // The window stays open whenever TryCancel refuses.
+            e.Cancel = !ViewModel.TryCancel();
         }
 
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Design", "CA1062:Validate arguments of public methods")]
         public override void OnApplyTemplate()
         {
             base.OnApplyTemplate();
-            // Each page is shown only while its predicate holds. NewOrModify covers both upgrade
-            // and modification, while Upgrade covers upgrade only. Interactive pages require Full
+            // Each page is shown only while its predicate holds. NewOrModify covers both new
+            // installation and modification, while Upgrade covers upgrade only. Interactive pages require Full
             // display and an unblocked setup.
-            AddPage(nameof(NewOrModify), () => ViewModel.DisplayMode == Display.Full && !ViewModel.IsSetupBlocked && ViewModel.InstallerTask == InstallerTask.Installation && ViewModel.InstallationType is InstallationType.Upgrade or InstallationType.Modification, ViewModel.ValidateNewOrModify);
+            AddPage(nameof(NewOrModify), () => ViewModel.DisplayMode == Display.Full && !ViewModel.IsSetupBlocked && ViewModel.InstallerTask == InstallerTask.Installation && ViewModel.InstallationType is InstallationType.New or InstallationType.Modify, ViewModel.ValidateNewOrModify);
             AddPage(nameof(Upgrade), () => ViewModel.DisplayMode == Display.Full && !ViewModel.IsSetupBlocked && ViewModel.InstallerTask == InstallerTask.Installation && ViewModel.InstallationType == InstallationType.Upgrade, ViewModel.ValidateUpgrade);
             AddPage(nameof(Uninstall), () => ViewModel.DisplayMode == Display.Full && !ViewModel.IsSetupBlocked && ViewModel.InstallerTask == InstallerTask.Uninstall, ViewModel.ValidateUninstall);
             // The licence page is skipped for help and uninstall, when the setup is blocked, or

@@ -14,13 +14,14 @@ using Brarebex.EvdaDor.Setup.UI.LicenceAgreement;
 using Brarebex.EvdaDor.Setup.UI.Prerequisites;
 using Brarebex.EvdaDor.Setup.UI.Properties;
 using Brarebex.EvdaDor.Setup.UI.Settings;
+using Brarebex.EvdaDor.UI.Common;
 using Brarebex.EvdaDor.UI.Dialogs;
 using Brarebex.EvdaDor.UI.ViewModels;
 
 using WixToolset.BootstrapperApplicationApi;
 using WixToolset.Dtf.WindowsInstaller;
 
-using IExistingInstallation = Brarebex.EvdaDor.Setup.UI.Settings.IExistingInstallation;
+using IExistingInstallation = Brarebex.EvdaDor.Setup.UI.Settings.IExistingInstallationService;
 using LaunchAction = WixToolset.BootstrapperApplicationApi.LaunchAction;
 
 namespace Brarebex.EvdaDor.Setup.UI.Installer
@@ -207,7 +208,7 @@ namespace Brarebex.EvdaDor.Setup.UI.Installer
         /// Setup is blocked until the prerequisites are met and no database blocker from detection
         /// remains.
         /// </summary>
-        public bool IsSetupBlocked => Prerequisites.State != PrerequisitesState.Success || ComponentSelection.AreDatabaseSetupBlockersPresent;
+        public bool IsSetupBlocked => Prerequisites.State != PrerequisitesState.Valid || ComponentSelection.AreDatabaseSetupBlockersPresent;
 
         /// <summary>
         /// New installations and newly added database components need further pages, such as the
@@ -378,7 +379,7 @@ namespace Brarebex.EvdaDor.Setup.UI.Installer
 
         public override bool ShowEditItemDialog()
         {
-            return MailGatewayViewModelBase.ShowItemDialog(this, viewModel => new InstallerMainDialog(viewModel), nonClosableDialog: false);
+            return MailGatewayViewModelBase.ShowItemDialog(this, viewModel => new InstallerMainDialog(viewModel), isModal: false);
         }
 
         public bool ValidateNewOrModify()

@@ -10,6 +10,7 @@ using System.Windows.Input;
 using Brarebex.EvdaDor.Setup.UI.DatabaseUser;
 using Brarebex.EvdaDor.Setup.UI.Properties;
 using Brarebex.EvdaDor.Setup.UI.Settings;
+using Brarebex.EvdaDor.UI;
 using Brarebex.EvdaDor.UI.Commands;
 using Brarebex.EvdaDor.UI.ViewModels;
 using WixToolset.BootstrapperApplicationApi;
@@ -657,7 +658,7 @@ namespace Brarebex.EvdaDor.Setup.UI.Installer
 						_WindowProvider().Close();
 					}
 
-					if (FailedPackages.Any() || ApplyingState == ApplyingState.PlanningFailed || ApplyingState == ApplyingState.ApplyFailed)
+					if (FailedPackages.Any() || ApplyingState == ApplyingState.PlanningFailed || ApplyingState == ApplyingState.ApplyFailedRebootRequired)
 					{
 						// A failure can come with a success HRESULT, for example when only
 						// packages failed. In that case 1603 is reported, because Stop would

@@ -39,7 +39,7 @@ namespace Brarebex.EvdaDor.Setup.UI.LicenceAgreement
                         // The manual link comes from a service, keyed by culture and bundle
                         // version. Any exception shows an error window instead of escaping the
                         // command.
-                        string url = await UriExtension.GetLinkFromService(settings.DefaultValues.InstallationManualUriKey, CultureInfo.CurrentUICulture, settings.Bootstrapper.BundleVersion);
+                        Uri url = await UriExtension.GetLinkFromService(settings.DefaultValues.InstallationManualUriKey, CultureInfo.CurrentUICulture, settings.Bootstrapper.BundleVersion);
                         Uri fixedUri = UriExtension.GetUriFromTemplate(url, settings.Bootstrapper.BundleVersion, CultureInfo.CurrentUICulture, true, true);
                         UriExtension.StartInBrowser(fixedUri);
                     }

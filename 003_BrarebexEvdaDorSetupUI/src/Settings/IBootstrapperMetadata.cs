@@ -18,6 +18,6 @@ namespace Brarebex.EvdaDor.Setup.UI.Settings
         /// <summary>
         /// Nullable result: callers must handle a package id the bundle does not contain.
         /// </summary>
-        global::Package? GetPackageOrDefault(string id);
+        Package? GetPackageOrDefault(string id);
     }
 }
