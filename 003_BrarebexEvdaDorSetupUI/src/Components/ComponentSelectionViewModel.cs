@@ -301,7 +301,8 @@ namespace Brarebex.EvdaDor.Setup.UI.Components
         public ObservableCollection<DatabaseIssue> DatabaseIssues { get; }
 
         /// <summary>
-        /// Missing admin credentials or any oversized Express database block database setup. Other server block types are listed but do not block.
+        /// Missing admin credentials or any oversized Express database block database setup. Other
+        /// server block types are listed but do not block.
         /// </summary>
         public bool AreDatabaseSetupBlockersPresent =>
             DatabaseServerIssues.Any(e => e.BlockType == UpdateBlockType.AdminCredentialsRequired

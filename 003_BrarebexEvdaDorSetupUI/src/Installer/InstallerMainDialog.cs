@@ -41,7 +41,7 @@ namespace Brarebex.EvdaDor.Setup.UI.Installer
         public override void OnApplyTemplate()
         {
             base.OnApplyTemplate();
-            // Each page is shown only while its predicate holds. NewOrModify covers both new
+            // Each page is shown only while its predicate holds. NewOrModify covers both a new
             // installation and modification, while Upgrade covers upgrade only. Interactive pages require Full
             // display and an unblocked setup.
             AddPage(nameof(NewOrModify), () => ViewModel.DisplayMode == Display.Full && !ViewModel.IsSetupBlocked && ViewModel.InstallerTask == InstallerTask.Installation && ViewModel.InstallationType is InstallationType.New or InstallationType.Modify, ViewModel.ValidateNewOrModify);
