@@ -1,12 +1,12 @@
 namespace Brarebex.EvdaDor.MailRouting
 {
     /// <summary>
-    /// How an address rewriting entry rewrites the recipient of inbound mails.
+    /// How the recipient of an inbound mail to a rewritten external address is rewritten.
     /// </summary>
     public enum InboundMailRewritingBehavior
     {
-        DoNothing = 0,
         RewriteToInternalAddress,
-        RewriteToAlternativeInternalAddress
+        RewriteToAlternativeInternalAddress,
+        DoNothing,
     }
 }

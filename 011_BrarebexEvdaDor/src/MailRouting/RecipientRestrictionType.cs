@@ -1,13 +1,13 @@
 namespace Brarebex.EvdaDor.MailRouting
 {
     /// <summary>
-    /// To which recipients an address rewriting entry applies.
+    /// To which recipients an address rewriting entry applies; Undefined is rejected.
     /// </summary>
     public enum RecipientRestrictionType
     {
-        Undefined = 0,
+        Undefined,
         Any,
         Custom,
-        DeMail
+        DeMail,
     }
 }

@@ -1,7 +1,7 @@
 namespace Brarebex.EvdaDor.MailValidation
 {
     /// <summary>
-    /// Tells which licensed features a tenant may use; handed in by the caller.
+    /// The licensed features of a tenant, as the caller knows them.
     /// </summary>
     public interface ITenantService
     {
