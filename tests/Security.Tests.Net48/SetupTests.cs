@@ -55,9 +55,9 @@ namespace Security.Tests
         [Fact]
         public void LicenceGivesTheEndOfTheServiceContractAndIsRefusedWithoutIt()
         {
-            var licence = new Licence("<Licence><Customer>c</Customer><ServiceContractExpiresOn>2026-03-31</ServiceContractExpiresOn></Licence>");
+            var licence = new Licence("<Licence><Customer>c</Customer><ServiceContractExpiresOn>2024-12-31</ServiceContractExpiresOn></Licence>");
 
-            Assert.Equal(new DateTime(2026, 3, 31), licence.ServiceContractExpiresOn);
+            Assert.Equal(new DateTime(2024, 12, 31), licence.ServiceContractExpiresOn);
             Assert.Throws<InvalidDataException>(() => new Licence("<Licence><Customer>c</Customer></Licence>"));
         }
 
