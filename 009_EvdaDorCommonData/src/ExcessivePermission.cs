@@ -17,9 +17,12 @@ namespace EvdaDor.Common.Data
 		/// </summary>
 		public static ExcessivePermission ForDatabase(string databaseName)
 		{
-			// A null name is rejected, so DatabaseName is null only for the shared ServerRoles
+			// A null or empty name is rejected, so DatabaseName is null only for the shared ServerRoles
 			// instance.
-			return new ExcessivePermission(ExcessivePermissionType.DatabaseRole, databaseName ?? throw new ArgumentNullException(nameof(databaseName))) { Description = "assigned to database-level roles" };
+			if (string.IsNullOrEmpty(databaseName))
+				throw new ArgumentException("Value cannot be null or empty.", nameof(databaseName));
+
+			return new ExcessivePermission(ExcessivePermissionType.DatabaseRole, databaseName) { Description = "assigned to database-level roles" };
 		}
 
 		/// <summary>

@@ -89,13 +89,14 @@ namespace Brarebex.Security.Cryptography.Keys
 
         /// <summary>
         /// Picks the algorithm from the subject public key, not from the signature algorithm. Any
-        /// key other than RSA throws NotSupportedException.
+        /// key other than RSA throws NotSupportedException. The hash is the given signature
+        /// algorithm's, or this certificate's own when none is given.
         /// </summary>
-        public Func<byte[], byte[], bool> GetVerifyHashFunction()
+        public Func<byte[], byte[], bool> GetVerifyHashFunction(Asn1AlgorithmIdentifier signatureAlgorithmIdentifier = null)
         {
             Asn1AlgorithmIdentifier signingAlgorithmId = this.CertificateInfo.SubjectPublicKeyInfo.AlgorithmIdentifier;
             if (signingAlgorithmId.Oid == Oids.Algorithms.Rsa)
-                return GetRsaVerifyMethod();
+                return GetRsaVerifyMethod(signatureAlgorithmIdentifier ?? SignatureAlgorithmIdentifier);
             throw new NotSupportedException();
         }
 
@@ -119,7 +120,7 @@ namespace Brarebex.Security.Cryptography.Keys
         /// The public key is parsed once, here, so a malformed key fails when the function is
         /// built, not when it is called. Each call then creates and disposes its own RSA instance.
         /// </summary>
-        private Func<byte[], byte[], bool> GetRsaVerifyMethod()
+        private Func<byte[], byte[], bool> GetRsaVerifyMethod(Asn1AlgorithmIdentifier signatureAlgorithmIdentifier)
         {
             Asn1RsaPublicKey publicKey;
             byte[] data = this.CertificateInfo.SubjectPublicKeyInfo.PublicKey;
@@ -140,11 +141,11 @@ namespace Brarebex.Security.Cryptography.Keys
                     csp.ImportParameters(rsaParam);
                     // A signature algorithm other than RsaHashAlgorithmIdentifier throws only when
                     // the returned function is invoked.
-                    if (SignatureAlgorithmIdentifier is RsaHashAlgorithmIdentifier hashAlgorithmIdentifier)
+                    if (signatureAlgorithmIdentifier is RsaHashAlgorithmIdentifier hashAlgorithmIdentifier)
                     {
                         return csp.VerifyData(buffer, signature, hashAlgorithmIdentifier.HashAlgorithmName, hashAlgorithmIdentifier.RsaSignaturePadding);
                     }
-                    throw new NotSupportedException($"Algorithm {SignatureAlgorithmIdentifier.Oid} is not supported");
+                    throw new NotSupportedException($"Algorithm {signatureAlgorithmIdentifier.Oid} is not supported");
                 }
             };
             return method;
@@ -181,12 +182,13 @@ namespace Brarebex.Security.Cryptography.Keys
         }
 
         /// <summary>
-        /// Checks the child's signature over its re-encoded body using this certificate's key. Save
-        /// must reproduce the signed bytes exactly, or the check returns false.
+        /// Checks the child's signature over its re-encoded body using this certificate's key and the
+        /// child's signature algorithm. Save must reproduce the signed bytes exactly, or the check
+        /// returns false.
         /// </summary>
         public bool IsParentOf(X509Certificate4 childCertificate)
         {
-            var verifyer = this.GetVerifyHashFunction();
+            var verifyer = this.GetVerifyHashFunction(childCertificate.SignatureAlgorithmIdentifier);
             return verifyer(childCertificate.CertificateInfo.Save(), childCertificate.Signature);
         }
 

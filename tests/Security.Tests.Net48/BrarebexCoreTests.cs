@@ -188,7 +188,7 @@ namespace Security.Tests
             page.Execute();
 
             var contentId = Assert.Single(mail.GetContentIdMappings()).Value.contentId;
-            Assert.Equal($"<p>&lt;b&gt;</p><hr><img src=\"cid:{contentId}\" alt=\"Logo\" title=\"Logo\"width=\"10\"  >"
+            Assert.Equal($"<p>&lt;b&gt;</p><hr><img src=\"cid:{contentId}\" alt=\"Logo\" title=\"Logo\" width=\"10\" >"
                 + $"<img src=\"data:image/png;base64,{Convert.ToBase64String(Png)}\" alt=\"Dot\" title=\"Dot\" >body", output.ToString());
             using var image = mail.GetContentIdMappings()["logo.png"].stream(name => Path.Combine(_Folder, name));
             Assert.Equal("logo.png", image.Name);

@@ -76,7 +76,7 @@ namespace Security.Tests
             using var signer = new CertificateRequest("CN=Operator", rsa, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1)
                 .CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddDays(1));
 
-            var encoded = CertificateRevocationRequestBuilder.BuildRequest("CN=Test CA", "0A1B", signer, CrlReason.KeyCompromise, comment: "lost");
+            var encoded = CertificateRevocationRequestBuilder.BuildRequest("CN=Test CA", "01AB02", signer, CrlReason.KeyCompromise, comment: "lost");
 
             var cms = new SignedCms();
             cms.Decode(encoded);
@@ -87,6 +87,7 @@ namespace Security.Tests
             Assert.Equal(RevokeRequest.Oid, control.AttributeType);
             var revoke = new RevokeRequest(Reader(control.AttributeValues.Single().Save()));
             Assert.Equal("CN=Test CA", revoke.Issuer.ToString());
+            Assert.Equal("01AB02", revoke.SerialNumber);
             Assert.Equal((int)CrlReason.KeyCompromise, (int)revoke.Reason.Value);
             Assert.Equal("lost", revoke.Comment.Value);
         }

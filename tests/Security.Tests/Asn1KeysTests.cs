@@ -81,6 +81,29 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void IsParentOfVerifiesWithTheChildsSignatureAlgorithm()
+        {
+            X509Certificate2 Authority(string name, RSA key)
+            {
+                var request = new CertificateRequest(name, key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+                request.CertificateExtensions.Add(new X509BasicConstraintsExtension(true, false, 0, true));
+                return request.CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddDays(1));
+            }
+            using var caKey = RSA.Create(2048);
+            using var ca = Authority("CN=CA", caKey);
+            using var otherKey = RSA.Create(2048);
+            using var other = Authority("CN=Other", otherKey);
+            using var leafKey = RSA.Create(2048);
+            X509Certificate4 Leaf(X509Certificate2 issuer, HashAlgorithmName hash) => X509Certificate4.FromRawData(new CertificateRequest("CN=Leaf", leafKey, hash, RSASignaturePadding.Pkcs1)
+                .Create(issuer, DateTimeOffset.UtcNow.AddHours(-1), DateTimeOffset.UtcNow.AddHours(1), new byte[] { 1, 2 }).RawData);
+
+            var parent = X509Certificate4.FromRawData(ca.RawData);
+            Assert.True(parent.IsParentOf(Leaf(ca, HashAlgorithmName.SHA256)));
+            Assert.True(parent.IsParentOf(Leaf(ca, HashAlgorithmName.SHA384)));
+            Assert.False(parent.IsParentOf(Leaf(other, HashAlgorithmName.SHA384)));
+        }
+
+        [Fact]
         public void ContentEncryptionAndKeyTransportIdentifiers()
         {
             Assert.Equal("301D06096086480165030401020410" + new string('0', 32), Convert.ToHexString(new Aes128EncryptionIdentifier(new byte[16]).Save()));

@@ -93,6 +93,7 @@ namespace Security.Tests
             Assert.Collection(await tester.GetExcessivePermissionsForSqlUserAsync("admin", new[] { "EvdaDor", "Missing" }),
                 p => Assert.Same(ExcessivePermission.ServerRoles, p),
                 p => Assert.Equal((ExcessivePermissionType.DatabaseRole, "EvdaDor"), (p.Type, p.DatabaseName)));
+            Assert.Throws<ArgumentException>(() => ExcessivePermission.ForDatabase(""));
         }
     }
 }

@@ -93,6 +93,8 @@ namespace Security.Tests
             track.Recipients.AddRange(new[] { Bob, Carol });
             track.Details.ValidationEntries.Add(new FilterValidationEntry { Name = "Spam", Id = "spam", Scl = 4.5f, ExecutionTime = TimeSpan.FromMilliseconds(20) });
             track.Details.ValidationEntries.Add(new ActionValidationEntry { Name = "Policy", Decision = MailAction.RejectPermanently, RejectReason = RejectReason.Policy, Error = new Brarebex.EvdaDor.ExceptionDescription() });
+            track.Details.ValidationEntries.Add(new ContentFilterValidationEntry { WasEmailModified = true, Decision = MailAction.DropSilently });
+            track.Details.ValidationEntries.Add(new LevelOfTrustValidationEntry { Name = "Trust", DomainBonus = 2, Scl = 1, MailIsTrusted = true });
 
             var stream = new MemoryStream();
             track.Serialize(stream, true);
@@ -106,14 +108,16 @@ namespace Security.Tests
             var action = Assert.IsType<ActionValidationEntry>(read.Details.ValidationEntries[1]);
             Assert.Equal((MailAction.RejectPermanently, RejectReason.Policy, true), (action.Decision, action.RejectReason, action.Error != null));
 
-            track.Details.ValidationEntries.Add(new ContentFilterValidationEntry { WasEmailModified = true });
-            track.Details.ValidationEntries.Add(new LevelOfTrustValidationEntry { Name = "Trust", DomainBonus = 2 });
             var xml = new MemoryStream();
             track.Serialize(xml, false);
             xml.Position = 0;
-            var entries = GatewayRoleMessageTrack.Deserialize(xml, false).Details.ValidationEntries;
-            Assert.True(Assert.IsType<ContentFilterValidationEntry>(entries[2]).WasEmailModified);
-            Assert.Equal(("Trust", 2f), (Assert.IsType<LevelOfTrustValidationEntry>(entries[3]).Name, ((LevelOfTrustValidationEntry)entries[3]).DomainBonus));
+            foreach (var entries in new[] { read.Details.ValidationEntries, GatewayRoleMessageTrack.Deserialize(xml, false).Details.ValidationEntries })
+            {
+                var contentFilter = Assert.IsType<ContentFilterValidationEntry>(entries[2]);
+                Assert.Equal((true, MailAction.DropSilently), (contentFilter.WasEmailModified, contentFilter.Decision));
+                var levelOfTrust = Assert.IsType<LevelOfTrustValidationEntry>(entries[3]);
+                Assert.Equal(("Trust", 2f, 1f, true), (levelOfTrust.Name, levelOfTrust.DomainBonus, levelOfTrust.Scl, levelOfTrust.MailIsTrusted));
+            }
         }
 
         [Fact]

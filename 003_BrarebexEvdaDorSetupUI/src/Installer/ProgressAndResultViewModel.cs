@@ -650,14 +650,6 @@ namespace Brarebex.EvdaDor.Setup.UI.Installer
 
 				if (_Bootstrapper.Display != Display.Full)
 				{
-					if (_Bootstrapper.Display == Display.Passive)
-					{
-						_Logger.Log("Automatically closing the window for non-interactive install", nameof(OnApplyComplete));
-						// In passive mode the window closes before the exit code is reported.
-						// Quiet mode skips the close but still stops.
-						_WindowProvider().Close();
-					}
-
 					if (FailedPackages.Any() || ApplyingState == ApplyingState.PlanningFailed || ApplyingState == ApplyingState.ApplyFailedRebootRequired)
 					{
 						// A failure can come with a success HRESULT, for example when only
@@ -669,6 +661,14 @@ namespace Brarebex.EvdaDor.Setup.UI.Installer
 					{
 						_Logger.Log("The installation completed successfully.", "OnApplyComplete");
 						_Bootstrapper.Stop(0);
+					}
+
+					if (_Bootstrapper.Display == Display.Passive)
+					{
+						_Logger.Log("Automatically closing the window for non-interactive install", nameof(OnApplyComplete));
+						// The exit code is reported first: closing the window stops the engine too,
+						// and only the first stop counts. Quiet mode stops without the close.
+						_WindowProvider().Close();
 					}
 				}
 

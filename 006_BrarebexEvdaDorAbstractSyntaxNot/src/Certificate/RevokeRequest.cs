@@ -76,7 +76,7 @@ namespace Brarebex.EvdaDor.AbstractSyntaxNotationOne.Certificate
         /// <summary>
         /// Specifies the serial number of the certificate to revoke.
         /// </summary>
-        public string SerialNumber => _SerialNumber.Value.ToByteArray().ToHexString();
+        public string SerialNumber => Enumerable.Reverse(_SerialNumber.Value.ToByteArray()).ToHexString();
 
         private static IEnumerable<Asn1Object> Encode(Asn1X500DistinguishedName issuer, byte[] serialNumber, CrlReason reason, Asn1GeneralTime invalidityDate = null, Asn1OctetString passphrase = null, Asn1Utf8String comment = null)
         {

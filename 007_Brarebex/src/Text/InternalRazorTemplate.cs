@@ -221,8 +221,8 @@ namespace Brarebex.Text
     }
 
     /// <summary>
-    /// Writes every public property of an anonymous object as name="value", for example new { width
-    /// = 10 } gives width="10"; the values are not HTML-encoded.
+    /// Writes every public property of an anonymous object as name="value" after a space, for
+    /// example new { width = 10 } gives width="10"; the values are not HTML-encoded.
     /// </summary>
     private static void WriteAdditionalProperties(object additionalProperties, TextWriter textWriter)
     {
@@ -230,7 +230,7 @@ namespace Brarebex.Text
 
       foreach (var prop in properties)
       {
-        textWriter.Write("{0}=\"{1}\" ", prop.Name, prop.GetValue(additionalProperties, null));
+        textWriter.Write(" {0}=\"{1}\"", prop.Name, prop.GetValue(additionalProperties, null));
       }
     }
 

@@ -11,6 +11,9 @@ namespace Brarebex.EvdaDor.MailValidation
         [DataMember]
         public bool WasEmailModified { get; set; }
 
+        /// <inheritdoc />
+        protected internal override ValidationEntryType Type => ValidationEntryType.ContentFilterValidationEntry;
+
         public ContentFilterValidationEntry()
         {
             Id   = "ContentFiltering";

@@ -67,6 +67,8 @@ namespace Brarebex.EvdaDor.MailValidation
         [JsonProperty(Required = Required.Default)]
         public bool WasHeaderFromAddressUsedForValidation { get; set; }
 
+        protected internal override ValidationEntryType Type => ValidationEntryType.LevelOfTrustValidationEntry;
+
         /// <summary>
         /// Overwrites all scores with the new result and marks the check as performed. Explicit
         /// trust is kept when the result would revoke it.

@@ -8,5 +8,7 @@ namespace Brarebex.EvdaDor.MailValidation
         FilterValidationEntry,
         ActionValidationEntry,
         PolicyValidationEntry,
+        LevelOfTrustValidationEntry,
+        ContentFilterValidationEntry,
     }
 }

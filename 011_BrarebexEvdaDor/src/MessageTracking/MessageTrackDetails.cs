@@ -10,7 +10,7 @@ namespace Brarebex.EvdaDor.MessageTracking
     /// <summary>
     /// The validation entries of an old gateway message track. In the binary form each entry is
     /// written as its <see cref="ValidationEntryType"/> followed by its fields; it reads back as
-    /// the filter, action or policy entry that the type names.
+    /// the filter, action, policy, level-of-trust or content-filter entry that the type names.
     /// </summary>
     [DataContract]
     public sealed class MessageTrackDetails
@@ -61,6 +61,26 @@ namespace Brarebex.EvdaDor.MessageTracking
                     writer.Write((int)action.RejectReason);
                     break;
             }
+
+            switch (entry)
+            {
+                case LevelOfTrustValidationEntry levelOfTrust:
+                    writer.Write(levelOfTrust.DomainBonus);
+                    writer.Write(levelOfTrust.AddressPairingBonus);
+                    writer.Write(levelOfTrust.SubjectBonus);
+                    writer.Write(levelOfTrust.MessageIdBonus);
+                    writer.Write(levelOfTrust.DsnPoints);
+                    writer.Write(levelOfTrust.MailIsTrusted);
+                    writer.Write(levelOfTrust.HasLevelOfTrustValidationBeenPerformed);
+                    writer.Write(levelOfTrust.SenderDomainIsFreeMailer);
+                    writer.Write(levelOfTrust.IsSenderAuthenticated);
+                    writer.Write(levelOfTrust.AddressPairingIsWildcardEntry);
+                    writer.Write(levelOfTrust.WasHeaderFromAddressUsedForValidation);
+                    break;
+                case ContentFilterValidationEntry contentFilter:
+                    writer.Write(contentFilter.WasEmailModified);
+                    break;
+            }
         }
 
         private static ValidationEntry ReadEntry(BinaryReader reader)
@@ -71,6 +91,8 @@ namespace Brarebex.EvdaDor.MessageTracking
                 ValidationEntryType.FilterValidationEntry => new FilterValidationEntry(),
                 ValidationEntryType.ActionValidationEntry => new ActionValidationEntry(),
                 ValidationEntryType.PolicyValidationEntry => new PolicyValidationEntry(),
+                ValidationEntryType.LevelOfTrustValidationEntry => new LevelOfTrustValidationEntry(),
+                ValidationEntryType.ContentFilterValidationEntry => new ContentFilterValidationEntry(),
                 _ => throw new InvalidDataException($"The validation entry type {type} is invalid.")
             };
 
@@ -89,6 +111,26 @@ namespace Brarebex.EvdaDor.MessageTracking
                 case ActionValidationEntry action:
                     action.Decision = (MailAction)reader.ReadInt32();
                     action.RejectReason = (RejectReason)reader.ReadInt32();
+                    break;
+            }
+
+            switch (entry)
+            {
+                case LevelOfTrustValidationEntry levelOfTrust:
+                    levelOfTrust.DomainBonus = reader.ReadSingle();
+                    levelOfTrust.AddressPairingBonus = reader.ReadSingle();
+                    levelOfTrust.SubjectBonus = reader.ReadSingle();
+                    levelOfTrust.MessageIdBonus = reader.ReadSingle();
+                    levelOfTrust.DsnPoints = reader.ReadSingle();
+                    levelOfTrust.MailIsTrusted = reader.ReadBoolean();
+                    levelOfTrust.HasLevelOfTrustValidationBeenPerformed = reader.ReadBoolean();
+                    levelOfTrust.SenderDomainIsFreeMailer = reader.ReadBoolean();
+                    levelOfTrust.IsSenderAuthenticated = reader.ReadBoolean();
+                    levelOfTrust.AddressPairingIsWildcardEntry = reader.ReadBoolean();
+                    levelOfTrust.WasHeaderFromAddressUsedForValidation = reader.ReadBoolean();
+                    break;
+                case ContentFilterValidationEntry contentFilter:
+                    contentFilter.WasEmailModified = reader.ReadBoolean();
                     break;
             }
 
