@@ -91,13 +91,13 @@ namespace Brarebex.EvdaDor.UI.Extension
                     PropertyInfo prop = (PropertyInfo)this._TargetProperty!;
                     Action updateAction = () => prop.SetValue(this.TargetObject, value, null);
 
-                    // CurrentDispatcher creates a dispatcher for the calling thread when none
-                    // exists, so this branch is taken on any thread and the later ones are only
-                    // fallbacks.
-                    if (Dispatcher.CurrentDispatcher?.CheckAccess() ?? false)
+                    // FromThread returns null when the calling thread has no dispatcher, so the
+                    // later branches handle such threads.
+                    Dispatcher? currentDispatcher = Dispatcher.FromThread(Thread.CurrentThread);
+                    if (currentDispatcher?.CheckAccess() ?? false)
                     {
                         // updating through the dispatcher of the current thread
-                        Dispatcher.CurrentDispatcher.BeginInvoke(updateAction, DispatcherPriority.Background, Array.Empty<object>());
+                        currentDispatcher.BeginInvoke(updateAction, DispatcherPriority.Background, Array.Empty<object>());
                     }
                     else if (SynchronizationContext.Current is not null)
                     {
