@@ -63,7 +63,12 @@ namespace Brarebex.EvdaDor.UI
 
             using (Stream stream = sri.Stream)
             {
-                return new Bitmap(stream);
+                // The bitmap reads from its stream for its whole life, so it gets an in-memory
+                // copy that stays open.
+                MemoryStream copy = new MemoryStream();
+                stream.CopyTo(copy);
+                copy.Seek(0, SeekOrigin.Begin);
+                return new Bitmap(copy);
             }
         }
     }
