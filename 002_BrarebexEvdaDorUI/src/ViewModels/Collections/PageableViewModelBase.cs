@@ -25,6 +25,10 @@ namespace Brarebex.EvdaDor.UI.ViewModels.Collections
         /// in ClearItemsAndAddRange.
         /// </summary>
         private int _InternalRowOffset;
+        /// <summary>
+        /// Offset of the request currently loading, used to label the rows it returns.
+        /// </summary>
+        private int _LoadingRowOffset;
         private bool _IsNextPageAllowed;
 
         /// <summary>
@@ -173,14 +177,15 @@ namespace Brarebex.EvdaDor.UI.ViewModels.Collections
 
             // Both values are set only after the items are replaced, so the row numbers always
             // match the rows shown.
-            EndRowNumber = _InternalRowOffset + Items.Count;
-            RowOffset = _InternalRowOffset;
+            EndRowNumber = _LoadingRowOffset + Items.Count;
+            RowOffset = _LoadingRowOffset;
         }
 
         private async Task GetDataPageInternalAsync()
         {
-            // A request that arrives while another is running is dropped rather than queued, and
-            // its offset change stays in _InternalRowOffset for the next request.
+            // A request that arrives while another is running is not started separately; its
+            // offset change stays in _InternalRowOffset and the running request loads it next,
+            // unless the search has changed meanwhile.
             if (Interlocked.Exchange(ref _IsRefreshRunning, 1) == 1)
             {
                 return;
@@ -189,7 +194,14 @@ namespace Brarebex.EvdaDor.UI.ViewModels.Collections
             try
             {
                 // The extra row is what lets ClearItemsAndAddRange set _IsNextPageAllowed.
-                await GetDataPageAsync(_InternalRowOffset, RowCountPerRequest + 1);
+                int requestedOffset;
+                do
+                {
+                    requestedOffset = _InternalRowOffset;
+                    _LoadingRowOffset = requestedOffset;
+                    await GetDataPageAsync(requestedOffset, RowCountPerRequest + 1);
+                }
+                while (requestedOffset != _InternalRowOffset && !SearchHasChanged);
             }
             finally
             {
