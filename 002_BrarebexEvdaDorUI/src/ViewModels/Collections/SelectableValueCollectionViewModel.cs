@@ -29,9 +29,17 @@ namespace Brarebex.EvdaDor.UI.ViewModels.Collections
 
         public T? SaveToModel()
         {
-            // SelectedItem is default(T) when nothing is selected; converting it to T? gives a
-            // value that has one, not null.
-            T? result = SelectedItem;
+            // SelectedItem is default(T) when nothing is selected, so it is read only when some
+            // item is selected; otherwise the result stays null.
+            T? result = null;
+            foreach (var item in Items)
+            {
+                if (item.IsSelected)
+                {
+                    result = SelectedItem;
+                    break;
+                }
+            }
 
             return result;
         }
