@@ -265,13 +265,20 @@ namespace Brarebex.EvdaDor.UI.ViewModels
 		/// The dialog closes only when both validations pass and SaveDataAsync returns true. This
 		/// method returns without waiting for the save to finish.
 		/// </summary>
-		public void SaveDataAndCloseDialog()
+		public async void SaveDataAndCloseDialog()
 		{
-			SaveData(() =>
+			try
 			{
-				StopSuccessfulAsyncOperation();
-				CloseItemDialog();
-			});
+				await SaveData(() =>
+				{
+					StopSuccessfulAsyncOperation();
+					CloseItemDialog();
+				});
+			}
+			catch (Exception ex)
+			{
+				StopFailedAsyncOperation(ex);
+			}
 		}
 
 		public async Task GetData()
