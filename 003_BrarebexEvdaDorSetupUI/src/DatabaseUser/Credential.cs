@@ -8,7 +8,7 @@ namespace Brarebex.EvdaDor.Setup.UI.DatabaseUser
         /// <summary>
         /// Represents integrated Windows authentication.
         /// </summary>
-        public static readonly Credential IntegratedAuthentication;
+        public static readonly Credential IntegratedAuthentication = new Credential(null, null);
 
         /// <summary>
         /// Gets the username.
