@@ -165,7 +165,7 @@ namespace Brarebex.EvdaDor.Setup.UI.DatabaseUser
             // both ask for administrator credentials. Distinct then merges identical pairs.
             this.UpdateBlocks = infos.Select(delegate ((string databaseName, DatabaseConnectionTestResultInfo info) e)
             {
-                var databaseName = DatabaseName;
+                var databaseName = e.databaseName;
                 switch (e.info.Result)
                 {
                     case DatabaseConnectionTestResult.ConnectionFailed:
