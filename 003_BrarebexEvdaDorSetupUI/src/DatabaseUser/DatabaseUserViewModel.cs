@@ -168,7 +168,7 @@ namespace Brarebex.EvdaDor.Setup.UI.DatabaseUser
 			{
 				// Existence is queried again here instead of relying on IsUserAlreadyExisting,
 				// which may not have been refreshed.
-				if (await Settings.Database.DoesSqlUserExistsAsync(Username, Location.SqlServer, _AdminCredential))
+				if (Location.SqlServer.IsNotNullOrWhiteSpace() && await Settings.Database.DoesSqlUserExistsAsync(Username, Location.SqlServer, _AdminCredential))
 				{
 					if (!await Settings.Database.IsCredentialValidAsync(Location.SqlServer, SaveToModel()))
 					{
