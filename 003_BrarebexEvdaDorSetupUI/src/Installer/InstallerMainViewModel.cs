@@ -252,6 +252,7 @@ namespace Brarebex.EvdaDor.Setup.UI.Installer
             // The type is only known once detection has finished. Setting it also re-raises
             // IsMoreInformationNeededFromUser.
             InstallationType = _Bootstrapper.InstallationType;
+            PrepareDefaultSettings();
 
             _Logger.Log($"Setup is blocked: {IsSetupBlocked}.");
             _Logger.Log($"Prerequisite state: {Prerequisites.State}.");
