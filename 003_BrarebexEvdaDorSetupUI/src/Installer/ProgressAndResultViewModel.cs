@@ -182,7 +182,7 @@ namespace Brarebex.EvdaDor.Setup.UI.Installer
 		/// <summary>
 		/// Non-vital packages are recognised by having no display name in the bundle metadata, so
 		/// GetDisplayName falls back to the raw id. Their failures are never added to
-		/// FailedPackages and the engine is told to retry.
+		/// FailedPackages and the engine is asked for no action, so it goes on past them.
 		/// </summary>
 		private void BootstrapperOnExecutePackageComplete(object sender, ExecutePackageCompleteEventArgs e)
 		{
@@ -191,7 +191,7 @@ namespace Brarebex.EvdaDor.Setup.UI.Installer
 				if (GetDisplayName(e.PackageId) == e.PackageId)
 				{
 					_Logger.Log($"Package {e.PackageId} is non-vital to this installation. Ignoring response code {e.Recommendation}.", nameof(BootstrapperOnExecutePackageComplete));
-					e.Action = BOOTSTRAPPER_EXECUTEPACKAGECOMPLETE_ACTION.Retry;
+					e.Action = BOOTSTRAPPER_EXECUTEPACKAGECOMPLETE_ACTION.None;
 
 					return;
 				}
@@ -650,7 +650,7 @@ namespace Brarebex.EvdaDor.Setup.UI.Installer
 
 				if (_Bootstrapper.Display != Display.Full)
 				{
-					if (FailedPackages.Any() || ApplyingState == ApplyingState.PlanningFailed || ApplyingState == ApplyingState.ApplyFailedRebootRequired)
+					if (FailedPackages.Any() || !IsHResultSuccess(e.Status) || ApplyingState == ApplyingState.PlanningFailed || ApplyingState == ApplyingState.ApplyFailedRebootRequired)
 					{
 						// A failure can come with a success HRESULT, for example when only
 						// packages failed. In that case 1603 is reported, because Stop would
