@@ -95,9 +95,12 @@ namespace Brarebex.EvdaDor.Setup.Settings
                         // Names already found in the registry are skipped. The same name written
                         // in different forms, such as "(local)" and the machine name, is not
                         // merged.
-                        foreach (var name in returnString.Substring(startPosition, endPosition - startPosition).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Where(name => !servers.Contains(name)))
+                        if (startPosition > 0 && endPosition >= startPosition)
                         {
-                            servers.Add(name);
+                            foreach (var name in returnString.Substring(startPosition, endPosition - startPosition).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Where(name => !servers.Contains(name)))
+                            {
+                                servers.Add(name);
+                            }
                         }
                     }
                     else
