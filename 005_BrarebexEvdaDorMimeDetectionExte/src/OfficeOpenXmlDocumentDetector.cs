@@ -129,7 +129,7 @@ namespace Brarebex.EvdaDor.Mime.Detection.External.Detectors
 				using (Stream zipEntryStream = relationsFile.OpenEntryStream())
 				{
 					target = GetTargetTypeFromRelations(zipEntryStream, "http://schemas.openxmlformats.org/officeDocument/2006/relationships/officeDocument",
-						"http://purl.oclc.org/ooxml/officeDocument/relationships/officeDocument").FirstOrDefault();
+						"http://purl.oclc.org/ooxml/officeDocument/relationships/officeDocument").FirstOrDefault()?.TrimStart('/');
 
 					if (target == null)
 						return null;
@@ -428,8 +428,7 @@ namespace Brarebex.EvdaDor.Mime.Detection.External.Detectors
 				                             "t:Types/t:Default[@ContentType='application/vnd.openxmlformats-officedocument.oleObject']",
 				                             nsManager);
 
-			// The Override lookup prefixes the target with '/', so a target that already starts
-			// with '/' matches no PartName and yields a null content type.
+			// The Override lookup prefixes the target with '/', which the target was read without.
 			return (
 				contentType: navigator
 					.SelectSingleNode($"t:Types/t:Override[@PartName='/{target}']/@ContentType", nsManager)?.Value,

@@ -73,17 +73,19 @@ namespace Security.Tests
         public async Task DetectsOfficeOpenXmlAndOpenDocument()
         {
             const string oleNs = "xmlns:o='urn:schemas-microsoft-com:office:office'";
-            byte[] Docx(string body) => ArchivesTests.Zip(CompressionLevel.Optimal,
+            byte[] Docx(string body, string target = "word/document.xml") => ArchivesTests.Zip(CompressionLevel.Optimal,
                 ("[Content_Types].xml", Bytes("<Types xmlns='http://schemas.openxmlformats.org/package/2006/content-types'>" +
                     "<Override PartName='/word/document.xml' ContentType='application/vnd.openxmlformats-officedocument.wordprocessingml.document.main+xml'/></Types>")),
                 ("_rels/.rels", Bytes("<Relationships xmlns='http://schemas.openxmlformats.org/package/2006/relationships'><Relationship Id='r1' " +
-                    "Type='http://schemas.openxmlformats.org/officeDocument/2006/relationships/officeDocument' Target='word/document.xml'/></Relationships>")),
+                    $"Type='http://schemas.openxmlformats.org/officeDocument/2006/relationships/officeDocument' Target='{target}'/></Relationships>")),
                 ("word/document.xml", Bytes($"<document {oleNs}>{body}</document>")));
 
             Assert.Equal("application/vnd.openxmlformats-officedocument.wordprocessingml.document.main+xml",
                 (await Detect(Docx(""), "application/zip")).MimeType);
             Assert.Equal("application/vnd.ms-word.document.oleObject.main+xml",
                 (await Detect(Docx("<o:OLEObject/>"), "application/zip")).MimeType);
+            Assert.Equal("application/vnd.ms-word.document.oleObject.main+xml",
+                (await Detect(Docx("<o:OLEObject/>", "/word/document.xml"), "application/zip")).MimeType);
 
             var odt = new MemoryStream();
             using (var zip = new ZipWriter(odt, new ZipWriterOptions(CompressionType.None)))
