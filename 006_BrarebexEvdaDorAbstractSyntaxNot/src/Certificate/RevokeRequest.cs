@@ -34,7 +34,7 @@ namespace Brarebex.EvdaDor.AbstractSyntaxNotationOne.Certificate
         {
             // Issuer, serial number and reason are required and read in this order. The optional
             // fields after them are each tried by type, in the order date, passphrase, comment.
-            Issuer        = Register(r => new Asn1X500DistinguishedName(reader));
+            Issuer        = Register(r => new Asn1X500DistinguishedName(r));
             // The serial number is held lazily and only turned into a BigInteger when SerialNumber
             // is read.
             _SerialNumber = RegisterBigInteger();
