@@ -36,10 +36,8 @@ namespace Brarebex.EvdaDor.AbstractSyntaxNotationOne.Pkcs7
 
         protected override void SaveInternal(BinaryWriter writer)
         {
-            // The length is written as a four-byte integer ahead of the bytes, and empty data
-            // writes only that count.
-            writer.Write(_RawData.Length);
-
+            // The length is carried by the header, so only the bytes are written, and empty data
+            // writes nothing.
             if (_RawData.Length != 0)
             {
                 writer.Write(_RawData);
