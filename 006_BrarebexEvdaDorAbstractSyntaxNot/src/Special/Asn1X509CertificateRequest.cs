@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
 
 using Brarebex.Asn1.Primitives;
@@ -98,7 +99,13 @@ namespace Brarebex.EvdaDor.AbstractSyntaxNotationOne.Special
                     // RSA signatures use PKCS#1 v1.5 padding. Validate expects the same padding.
                     return rsa.SignData(signedData, hashAlgorithm.HashAlgorithmName, RSASignaturePadding.Pkcs1);
                 case ECDsa ecdsa:
-                    return ecdsa.SignData(signedData, hashAlgorithm.HashAlgorithmName);
+                    // SignData gives r and s side by side; the request carries them as a DER
+                    // sequence of two integers, each kept positive by a leading zero byte.
+                    var signature = ecdsa.SignData(signedData, hashAlgorithm.HashAlgorithmName);
+                    int half = signature.Length / 2;
+                    return new Asn1Sequence<Asn1Integer>(
+                        new Asn1Integer(new byte[1].Concat(signature.Take(half)).ToArray()),
+                        new Asn1Integer(new byte[1].Concat(signature.Skip(half)).ToArray())).Save();
                 default:
                     // Any key type other than RSA or ECDSA is rejected.
                     throw new ArgumentOutOfRangeException(nameof(encryptionAlgorithm));
