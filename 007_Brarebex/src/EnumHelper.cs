@@ -54,12 +54,15 @@ public static class EnumHelper
     {
         var assembly = type.Assembly;
 
-        // The dictionary has no locking, so concurrent first calls may race.
-        if (_ResourceManagerCache.TryGetValue(assembly, out var resourceManager)) { return resourceManager; }
+        // Access to the dictionary is serialized by locking on it.
+        lock (_ResourceManagerCache)
+        {
+            if (_ResourceManagerCache.TryGetValue(assembly, out var resourceManager)) { return resourceManager; }
 
-        resourceManager = LocalizationBaseNameAttribute.GetResourceManager(assembly);
-        _ResourceManagerCache[assembly] = resourceManager;
+            resourceManager = LocalizationBaseNameAttribute.GetResourceManager(assembly);
+            _ResourceManagerCache[assembly] = resourceManager;
 
-        return resourceManager;
+            return resourceManager;
+        }
     }
 }
