@@ -15,7 +15,7 @@ public class IPAddressConverter : TypeConverter
     public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
     {
         // Conversion to string is handled by ConvertTo regardless of this answer.
-        return destinationType == typeof(IPAddress);
+        return destinationType == typeof(string);
     }
 
     public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
