@@ -61,10 +61,19 @@ namespace Brarebex.ServiceModel.Client
             // source's full name plus "Async".
             TypeBuilder type = _Module.DefineType(sourceType.FullName + "Async", TypeAttributes.ClassSemanticsMask | TypeAttributes.Abstract);
 
-            // The contract is named after the source interface so it matches the synchronous
-            // service. Source ServiceContract attributes are skipped below so that only one
-            // remains.
-            AddRequiredAttributes(type, sourceType.Name);
+            // The contract takes the source contract's name and namespace, or the source interface
+            // name, so it matches the synchronous service. Source ServiceContract attributes are
+            // skipped below so that only one remains.
+            var contract = (ServiceContractAttribute)Attribute.GetCustomAttribute(sourceType, typeof(ServiceContractAttribute), false);
+            var contractName = contract != null && contract.Name != null ? contract.Name : sourceType.Name;
+            if (contract != null && contract.Namespace != null)
+            {
+                AddContractAttribute(type, contractName, contract.Namespace);
+            }
+            else
+            {
+                AddRequiredAttributes(type, contractName);
+            }
 
             var sourceAttributes = from c in sourceType.GetCustomAttributesData()
                                    where c.Constructor.DeclaringType != typeof(ServiceContractAttribute)
@@ -130,6 +139,21 @@ namespace Brarebex.ServiceModel.Client
             });
 
             type.SetCustomAttribute(nameBuilder);
+        }
+
+        private static void AddContractAttribute(TypeBuilder type, string contractName, string contractNamespace)
+        {
+            var constructor = typeof(ServiceContractAttribute).GetConstructor(new Type[0]);
+            var properties = new[]
+            {
+                typeof(ServiceContractAttribute).GetProperty("Name"),
+                typeof(ServiceContractAttribute).GetProperty("Namespace")
+            };
+
+            type.SetCustomAttribute(new CustomAttributeBuilder(constructor, new object[0], properties, new object[]
+            {
+                contractName, contractNamespace
+            }));
         }
 
         private static CustomAttributeBuilder CreateAttributeBuilder(CustomAttributeData data)
