@@ -188,7 +188,7 @@ namespace Security.Tests
             page.Execute();
 
             var contentId = Assert.Single(mail.GetContentIdMappings()).Value.contentId;
-            Assert.Equal($"<p>&lt;b&gt;</p><hr><img src=\"cid:{contentId}\" alt=\"Logo\" title=\"Logo\" width=\"10\" >"
+            Assert.Equal($"<p>&lt;b&gt;</p> title=\"&lt;b&gt;\"<hr><img src=\"cid:{contentId}\" alt=\"Logo\" title=\"Logo\" width=\"10\" >"
                 + $"<img src=\"data:image/png;base64,{Convert.ToBase64String(Png)}\" alt=\"Dot\" title=\"Dot\" >body", output.ToString());
             using var image = mail.GetContentIdMappings()["logo.png"].stream(name => Path.Combine(_Folder, name));
             Assert.Equal("logo.png", image.Name);
@@ -202,6 +202,7 @@ namespace Security.Tests
                 WriteLiteral("<p>");
                 Write(Model);
                 WriteLiteral("</p>");
+                WriteAttribute("title", Tuple.Create(" title=\"", 0), Tuple.Create("\"", 0), Tuple.Create(Tuple.Create("", 0), Tuple.Create<object, int>(Model, 0), false));
                 Write(Raw("<hr>"));
                 Write(EmbedImage("logo.png", "Logo", new { width = 10 }));
                 Write(EmbedImage(Png, "Dot", renderMode: ImageRenderMode.DataUri));

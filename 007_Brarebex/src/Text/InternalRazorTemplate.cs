@@ -252,7 +252,7 @@ namespace Brarebex.Text
     {
       _Output.Write(value1.Item1);
       _Output.Write(value.Item1.Item1);
-      _Output.Write(value.Item2.Item1);
+      _Output.Write(_EscapeHtml && !value.Item3 ? WebUtility.HtmlEncode(value.Item2.Item1?.ToString()) : value.Item2.Item1);
       _Output.Write(value2.Item1);
     }
 
@@ -269,7 +269,7 @@ namespace Brarebex.Text
     {
       string prefixValue = token3 != null ? token3.Item2.Item1 : string.Empty;
       object attributeValue = token4 != null ? token4.Item2.Item1 : string.Empty;
-      string attribute = token1.Item1 + prefixValue + attributeValue?.ToString() + token2.Item1;
+      string attribute = token1.Item1 + prefixValue + (_EscapeHtml ? WebUtility.HtmlEncode(attributeValue?.ToString()) : attributeValue?.ToString()) + token2.Item1;
       _Output.Write(attribute);
     }
 
