@@ -57,7 +57,7 @@ namespace Security.Tests
 
             Assert.Equal($"<p>&lt;b&gt;</p><img src=\"cid:{Assert.Single(images).ContentId}\">", html);
             Assert.Equal(Path.Combine(_Folder, "logo.png"), images[0].Filename);
-            Assert.Equal("Hi &lt;b&gt;", new MailTemplate { BodyTemplate = "Hi {N}" }.CreateTextBody(values));
+            Assert.Equal("Hi <b>", new MailTemplate { BodyTemplate = "Hi {N}" }.CreateTextBody(values));
 
             var file = Path.Combine(_Folder, "upper.xslt");
             File.WriteAllText(file, "<xsl:stylesheet version=\"1.0\" xmlns:xsl=\"http://www.w3.org/1999/XSL/Transform\" xmlns:e=\"urn:ext\">"

@@ -108,7 +108,7 @@ namespace Brarebex.Text
 
     public string CreateTextBody(ReplacementCollection replacements)
     {
-      return TemplateManager.ProcessTemplate(BodyTemplate, replacements, true);
+      return TemplateManager.ProcessTemplate(BodyTemplate, replacements, false);
     }
 
     #endregion
