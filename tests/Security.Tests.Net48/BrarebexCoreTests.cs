@@ -37,12 +37,13 @@ namespace Security.Tests
         [Fact]
         public void ProcessesPlaceholderConditionAndLoopTemplates()
         {
-            var values = new ReplacementCollection { { "N", "<b>" }, { "a", true }, { "b", false }, { "c", new[] { 1, 2 } } };
+            var values = new ReplacementCollection { { "N", "<b>" }, { "a", true }, { "b", false }, { "c", new[] { 1, 2 } }, { "d", new[] { "{N}" } } };
 
             Assert.Equal("Hi &lt;b&gt;!", TemplateManager.ProcessTemplate("Hi {N}!", values));
             Assert.Equal("Hi (null)!", TemplateManager.ProcessTemplate("Hi {x}!", values));
             Assert.Equal("yes\r\nno\r\n", TemplateManager.ProcessTemplate("[IF a]\r\nyes\r\n[ELSE]\r\nno\r\n[ENDIF]\r\n[IF a, b]\r\nyes\r\n[ELSE]\r\nno\r\n[ENDIF]\r\n", values));
             Assert.Equal("<li>1</li><li>2</li>", TemplateManager.ProcessTemplate("[FOREACH i IN c]\r\n<li>{i}</li>\r\n[ENDFOREACH]", values));
+            Assert.Equal("y1y2<li>{N}</li>", TemplateManager.ProcessTemplate("[FOREACH i IN c]\r\n[IF a]\r\ny\r\n[ENDIF]{i}\r\n[ENDFOREACH][FOREACH i IN d]\r\n<li>{i}</li>\r\n[ENDFOREACH]", values));
             Assert.Throws<InvalidOperationException>(() => TemplateManager.ProcessTemplate("[IF x]\nyes\n[ENDIF]", values));
         }
 

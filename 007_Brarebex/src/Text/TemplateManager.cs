@@ -32,12 +32,24 @@ namespace Brarebex.Text
          // FOREACH blocks are expanded before IF blocks and plain placeholders. Placeholders in a
          // loop body are resolved only against the loop item, so outer variables inside a loop are
          // replaced with "(null)".
-         result = _ForeachFinder.Replace(result, match => ForeachResolver(match, replacements, performHtmlEncodingIfRequired));
+         // Each expanded loop is held back behind a unique token and put in only after the other
+         // passes, so the rendered loop items are not parsed again.
+         var loopOutputs = new Dictionary<string, string>();
+         result = _ForeachFinder.Replace(result, match =>
+         {
+            string token = Guid.NewGuid().ToString("N");
+            loopOutputs[token] = ForeachResolver(match, replacements, performHtmlEncodingIfRequired);
+            return token;
+         });
          // IF blocks are resolved before placeholders. Placeholders in the chosen branch are then
          // filled by the final pass.
          result = _IfElseFinder.Replace(result, match => IfElseResolver(match, replacements));
 
-         return ReplacePlaceholder(result, replacements, performHtmlEncodingIfRequired);
+         result = ReplacePlaceholder(result, replacements, performHtmlEncodingIfRequired);
+
+         foreach (var loopOutput in loopOutputs) result = result.Replace(loopOutput.Key, loopOutput.Value);
+
+         return result;
       }
 
       /// <summary>
@@ -101,8 +113,10 @@ namespace Brarebex.Text
          foreach (object o in collection)
          {
             // Each item is rendered with a fresh collection holding only the item name. It
-            // inherits the collection's HTML encoding flag.
-            result.Append(ReplacePlaceholder(content, new ReplacementCollection { { itemName, o, replacement.IsHtmlEncodingRequired } }, performHtmlEncodingIfRequired));
+            // inherits the collection's HTML encoding flag. IF blocks in the body are resolved
+            // against the outer replacements before the item is filled in.
+            string itemContent = _IfElseFinder.Replace(content, m => IfElseResolver(m, replacements));
+            result.Append(ReplacePlaceholder(itemContent, new ReplacementCollection { { itemName, o, replacement.IsHtmlEncodingRequired } }, performHtmlEncodingIfRequired));
          }
 
          return result.ToString();
