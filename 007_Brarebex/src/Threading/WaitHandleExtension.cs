@@ -33,7 +33,7 @@ namespace Brarebex.Threading
             // signal finds no waiter.
             linkedToken.Token.Register(() =>
                                        {
-                                           registration.Unregister(handle);
+                                           registration.Unregister(null);
 
                                            tcs.TrySetCanceled();
                                        });
