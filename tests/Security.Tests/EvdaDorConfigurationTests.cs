@@ -111,6 +111,22 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void OldChildElementsOfFiltersAndRulesAreSkipped()
+        {
+            var file = WriteConfig("<brarebex.evdador.contentfilter><contentFilters><set name=\"s\"><filterEntries><filter index=\"1\"><actionForTrustedMails><x/></actionForTrustedMails></filter>"
+                                   + "<filter index=\"2\"><actionForUntrustedMails/></filter></filterEntries></set></contentFilters></brarebex.evdador.contentfilter>"
+                                   + "<relay><rules><add id=\"" + Guid.NewGuid() + "\" index=\"1\" name=\"r1\"><senderFilter><x/></senderFilter></add><add id=\"" + Guid.NewGuid() + "\" index=\"2\" name=\"r2\"><recipientFilter/></add></rules></relay>",
+                                   ("brarebex.evdador.contentfilter", typeof(ContentFilterConfigurationSection)), ("relay", typeof(RelaySection)));
+            var manager = new FileConfigurationManager(file);
+
+#pragma warning disable CS0618 // the old layout is what is read here
+            var entries = ContentFilterConfigurationSection.Open(manager).ContentFilters.Cast<ContentFilterSetConfigurationElement>().Single().FilterEntries;
+#pragma warning restore CS0618
+            Assert.Equal(new[] { 1, 2 }, entries.Cast<ContentFilterEntryConfigurationElement>().Select(e => e.Index));
+            Assert.Equal(new[] { "r1", "r2" }, manager.GetSection<RelaySection>("relay").Rules.Select(r => r.Name));
+        }
+
+        [Fact]
         public void ElementsExportAndProvidersValidateAndProtectPasswords()
         {
             var file = WriteConfig("<brarebex.evdador.contentfilter><actions><smtpContentFilterActions><smtpAction name=\"block\" actionType=\"Block\" autoApprovalThreshold=\"1.00:00:00\" sandboxMaliciousAttachmentAction=\"RemoveAttachment\"/></smtpContentFilterActions>"

@@ -93,6 +93,9 @@ namespace Brarebex.EvdaDor.Configuration
             if (string.Equals(elementName, "actionForUntrustedMails", StringComparison.OrdinalIgnoreCase) ||
                 string.Equals(elementName, "actionForTrustedMails", StringComparison.OrdinalIgnoreCase))
             {
+                // Closing a subtree reader leaves the reader on the element's last node, where
+                // the caller expects it.
+                reader.ReadSubtree().Close();
                 return true;
             }
 

@@ -311,6 +311,9 @@ namespace Brarebex.EvdaDor.Configuration
 			if (elementName == "senderFilter" ||
 				elementName == "recipientFilter")
 			{
+				// Closing a subtree reader leaves the reader on the element's last node, where
+				// the caller expects it.
+				reader.ReadSubtree().Close();
 				return true;
 			}
 
