@@ -116,10 +116,12 @@ namespace Brarebex.EvdaDor.IO
 		public override int Read(byte[] buffer, int offset, int count)
 		{
 			int result;
+			var servedFromPending = false;
 
 			if (_PendingBytesPosition < _PendingBytesLength)
 			{
 				result = ReadFromPendingBytes(buffer, offset, count);
+				servedFromPending = true;
 			}
 			else
 			{
@@ -182,11 +184,18 @@ namespace Brarebex.EvdaDor.IO
 			// Everything from the bare line feed onward, including that line feed, is kept for the
 			// next read.
 			var bytesToMove = offset + result - dataStartIndex;
-			EnsureBuffer(bytesToMove);
+			if (servedFromPending)
+			{
+				_PendingBytesPosition -= bytesToMove;
+			}
+			else
+			{
+				EnsureBuffer(bytesToMove);
 
-			Buffer.BlockCopy(buffer, dataStartIndex, _PendingBytes, 0, bytesToMove);
-			_PendingBytesPosition = 0;
-			_PendingBytesLength = bytesToMove;
+				Buffer.BlockCopy(buffer, dataStartIndex, _PendingBytes, 0, bytesToMove);
+				_PendingBytesPosition = 0;
+				_PendingBytesLength = bytesToMove;
+			}
 
 			// The bare line feed's slot is overwritten with a carriage return and the read is cut
 			// there; the parked line feed then follows, giving "\r\n". For "a\nb" this returns
