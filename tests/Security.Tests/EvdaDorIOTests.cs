@@ -51,10 +51,10 @@ namespace Security.Tests
             var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
             try
             {
-                Assert.Equal("report.pdf", FilenameAndPath.GetUniqueFilename(folder, "report.pdf"));
+                Assert.Equal(Path.Combine(folder, "report.pdf"), FilenameAndPath.GetUniqueFilename(folder, "report.pdf"));
                 File.WriteAllText(Path.Combine(folder, "report.pdf"), "");
                 File.WriteAllText(Path.Combine(folder, "report(1).pdf"), "");
-                Assert.Equal("report(2).pdf", FilenameAndPath.GetUniqueFilename(folder, "report.pdf"));
+                Assert.Equal(Path.Combine(folder, "report(2).pdf"), FilenameAndPath.GetUniqueFilename(folder, "report.pdf"));
             }
             finally
             {

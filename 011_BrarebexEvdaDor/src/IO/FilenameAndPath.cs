@@ -26,7 +26,7 @@ namespace Brarebex.EvdaDor.IO
 			var name = GetUniqueName(Path.GetFileNameWithoutExtension(originalFilename),
 				y => !File.Exists(Path.Combine(selectedPath, BuildFilename(y, originalFilename))));
 
-			return BuildFilename(name, originalFilename);
+			return Path.Combine(selectedPath, BuildFilename(name, originalFilename));
 		}
 
 		private static string BuildFilename(string filenameWithoutExtension, string filenameForExtension)
