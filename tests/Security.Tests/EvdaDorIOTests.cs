@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Text;
+using System.Threading.Tasks;
 using Brarebex.EvdaDor.IO;
 using Xunit;
 
@@ -34,6 +35,23 @@ namespace Security.Tests
 
             encoded.Position = 0;
             Assert.Equal(".a\r\n.b\r\nc.\r\n..d", ReadAll(new Rfc2821TransparencyStream(encoded), readSize));
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public async Task TransparencyStreamStuffsOnlyDotsThatStartALine(bool isAsync)
+        {
+            var encoded = new MemoryStream();
+            var writer = new Rfc2821TransparencyStream(encoded);
+            foreach (var part in new[] { "a\r\n", "b\r\n.", "c\r\n", null, "d", ".e" })
+            {
+                var bytes = part == null ? null : Encoding.ASCII.GetBytes(part);
+                if (bytes == null) writer.Flush();
+                else if (isAsync) await writer.WriteAsync(bytes, 0, bytes.Length);
+                else writer.Write(bytes, 0, bytes.Length);
+            }
+            Assert.Equal("a\r\nb\r\n..c\r\nd.e", Encoding.ASCII.GetString(encoded.ToArray()));
         }
 
         [Theory]

@@ -362,9 +362,12 @@ namespace Brarebex.EvdaDor.IO
                 if (_LastWriteEndedWithCrlf && buffer[offset] == 0x2e)
                 {
                     _InnerStream.Write(_CrlfDotDot, 2, 1);
-                    _LastWriteEndedWithCrlf = false;
                 }
+                _LastWriteEndedWithCrlf = false;
             }
+
+            // What was held has gone out now; the end of this block decides what is held next.
+            _TrailingCrlfDotbytes = 0;
 
             // Bytes up to the next CR LF dot, or up to the last two bytes, go out in one write.
             while (position + bytesWritten + 2 < count && !IsCrlfDot(buffer, offset + position + bytesWritten))
@@ -512,9 +515,12 @@ namespace Brarebex.EvdaDor.IO
                 if (_LastWriteEndedWithCrlf && buffer[offset] == 0x2e)
                 {
                     await _InnerStream.WriteAsync(_CrlfDotDot, 2, 1, cancellationToken);
-                    _LastWriteEndedWithCrlf = false;
                 }
+                _LastWriteEndedWithCrlf = false;
             }
+
+            // What was held has gone out now; the end of this block decides what is held next.
+            _TrailingCrlfDotbytes = 0;
 
             while (position + bytesWritten + 2 < count && !IsCrlfDot(buffer, offset + position + bytesWritten))
             {
