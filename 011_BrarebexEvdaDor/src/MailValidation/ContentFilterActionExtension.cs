@@ -250,6 +250,7 @@ namespace Brarebex.EvdaDor.MailValidation
                 KeepAttachmentOnWebPortal        = source.KeepAttachmentOnWebPortal,
                 AnalyzeInSandbox                 = source.AnalyzeInSandbox,
                 SandboxMaliciousAttachmentAction = source.SandboxMaliciousAttachmentAction,
+                AddInformationalPrefacePage      = source.AddInformationalPrefacePage,
                 ApprovalWorkflow       = source.ApprovalWorkflow
             };
         }
