@@ -173,6 +173,7 @@ namespace Brarebex.EvdaDor.Management
     /// <summary>
     /// SystemInfo contains information about the overall memory and CPU state.
     /// </summary>
+    [Serializable]
     public class SystemInfo : MemoryAndProcessorInfo
     {
         // ReSharper disable once CommentTypo
