@@ -24,9 +24,9 @@ namespace Brarebex.EvdaDor.MessageTracking
         [JsonConstructor]
         [Browsable(false)]
         public PgpSignatureSigning([NotNull] EmailAddress sender, SigningStatus status, Security_MessageIntegrityCheckAlgorithm algorithm, string error = null)
-            : base(null)
+            : base(error)
         {
-            // The error argument is not passed to the base in this constructor.
+            // The error argument is passed to the base in this constructor.
             _Status = status;
             Sender = sender ?? throw new ArgumentNullException(nameof(sender));
             Algorithm = algorithm;
