@@ -42,8 +42,8 @@ namespace Brarebex.EvdaDor.MessageTracking
             : base(null)
         {
             // The sequence is copied into an array, so later changes to the caller's collection do
-            // not show up in Senders. A null sequence throws.
-            Senders = senders?.ToArray() ?? throw new ArgumentNullException(nameof(senders));
+            // not show up in Senders. A null sequence leaves Senders null.
+            Senders = senders?.ToArray();
         }
 
         /// <summary>
