@@ -183,6 +183,7 @@ namespace Brarebex.EvdaDor.MessageTracking
             : base(null)
         {
             LocalAddresses = Enumerable.Empty<LocalAddressWithMatchType>();
+            OwnedDomainsInHeaderFromDisplayName = Enumerable.Empty<DomainWithMatchType>();
         }
 
         protected override OperationType OperationType => OperationType.SenderRecipientValidationEntry;
