@@ -189,6 +189,13 @@ namespace Brarebex.EvdaDor.Net
                 else
                 {
                     domainParts.Push(domainPart);
+                    // Labels below the nearest rule end go back to the domain, so the
+                    // registrable label sits directly under a matched rule.
+                    while (publicSuffixParts.Count > 1 && !publicSuffixParts.Peek().Item2)
+                    {
+                        domainParts.Push(publicSuffixParts.Pop().Item1);
+                    }
+
                     break;
                 }
             }
