@@ -19,7 +19,7 @@ namespace Brarebex.EvdaDor.Security.Cryptography
 
         public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
         {
-            return destinationType == typeof(Override);
+            return destinationType == typeof(string);
         }
 
         /// <summary>
