@@ -75,6 +75,7 @@ namespace Brarebex.EvdaDor.Security
 		{
 			PgpKeySummaries = Enumerable.Empty<PgpSubkeyDescription>();
 			AdditionalIdentities = Enumerable.Empty<EmailAddressWithDisplayName>();
+			SigningKeys = Enumerable.Empty<string>();
 		}
 
 
