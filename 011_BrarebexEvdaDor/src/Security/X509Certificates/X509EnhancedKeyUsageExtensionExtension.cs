@@ -25,8 +25,13 @@ namespace Brarebex.EvdaDor.Security.X509Certificates
 		/// </returns>
 		public static bool HasAll([CanBeNull] this X509EnhancedKeyUsageExtension extension, [CanBeNull] IEnumerable<Oid> requiredExtendedKeyUsages)
 		{
-			// Despite the CanBeNull annotations, a null extension or a null required list throws
-			// here.
+			// A missing extension places no restriction on key usage. Despite the CanBeNull
+			// annotation, a null required list throws here.
+			if (extension == null)
+			{
+				return true;
+			}
+
 			var extendedKeyUsages = new HashSet<string>(extension.EnhancedKeyUsages.Cast<Oid>().Select(oid => oid.Value));
 			// An empty required list gives true, because All over nothing is true.
 			var requiredExtendedUsages = requiredExtendedKeyUsages.Select(oid => oid.Value).All(extendedKeyUsages.Contains);
@@ -49,6 +54,12 @@ namespace Brarebex.EvdaDor.Security.X509Certificates
 		/// </returns>
 		public static bool HasAny([CanBeNull] this X509EnhancedKeyUsageExtension extension, [CanBeNull] IEnumerable<Oid> requiredExtendedKeyUsages)
 		{
+			// A missing extension places no restriction on key usage.
+			if (extension == null)
+			{
+				return true;
+			}
+
 			var extendedKeyUsages = new HashSet<string>(extension.EnhancedKeyUsages.Cast<Oid>().Select(oid => oid.Value));
 			// An empty required list gives false, because Any over nothing is false; only the
 			// any-key-usage OID can still make the result true.
