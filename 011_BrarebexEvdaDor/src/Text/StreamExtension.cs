@@ -160,7 +160,7 @@ namespace Brarebex.EvdaDor.Text
 				var read = _Input.Read(pv, 0, cb);
 				if (pcbRead != IntPtr.Zero)
 				{
-					Marshal.WriteIntPtr(pcbRead, new IntPtr(read));
+					Marshal.WriteInt32(pcbRead, read);
 				}
 			}
 
@@ -173,7 +173,7 @@ namespace Brarebex.EvdaDor.Text
 				var newPosition = _Input.Seek(dlibMove, (SeekOrigin)dwOrigin);
 				if (plibNewPosition != IntPtr.Zero)
 				{
-					Marshal.WriteIntPtr(plibNewPosition, new IntPtr(newPosition));
+					Marshal.WriteInt64(plibNewPosition, newPosition);
 				}
 			}
 
@@ -194,7 +194,7 @@ namespace Brarebex.EvdaDor.Text
 				_Input.Write(pv, 0, cb);
 				if (pcbWritten != IntPtr.Zero)
 				{
-					Marshal.WriteIntPtr(pcbWritten, new IntPtr(cb));
+					Marshal.WriteInt32(pcbWritten, cb);
 				}
 			}
 		}
