@@ -168,12 +168,15 @@ namespace Brarebex.EvdaDor.WebPortal
 				var length = to - from + 1;
 
 				var buffer = new byte[length];
-				// The read count is ignored, so the chunk is assumed to fill the buffer in one
-				// read and the stream is assumed to start at position zero, matching the ranges
-				// sent.
-				await fileStream.ReadAsync(buffer, 0, (int)length, token);
+				// The stream is placed at the start of the range and read until the chunk is
+				// full, matching the ranges sent.
+				if (fileStream.CanSeek)
+					fileStream.Position = from;
+				int read = 0, bytesRead;
+				while (read < length && (bytesRead = await fileStream.ReadAsync(buffer, read, (int)length - read, token)) > 0)
+					read += bytesRead;
 
-				progressNotification(fileStream.Position, fileStream.Length);
+				progressNotification?.Invoke(fileStream.Position, fileStream.Length);
 
 				var content = new ByteArrayContent(buffer);
 				// Content-Range uses the inclusive "bytes from-to/total" form, so the server can
@@ -329,9 +332,12 @@ namespace Brarebex.EvdaDor.WebPortal
 			while (fileStream.Position < fileStream.Length)
 			{
 				var buffer = new byte[slotInformation.PartSize];
-				var bytesRead = await fileStream.ReadAsync(buffer, 0, buffer.Length, token);
+				// The part is read until it is full, so each part but the last has the part size.
+				int bytesRead = 0, read;
+				while (bytesRead < buffer.Length && (read = await fileStream.ReadAsync(buffer, bytesRead, buffer.Length - bytesRead, token)) > 0)
+					bytesRead += read;
 
-				progressNotification(fileStream.Position, fileStream.Length);
+				progressNotification?.Invoke(fileStream.Position, fileStream.Length);
 
 				// Only the bytes actually read are sent, so a short last part is not padded with
 				// zeros.
