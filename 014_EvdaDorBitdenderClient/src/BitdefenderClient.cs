@@ -94,7 +94,7 @@ namespace EvdaDor.Bitdender.Client
 
             var client = _httpClientFactory();
 
-            var response = await client.SendAsync(request, HttpCompletionOption.ResponseHeadersRead, cancellationToken);
+            using var response = await client.SendAsync(request, HttpCompletionOption.ResponseHeadersRead, cancellationToken);
 
             // A non-success HTTP status throws here, before any JSON is read.
             var result = await response.EnsureSuccessStatusCode().Content.ReadFromJsonAsync(BitdefenderJsonContext.Default.BitdefenderResponse, cancellationToken);
@@ -154,7 +154,7 @@ namespace EvdaDor.Bitdender.Client
             };
 
             var client = _httpClientFactory();
-            var response = await client.SendAsync(request, HttpCompletionOption.ResponseHeadersRead, cancellationToken);
+            using var response = await client.SendAsync(request, HttpCompletionOption.ResponseHeadersRead, cancellationToken);
 
             var result = await response.EnsureSuccessStatusCode().Content.ReadFromJsonAsync(BitdefenderJsonContext.Default.BitdefenderResponse, cancellationToken);
             return result.Status is not null ? throw new BitdefenderServerException(result.ErrorCode, result.ErrorMsg) : new BitdefenderMalwareVerdict(result);
