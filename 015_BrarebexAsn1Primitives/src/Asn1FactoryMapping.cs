@@ -24,6 +24,7 @@ namespace Brarebex.Asn1.Primitives
             [typeof(Asn1ObjectDescriptor)] = (reader, mode) => new Asn1ObjectDescriptor(reader, mode),
             [typeof(Asn1External)] = (reader, mode) => new Asn1External(reader, mode),
             [typeof(Asn1Real)] = (reader, mode) => new Asn1Real(reader, mode),
+            [typeof(Asn1Enumerated)] = (reader, mode) => new Asn1Enumerated(reader, mode),
             [typeof(Asn1EmbeddedPdv)] = (reader, mode) => new Asn1EmbeddedPdv(reader, mode),
             [typeof(Asn1Utf8String)] = (reader, mode) => new Asn1Utf8String(reader, mode),
             [typeof(Asn1RelativeObjectIdentifier)] = (reader, mode) => new Asn1RelativeObjectIdentifier(reader, mode),
