@@ -71,7 +71,7 @@ namespace Brarebex.Asn1.Primitives
 
 
         /// <summary>
-        /// Only the tag number is compared, not the class. The content is built with validation
+        /// Both the context-specific class and the tag number are compared. The content is built with validation
         /// ignored, because its identifier is the context tag and not its universal one.
         /// </summary>
         public static bool Read(BinaryReader reader, int tagNumber, IAsn1Factory factory, out Asn1ImplicitTaggedValue<T> asn1Obj)
@@ -80,7 +80,7 @@ namespace Brarebex.Asn1.Primitives
 
             asn1Obj = null;
 
-            if (id.Number != tagNumber)
+            if (id.Class != IdentifierClass.ContextSpecific || id.Number != tagNumber)
                 return false;
 
             // Throws InvalidCastException if the factory returns something other than a T.
