@@ -44,9 +44,9 @@ namespace Brarebex.Asn1.Primitives
                     destination = Position + offset;
                     break;
                 case SeekOrigin.End:
-                    // The offset counts back from the end: with Length 10, Seek(3, End) lands at
+                    // The offset is added to the end: with Length 10, Seek(-3, End) lands at
                     // 7, and Seek(0, End) lands on the end.
-                    destination = Length - offset;
+                    destination = Length + offset;
                     break;
                 default:
                     {
