@@ -38,9 +38,8 @@ namespace Brarebex.Asn1.Primitives
             {
                 // The first two arcs share one octet, first * 40 + second. For example, "1.2.840"
                 // starts with 1 * 40 + 2 = 42, which is 0x2A.
-                byte header = (byte)(components[0] * 40);
-                header += (byte)components[1];
-                writer.Write(header);
+                int header = components[0] * 40 + components[1];
+                writer.WriteSevenBitEncoded(header);
                 // offset to next element
                 start = 2;
             }
@@ -83,18 +82,19 @@ namespace Brarebex.Asn1.Primitives
             {
                 // This reverses the combined first octet: 42 gives 42 / 40 = 1 and 42 % 40 = 2,
                 // which is "1.2".
-                byte header = data[0];
-                builder.Append((header / 40).ToString(System.Globalization.CultureInfo.InvariantCulture));
+                int header = data.ReadSevenBitEncodedInt32(ref i);
+                int first = header < 80 ? header / 40 : 2;
+                builder.Append(first.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 builder.Append(".");
-                builder.Append((header % 40).ToString(System.Globalization.CultureInfo.InvariantCulture));
-                i++;
+                builder.Append((header - first * 40).ToString(System.Globalization.CultureInfo.InvariantCulture));
                 
             }
 
             while (i < data.Length)
             {
                 int value = data.ReadSevenBitEncodedInt32(ref i);
-                builder.Append(".");
+                if (builder.Length > 0)
+                    builder.Append(".");
                 builder.Append(value.ToString(System.Globalization.CultureInfo.InvariantCulture));
             }
 
