@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Brarebex.Asn1.Primitives;
 
 
@@ -54,7 +55,7 @@ namespace Brarebex.Security.Cryptography.Keys
         public byte[] Value 
         {
             // This returns null when the second item is the NULL form rather than an octet string.
-            get => (Items[1] as Asn1OctetString)?.GetValue();
+            get => (Items.ElementAtOrDefault(1) as Asn1OctetString)?.GetValue();
         }
     }
 }
