@@ -142,7 +142,7 @@ namespace Brarebex.Security.Cryptography.Keys
                 builder.Append(component.Qualifier.Name);
                 builder.Append("=");
 
-                var value = component.Value;
+                var value = component.Value ?? string.Empty;
 
                 switch (escapeOption)
                 {
