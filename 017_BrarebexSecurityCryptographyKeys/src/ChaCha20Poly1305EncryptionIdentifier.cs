@@ -56,7 +56,7 @@ namespace Brarebex.Security.Cryptography.Keys
 			var octets = (Asn1OctetString)Items[1];
 			return octets.GetValue();
 		}
-		public override bool ProvidesAuthenticatedEncryption => false;
+		public override bool ProvidesAuthenticatedEncryption => true;
 
 		/// <summary>
 		/// No SymmetricAlgorithm implements ChaCha20-Poly1305, so the identifier is only named and
