@@ -59,14 +59,16 @@ namespace Brarebex.Security.Cryptography.Keys
 		}
 
 		/// <summary>
-		/// Throws when no parameter item was read or built. The cast fails if the second item is
-		/// the null rather than an octet string, as when a null precedes the IV.
+		/// Throws when no octet string parameter item was read or built. A null that precedes
+		/// the IV is skipped.
 		/// </summary>
 		public override byte[] GetIv()
 		{
-			if (Items.Count < 2)
+			Asn1OctetString octets = null;
+			for (int i = 1; i < Items.Count && octets == null; i++)
+				octets = Items[i] as Asn1OctetString;
+			if (octets == null)
 				throw new InvalidOperationException("No IV is present.");
-			var octets = (Asn1OctetString)Items[1];
 			return octets.GetValue();
 		}
 

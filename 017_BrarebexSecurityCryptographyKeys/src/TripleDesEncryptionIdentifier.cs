@@ -2,6 +2,7 @@ using Brarebex.Asn1.Primitives;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
 
 namespace Brarebex.Security.Cryptography.Keys
@@ -76,9 +77,9 @@ namespace Brarebex.Security.Cryptography.Keys
             if( Items.Count < 2 )
                 throw new InvalidOperationException( "No IV is present." );
 
-            // Items[0] is the algorithm OID and Items[1] is assumed to be the octet-string IV; a
-            // parameter that reads as Asn1Null lands at index 1 and would fail this cast.
-            var octet = (Asn1OctetString) Items[ 1 ];
+            // Items[0] is the algorithm OID; a null read before the octet-string IV is skipped.
+            var octet = Items.Skip( 1 ).OfType< Asn1OctetString >().FirstOrDefault()
+                        ?? throw new InvalidOperationException( "No IV is present." );
  
             return octet.GetValue();
         }
