@@ -124,7 +124,7 @@ namespace Brarebex.Security.Cryptography.Keys
             }
 
             // Never null. An empty set stands in when [1] is absent.
-            this.UnauthenticatedAttributes = Items.OfType<UnauthenticatedAttributes>().FirstOrDefault() ?? new UnauthenticatedAttributes(Array.Empty<Asn1Object>());
+            this.UnauthenticatedAttributes = Items.OfType<Asn1ImplicitTaggedValue<UnauthenticatedAttributes>>().FirstOrDefault()?.Content ?? Items.OfType<UnauthenticatedAttributes>().FirstOrDefault() ?? new UnauthenticatedAttributes(Array.Empty<Asn1Object>());
             // Null when the signature was left as a missing element.
             this.EncryptedData = Items.OfType<Asn1OctetString>().FirstOrDefault();
         }
