@@ -16,7 +16,7 @@ namespace Brarebex.Security.Cryptography.X509Certificates
         {
         }
 
-        public SubjectAlternativeOtherName(byte[] rawData) : base(new Identifier(IdentifierClass.ContextSpecific, IdentifierType.Primitive, 0), rawData)
+        public SubjectAlternativeOtherName(byte[] rawData) : base(new Identifier(IdentifierClass.ContextSpecific, IdentifierType.Constructed, 0), rawData)
         {
         }
     }
