@@ -15,6 +15,9 @@ namespace Security.Tests
             var oid = new Asn1ObjectIdentifier(new OidSlim("1.2.840.113549.1.1.11"));
             Assert.Equal("06092A864886F70D01010B", Convert.ToHexString(oid.Save()));
             Assert.Equal("1.2.840.113549.1.1.11", new Asn1ObjectIdentifier(Reader("06092A864886F70D01010B")).Value.ToString());
+            Assert.Equal("0603883701", Convert.ToHexString(new Asn1ObjectIdentifier(new OidSlim("2.999.1")).Save()));
+            Assert.Equal("2.999.1", new Asn1ObjectIdentifier(Reader("0603883701")).Value.ToString());
+            Assert.Equal("8571.3.2", new Asn1RelativeObjectIdentifier(Reader("0D04C27B0302")).Value.ToString());
 
             Assert.Equal("02020080", Convert.ToHexString(new Asn1Integer(128).Save()));
             Assert.Equal(128, (int)new Asn1Integer(Reader("02020080")).Value);

@@ -61,6 +61,13 @@ namespace Security.Tests
         {
             var inner = new MemoryStream(Encoding.ASCII.GetBytes("a\nb\r\nc\n\nd"));
             Assert.Equal("a\r\nb\r\nc\r\n\r\nd", ReadAll(new CrLfFixReadStream(inner), chunkSize));
+
+            // A shorter read after a longer one leaves part of the held bytes for the next read.
+            var stream = new CrLfFixReadStream(new MemoryStream(Encoding.ASCII.GetBytes("a\nb\nc")));
+            var buffer = new byte[100];
+            var text = Encoding.ASCII.GetString(buffer, 0, stream.Read(buffer, 0, 100));
+            text += Encoding.ASCII.GetString(buffer, 0, stream.Read(buffer, 0, 3));
+            Assert.Equal("a\r\nb\r\nc", text + ReadAll(stream, chunkSize));
         }
 
         [Fact]

@@ -55,6 +55,8 @@ namespace Security.Tests
             Assert.Equal(("example.com", "s1", "RSA", "SHA-256", ArcSealResult.Success, DkimAlgorithm.RsaSha256), (seal.Domain, seal.Selector, seal.CryptoAlgorithm, seal.HashAlgorithm, seal.Result, seal.Algorithm));
             Assert.Equal(("Seal failed", ArcSealResult.UnexpectedError), (RoundTrip(new ArcSealEntry("Seal failed")).Error, RoundTrip(new ArcSealEntry("Seal failed")).Result));
             Assert.Throws<ArgumentException>(() => new ArcSealEntry(ArcSealResult.Success));
+            Assert.Equal("No key", RoundTrip(new PgpSignatureSigning(Bob, SigningStatus.NoSigningKeyAvailable, "No key")).Error);
+            Assert.Null(RoundTrip(new SenderNotAllowedEntry("Lookup failed")).Senders);
 
             var dkim = new[] { new DkimValidationResult(DkimSignatureFailures.None, "example.com", signatureAlgorithm: DkimAlgorithm.RsaSha256), new DkimValidationResult(DkimSignatureFailures.InvalidDkimHeader, "forged.example") };
             var spf = new[] { new SpfValidationResult("bounce.example.net", SpfResult.Pass), new SpfValidationResult("other.example", SpfResult.Fail) };

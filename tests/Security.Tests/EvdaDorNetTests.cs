@@ -15,7 +15,7 @@ namespace Security.Tests
         [Fact]
         public async Task PublicSuffixListFindsTheRegistrableDomain()
         {
-            var rules = "com\nuk\nco.uk\n*.ck\n!www.ck\n// ===END ICANN DOMAINS===\nblogspot.com\n";
+            var rules = "com\nuk\nco.uk\na.b.uk\n*.ck\n!www.ck\n// ===END ICANN DOMAINS===\nblogspot.com\n";
             var list = await PublicSuffixList.LoadAsync(new MemoryStream(Encoding.UTF8.GetBytes(rules)), CancellationToken.None);
 
             Assert.Equal("example.co.uk", list.GetOrganizationalDomainOrNull("www.example.co.uk"));
@@ -23,6 +23,7 @@ namespace Security.Tests
             Assert.Equal("foo.blogspot.com", list.GetOrganizationalDomainOrNull("foo.blogspot.com"));
             Assert.Equal("www.ck", list.GetOrganizationalDomainOrNull("www.ck"));
             Assert.Equal("a.b.ck", list.GetOrganizationalDomainOrNull("x.a.b.ck"));
+            Assert.Equal("b.uk", list.GetOrganizationalDomainOrNull("x.b.uk"));
         }
 
         [Fact]
