@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -52,6 +55,29 @@ namespace Security.Tests
             var body = upload.Body.Replace("\r\n", "\n");
             Assert.Contains("name=AffectedDomain\n\nexample.com\n", body);
             Assert.Contains("filename=\"report.pdf\"\nContent-Type: application/octet-stream;\n\n0123456789\n--", body);
+        }
+
+        [Fact]
+        public async Task UploadsFileInPartsToTheOnPremisesPortalWithoutProgressCallback()
+        {
+            var parts = new List<string>();
+            await WebPortalFileUploadServiceBase.UploadToOnPremisesWebPortal(new FileSlotInformation { FileId = "f1", PartSize = 4 }, new MemoryStream(Encoding.ASCII.GetBytes("0123456789")),
+                "portal.example.com", 443, null, new HttpClient(new PartRecorder(parts)), CancellationToken.None);
+
+            Assert.Equal(new[] { "bytes 0-3/10 0123", "bytes 4-7/10 4567", "bytes 8-9/10 89" }, parts);
+        }
+
+        private sealed class PartRecorder : HttpMessageHandler
+        {
+            private readonly List<string> _Parts;
+
+            public PartRecorder(List<string> parts) => _Parts = parts;
+
+            protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+            {
+                _Parts.Add(request.Content.Headers.GetValues("Content-Range").Single() + " " + await request.Content.ReadAsStringAsync(cancellationToken));
+                return new HttpResponseMessage(HttpStatusCode.OK);
+            }
         }
     }
 }
