@@ -145,6 +145,14 @@ namespace Security.Tests
             handle.Set();
             Assert.True(await wait);
             Assert.False(await new ManualResetEvent(false).WaitOneAsync(TimeSpan.FromMilliseconds(50), CancellationToken.None));
+
+            // Cancelling the wait leaves the handle as it was.
+            using var unsignaled = new ManualResetEvent(false);
+            var cancellation = new CancellationTokenSource();
+            var cancelled = unsignaled.WaitOneAsync(TimeSpan.FromSeconds(10), cancellation.Token);
+            cancellation.Cancel();
+            await Assert.ThrowsAnyAsync<Exception>(() => cancelled);
+            Assert.False(unsignaled.WaitOne(200));
         }
 
         [Fact]
