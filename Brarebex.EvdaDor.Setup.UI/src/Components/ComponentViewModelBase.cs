@@ -81,10 +81,10 @@ namespace Brarebex.EvdaDor.Setup.UI.Components
             }
         }
 
-        protected ComponentViewModelBase(SetupPackageIdentifier setupPackageId, CoreServiceFeatureId? legacyLegacyFeatureName, IBootstrapper bootstrapper, ILogger logger)
+        protected ComponentViewModelBase(SetupPackageIdentifier setupPackageId, CoreServiceFeatureId? legacyFeatureName, IBootstrapper bootstrapper, ILogger logger)
         {
             SetupPackageId = setupPackageId;
-            LegacyFeatureName = legacyLegacyFeatureName;
+            LegacyFeatureName = legacyFeatureName;
             Logger = logger;
 
             // Installed state comes only from these events, so this object must exist before

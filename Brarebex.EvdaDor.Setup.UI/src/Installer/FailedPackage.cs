@@ -39,13 +39,13 @@ namespace Brarebex.EvdaDor.Setup.UI.Installer
 
         static string FormatMessage(uint errorCode)
         {
-            const int NTEventLogFacilityId = 0x8007;
+            const int Win32ErrorHResultHighWord = 0x8007;
             const uint FORMAT_MESSAGE_ALLOCATE_BUFFER = 0x00000100;
             const uint FORMAT_MESSAGE_FROM_HMODULE = 0x00000800;
             const uint FORMAT_MESSAGE_IGNORE_INSERTS = 0x00000200;
 
             // Codes whose upper 16 bits are not 0x8007 are formatted as a whole by Win32Exception.
-            if ((errorCode >> 16) != NTEventLogFacilityId)
+            if ((errorCode >> 16) != Win32ErrorHResultHighWord)
                 return new Win32Exception((int)errorCode).Message;
 
             // Keep only the low word; for example, 0x80070005 becomes 0x0005, which is then looked

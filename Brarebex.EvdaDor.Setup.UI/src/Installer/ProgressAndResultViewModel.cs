@@ -402,7 +402,7 @@ namespace Brarebex.EvdaDor.Setup.UI.Installer
 
 			// The PowerShell and intranet role packages both follow the intranet role's desired
 			// state.
-			var hasSqlInstaller = _InstallConfiguration.IntranetRole.DesiredState == FeatureState.Local ? RequestState.Present : RequestState.Absent;
+			var intranetRoleRequestState = _InstallConfiguration.IntranetRole.DesiredState == FeatureState.Local ? RequestState.Present : RequestState.Absent;
 			if (e.PackageId == SetupPackageIdentifier.LegacyCoreSetup)
 			{
 				// Legacy packages and the cleanup package are requested only when an installed
@@ -468,11 +468,11 @@ namespace Brarebex.EvdaDor.Setup.UI.Installer
 			}
 			else if (e.PackageId == SetupPackageIdentifier.PowerShell)
 			{
-				e.State = hasSqlInstaller;
+				e.State = intranetRoleRequestState;
 			}
 			else if (e.PackageId == SetupPackageIdentifier.IntranetRole)
 			{
-				e.State = hasSqlInstaller;
+				e.State = intranetRoleRequestState;
 			}
 			else if (e.PackageId == SetupPackageIdentifier.GatewayRole)
 			{

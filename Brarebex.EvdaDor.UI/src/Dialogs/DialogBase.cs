@@ -23,7 +23,7 @@ namespace Brarebex.EvdaDor.UI.Dialogs
         /// The callback copies each new image into the window Icon, replacing the default icon set
         /// in the constructor; null clears it.
         /// </summary>
-        public static readonly DependencyProperty ImageSourceProperty = DependencyProperty.Register(nameof(ImageSource), typeof(ImageSource), typeof(DialogBase), new PropertyMetadata(null, PropertyChangedCallback));
+        public static readonly DependencyProperty ImageSourceProperty = DependencyProperty.Register(nameof(ImageSource), typeof(ImageSource), typeof(DialogBase), new PropertyMetadata(null, OnImageSourceChanged));
         public static readonly DependencyProperty IsDialogSizeFixedProperty = DependencyProperty.Register(nameof(IsDialogSizeFixed), typeof(bool), typeof(DialogBase));
         public static readonly DependencyProperty AsyncOperationRunningProperty = DependencyProperty.Register(nameof(AsyncOperationRunning), typeof(bool), typeof(DialogBase));
         public static readonly DependencyProperty ModeProperty = DependencyProperty.Register(nameof(Mode), typeof(WizardMode), typeof(DialogBase));
@@ -239,9 +239,9 @@ namespace Brarebex.EvdaDor.UI.Dialogs
             return true;
         }
 
-        private static void PropertyChangedCallback(DependencyObject o, DependencyPropertyChangedEventArgs args)
+        private static void OnImageSourceChanged(DependencyObject dependencyObject, DependencyPropertyChangedEventArgs args)
         {
-            DialogBase dialogControl = (DialogBase)o;
+            DialogBase dialogControl = (DialogBase)dependencyObject;
 
             dialogControl.Icon = (ImageSource)args.NewValue;
         }

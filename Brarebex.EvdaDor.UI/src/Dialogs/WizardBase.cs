@@ -379,10 +379,10 @@ namespace Brarebex.EvdaDor.UI.Dialogs
         private bool TryGetElementByPartName<T>(string elementName, out T element)
         {
             // Only an element of exactly type T is accepted. A subclass of T yields false.
-            object parent = Template.FindName(elementName, this);
-            if (parent != null && parent.GetType() == typeof(T))
+            object part = Template.FindName(elementName, this);
+            if (part != null && part.GetType() == typeof(T))
             {
-                element = (T)parent;
+                element = (T)part;
                 return true;
             }
 

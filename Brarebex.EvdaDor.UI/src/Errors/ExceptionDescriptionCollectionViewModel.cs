@@ -34,12 +34,12 @@ namespace Brarebex.EvdaDor.UI.Errors
         /// Walks the InnerException links only, so exceptions held elsewhere (for example the list
         /// in an AggregateException) are not included.
         /// </summary>
-        private static IEnumerable<Exception> GetInnerExceptions(Exception? description)
+        private static IEnumerable<Exception> GetInnerExceptions(Exception? exception)
         {
-            while (description is not null)
+            while (exception is not null)
             {
-                yield return description;
-                description = description.InnerException;
+                yield return exception;
+                exception = exception.InnerException;
             }
         }
 

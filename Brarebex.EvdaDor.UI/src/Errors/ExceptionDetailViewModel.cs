@@ -71,7 +71,7 @@ namespace Brarebex.EvdaDor.UI.Errors
 
         public void ShowExceptionDetailDialog()
         {
-            ShowItemDialog(this, (exception) => new ExceptionDetailDialog(exception), true);
+            ShowItemDialog(this, viewModel => new ExceptionDetailDialog(viewModel), true);
         }
 
         public void CopyExceptionToClipboard()

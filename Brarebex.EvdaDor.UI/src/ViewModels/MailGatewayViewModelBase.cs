@@ -149,9 +149,9 @@ namespace Brarebex.EvdaDor.UI.ViewModels
 			get
 			{
 				// A property without a registered rule is always valid.
-				if (_ValidationRules.TryGetValue(columnName, out Func<string> validationRuleFailed))
+				if (_ValidationRules.TryGetValue(columnName, out Func<string> validationRule))
 				{
-					return validationRuleFailed();
+					return validationRule();
 				}
 
 				return string.Empty;

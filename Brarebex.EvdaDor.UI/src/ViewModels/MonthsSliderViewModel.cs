@@ -25,14 +25,14 @@ namespace Brarebex.EvdaDor.UI.ViewModels
         /// </summary>
         private static string GetDisplayText(int value)
         {
-            int osaYears = value / 12;
-            int osaMonths = value - osaYears * 12;
+            int years = value / 12;
+            int months = value - years * 12;
             if (value == int.MaxValue)
                 return Resources.TimeSpanConverter_Infinite;
-            return TimeSpanExtension.BuildText(osaYears,
+            return TimeSpanExtension.BuildText(years,
                                                Resources.TimeSpanConverter_Year,
                                                Resources.TimeSpanConverter_Years,
-                                               osaMonths,
+                                               months,
                                                Resources.TimeSpanConverter_Month,
                                                Resources.TimeSpanConverter_Months);
         }

@@ -36,10 +36,10 @@ namespace Brarebex.EvdaDor.UI.ViewModels
 			// Parsed with the current culture. Surrounding whitespace, a sign and group separators
 			// are accepted; decimals are not, and values outside int fail. Bounds are inclusive:
 			// with 1 to 10, " 10 " passes and "11" fails. Any failure outputs null.
-			if (int.TryParse(input, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | NumberStyles.AllowLeadingSign | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out int maxMessageSize) &&
-				maxMessageSize >= _SmallestAllowedValue && maxMessageSize <= _BiggestAllowedValue)
+			if (int.TryParse(input, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | NumberStyles.AllowLeadingSign | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out int number) &&
+				number >= _SmallestAllowedValue && number <= _BiggestAllowedValue)
 			{
-				 output = maxMessageSize;
+				 output = number;
 				return true;
 			}
 			output = null;

@@ -59,8 +59,8 @@ namespace Brarebex.Text
     /// </summary>
     public string CreateHtmlBody(ReplacementCollection replacements, Action<ImageReference> attachmentProcessor, Func<string, string> pathResolver)
     {
-      string rtmResult = TemplateManager.ProcessTemplate(BodyTemplate, replacements, true);
-      return ConvertImageReferencesToAttachments(rtmResult, attachmentProcessor, pathResolver);
+      string processedBody = TemplateManager.ProcessTemplate(BodyTemplate, replacements, true);
+      return ConvertImageReferencesToAttachments(processedBody, attachmentProcessor, pathResolver);
     }
 
     [SuppressMessage("Microsoft.Reliability", "CA2000:DisposeObjectsBeforeLosingScope")]

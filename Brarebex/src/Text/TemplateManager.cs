@@ -148,10 +148,10 @@ namespace Brarebex.Text
 
             // The format string is applied only to IFormattable values, using the current UI
             // culture. Other values ignore it.
-            string resolvedValueAsStrin = resolvedValue is IFormattable formattable && formatString.IsNotNullOrEmpty() ? formattable.ToString(formatString, CultureInfo.CurrentUICulture) : resolvedValue.ToString();
+            string resolvedValueAsString = resolvedValue is IFormattable formattable && formatString.IsNotNullOrEmpty() ? formattable.ToString(formatString, CultureInfo.CurrentUICulture) : resolvedValue.ToString();
 
             // Encoding happens only when both the caller and the replacement ask for it.
-            return performHtmlEncodingIfRequired && replacement.IsHtmlEncodingRequired ? WebUtility.HtmlEncode(resolvedValueAsStrin) : resolvedValueAsStrin;
+            return performHtmlEncodingIfRequired && replacement.IsHtmlEncodingRequired ? WebUtility.HtmlEncode(resolvedValueAsString) : resolvedValueAsString;
          }
 
          return "(null)";

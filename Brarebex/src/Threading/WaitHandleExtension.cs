@@ -19,7 +19,7 @@ namespace Brarebex.Threading
 
             // Combine the input cancellation token and a cancellation token for the timeout
             //
-            var linkedToken = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken);
+            var linkedTokenSource = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken);
 
             // Allocate a task completion source for the timeout
             //
@@ -31,7 +31,7 @@ namespace Brarebex.Threading
 
             // Cancellation removes the pool registration before cancelling the task, so a later
             // signal finds no waiter.
-            linkedToken.Token.Register(() =>
+            linkedTokenSource.Token.Register(() =>
                                        {
                                            registration.Unregister(null);
 
@@ -40,7 +40,7 @@ namespace Brarebex.Threading
 
             return tcs.Task.ContinueWith(task =>
                                          {
-                                             linkedToken.Dispose();
+                                             linkedTokenSource.Dispose();
 
                                              // For a cancelled task this rethrows, so the returned
                                              // task faults instead of ending as cancelled.

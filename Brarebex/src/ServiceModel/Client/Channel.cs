@@ -296,7 +296,7 @@ namespace Brarebex.ServiceModel.Client
             });
         }
 
-        private static void ConnfigureChannelFactoryForSharedMemory(ChannelFactory channelFactory, string serviceName)
+        private static void ConfigureChannelFactoryForSharedMemory(ChannelFactory channelFactory, string serviceName)
         {
             if (channelFactory == null) throw new ArgumentNullException(nameof(channelFactory));
 
@@ -822,9 +822,9 @@ namespace Brarebex.ServiceModel.Client
 
                     return result;
                 }
-                catch (SecurityNegotiationException securityAccessDeniedException)
+                catch (SecurityNegotiationException ex)
                 {
-                    Exception inner = securityAccessDeniedException;
+                    Exception inner = ex;
                     do
                     {
                         inner = inner.InnerException;
@@ -1162,7 +1162,7 @@ namespace Brarebex.ServiceModel.Client
                 case ChannelType.HttpWithWindowsAuthentication:
                     factory.Credentials.Windows.AllowedImpersonationLevel = TokenImpersonationLevel.Impersonation;
                     factory.Credentials.Windows.ClientCredential = credential;
-                    ConfigureChannelFactoryForHttpWithWithWindowsAuthentication(factory, serviceName);
+                    ConfigureChannelFactoryForHttpWithWindowsAuthentication(factory, serviceName);
                     break;
 
                 case ChannelType.HttpWithUserNameAuthentication:
@@ -1195,7 +1195,7 @@ namespace Brarebex.ServiceModel.Client
                 case ChannelType.SharedMemory:
                     factory.Credentials.Windows.AllowedImpersonationLevel = TokenImpersonationLevel.Impersonation;
                     factory.Credentials.Windows.ClientCredential = credential;
-                    ConnfigureChannelFactoryForSharedMemory(factory, serviceName);
+                    ConfigureChannelFactoryForSharedMemory(factory, serviceName);
                     break;
 
                 case ChannelType.Anonymous:
@@ -1219,7 +1219,7 @@ namespace Brarebex.ServiceModel.Client
             return _BaseAddress + serviceName;
         }
 
-        private void ConfigureChannelFactoryForHttpWithWithWindowsAuthentication(ChannelFactory channelFactory, string serviceName)
+        private void ConfigureChannelFactoryForHttpWithWindowsAuthentication(ChannelFactory channelFactory, string serviceName)
         {
             if (channelFactory == null)
             {
@@ -1366,10 +1366,10 @@ namespace Brarebex.ServiceModel.Client
                 new X509CertificateThumbprintEndpointIdentity(_ExpectedServerCertificateThumbprint));
 
             Binding binding = CommonBindings.HttpCertificateBinding;
-            var d = CommonBindings.ConfigureBindingForGzip(binding);
-            d.Find<SecurityBindingElement>().LocalClientSettings.IdentityVerifier =
+            var bindingElements = CommonBindings.ConfigureBindingForGzip(binding);
+            bindingElements.Find<SecurityBindingElement>().LocalClientSettings.IdentityVerifier =
                 X509CertificateThumbprintIdentityVerifier.Default;
-            binding = new CustomBinding(d);
+            binding = new CustomBinding(bindingElements);
 
             channelFactory.Endpoint.Binding = binding;
 
@@ -1380,12 +1380,12 @@ namespace Brarebex.ServiceModel.Client
                 _ClientCertificateName);
 
             
-            var c = channelFactory.Credentials.ServiceCertificate.Authentication;
-            c.CertificateValidationMode = X509CertificateValidationMode.Custom;
-            c.CustomCertificateValidator =
+            var authentication = channelFactory.Credentials.ServiceCertificate.Authentication;
+            authentication.CertificateValidationMode = X509CertificateValidationMode.Custom;
+            authentication.CustomCertificateValidator =
                 new CallbackCertificateValidator(certificate => ValidationCallback(certificate, false));
-            c.RevocationMode = System.Security.Cryptography.X509Certificates.X509RevocationMode.NoCheck;
-            c.TrustedStoreLocation = System.Security.Cryptography.X509Certificates.StoreLocation.LocalMachine;
+            authentication.RevocationMode = System.Security.Cryptography.X509Certificates.X509RevocationMode.NoCheck;
+            authentication.TrustedStoreLocation = System.Security.Cryptography.X509Certificates.StoreLocation.LocalMachine;
 
             channelFactory.Endpoint.ConfigureSerializationBehavior();
         }

@@ -71,16 +71,16 @@ namespace Brarebex.ServiceModel.Server
 
 				// Only the first identity is mapped; any further identities do not affect the
 				// rights.
-				var theIdentity = identities[0];
+				var identity = identities[0];
 
-				var claims = MapClaims(theIdentity);
+				var claims = MapClaims(identity);
 				if (claims == null)
 				{
 					throw new ClaimSetNullException("Claim set must not be null (but it can be empty).");
 				}
 
 				// add our claim sets to the evaluation context
-				evaluationContext.Properties["Principal"] = new ClaimsPrincipal(new ClaimsIdentity(theIdentity));
+				evaluationContext.Properties["Principal"] = new ClaimsPrincipal(new ClaimsIdentity(identity));
 				evaluationContext.AddClaimSet(this, claims);
 
 				return true;
