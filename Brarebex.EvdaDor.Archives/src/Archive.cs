@@ -148,8 +148,7 @@ namespace Brarebex.EvdaDor.Archives
                 // mime check, so the requested key can also be found inside nested archives.
                 using var stream = new SeekableReadOnlyStreamWrapper(entryStream);
 
-                var model = entry;
-                model.Archive = await TryOpenNestedAsync(stream.SeekableStream, outerArchiveName,
+                entry.Archive = await TryOpenNestedAsync(stream.SeekableStream, outerArchiveName,
                     ArchiveEntry.GetFileNameFromArchiveKey(entry.Key), $"{entry.Key}/",
                     remainingNestedDepth - 1, _ => errorHandler(new ArchiveError($"{entry.Key}/{_.Key}", _.Error)),
                     openArchiveStreamCallback, token);

@@ -40,9 +40,6 @@ namespace Brarebex.EvdaDor.Setup.UI.Installer
         static string FormatMessage(uint errorCode)
         {
             const int Win32ErrorHResultHighWord = 0x8007;
-            const uint FORMAT_MESSAGE_ALLOCATE_BUFFER = 0x00000100;
-            const uint FORMAT_MESSAGE_FROM_HMODULE = 0x00000800;
-            const uint FORMAT_MESSAGE_IGNORE_INSERTS = 0x00000200;
 
             // Codes whose upper 16 bits are not 0x8007 are formatted as a whole by Win32Exception.
             if ((errorCode >> 16) != Win32ErrorHResultHighWord)
@@ -62,10 +59,10 @@ namespace Brarebex.EvdaDor.Setup.UI.Installer
             IntPtr buffer = IntPtr.Zero;
             try
             {
-                // FORMAT_MESSAGE_ALLOCATE_BUFFER makes the system allocate the buffer. A zero
+                // FormatMessageAllocateBuffer makes the system allocate the buffer. A zero
                 // length means no message and no buffer, so LocalFree runs only for a non-zero
                 // length.
-                messageLength = SafeNativeMethods.FormatMessage(FORMAT_MESSAGE_ALLOCATE_BUFFER | FORMAT_MESSAGE_FROM_HMODULE | FORMAT_MESSAGE_IGNORE_INSERTS, hModule, errorCode, 0, out buffer, 0, IntPtr.Zero);
+                messageLength = SafeNativeMethods.FormatMessage(SafeNativeMethods.FormatMessageAllocateBuffer | SafeNativeMethods.FormatMessageFromHmodule | SafeNativeMethods.FormatMessageIgnoreInserts, hModule, errorCode, 0, out buffer, 0, IntPtr.Zero);
                 if (messageLength == 0)
                     return null;
 

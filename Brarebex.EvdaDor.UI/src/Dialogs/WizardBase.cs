@@ -252,8 +252,7 @@ namespace Brarebex.EvdaDor.UI.Dialogs
             _LastPageNames.Push(ActivePage.PageName);
             OnPropertyChanged(() => IsFirstPageDisplayed);
 
-            WizardPage newActivePage = GetPageByName(ActivePage.NextPageName);
-            ActivePage = newActivePage;
+            ActivePage = GetPageByName(ActivePage.NextPageName);
         }
 
         /// <summary>

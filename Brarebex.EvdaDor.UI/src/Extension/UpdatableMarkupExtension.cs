@@ -57,11 +57,8 @@ namespace Brarebex.EvdaDor.UI.Extension
             // Can only update when there is a target object.
             if (this.TargetObject is not null)
             {
-                // getting the target object
-                object objectRef = this.TargetObject;
-
                 // getting the target property
-                if ((objectRef as DependencyObject) is DependencyObject obj)
+                if (this.TargetObject is DependencyObject obj)
                 {
                     // A DependencyObject target implies the property is a DependencyProperty; any
                     // other property type makes this cast throw.

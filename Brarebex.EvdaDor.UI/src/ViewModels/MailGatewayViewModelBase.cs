@@ -390,8 +390,7 @@ namespace Brarebex.EvdaDor.UI.ViewModels
 		{
 			// The custom message becomes the outer message, with the original exception kept as
 			// inner.
-			var inner = new Exception(message, ex);
-			StopFailedAsyncOperation(inner);
+			StopFailedAsyncOperation(new Exception(message, ex));
 		}
 
 		protected void StopSuccessfulAsyncOperation()

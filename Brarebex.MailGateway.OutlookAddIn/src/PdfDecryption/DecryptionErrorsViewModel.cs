@@ -19,11 +19,7 @@ namespace Brarebex.MailGateway.OutlookAddIn.PdfDecryption
 
         public override bool ShowAddItemDialog()
         {
-            var view = ShowItemDialog(this, viewModel => new DecryptionErrorsDialog(viewModel));
-            if (!view)
-                return false;
-
-            return true;
+            return ShowItemDialog(this, viewModel => new DecryptionErrorsDialog(viewModel));
         }
         
 

@@ -60,11 +60,7 @@ namespace Brarebex.MailGateway.OutlookAddIn.PdfDecryption
 		public override bool ShowAddItemDialog()
 		{
 			// Returns true only when the dialog result is true; a cancel or close returns false.
-			var view = ShowItemDialog(this, viewModel => new PdfDecryptionDialog(viewModel));
-			if (!view)
-				return false;
-
-			return true;
+			return ShowItemDialog(this, viewModel => new PdfDecryptionDialog(viewModel));
 		}
 	}
 }

@@ -101,12 +101,12 @@ namespace Brarebex.Text
 
             // The stream is opened lazily, only when the mail is built and the caller supplies a
             // resolver for the real path.
-            idTuple = (contentId: contentId, stream: (Func<Func<string, string>, INamedStream>)(pathResolver =>
+            idTuple = (contentId: contentId, stream: pathResolver =>
             {
               string imagePath = pathResolver(relativeSource);
               // Avoid attachment name of "direct path/file title"
               return new NamedStream(Path.GetFileName(imagePath.CleanseFilename()), File.OpenRead(imagePath));
-            }));
+            });
 
             Mail.ImageToContentIdMapping[relativeSource] = idTuple;
           }

@@ -69,8 +69,7 @@ namespace Brarebex.Text
       var existingReferences = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
       // The dictionary lives for one body only, so a file referenced twice in that body becomes
       // one attachment.
-      body = ImageFinder.Replace(body, match => EmbedImage(match, attachmentProcessor, existingReferences, pathResolver));
-      return body;
+      return ImageFinder.Replace(body, match => EmbedImage(match, attachmentProcessor, existingReferences, pathResolver));
     }
 
     /// <summary>

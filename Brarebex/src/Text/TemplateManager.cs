@@ -79,9 +79,7 @@ namespace Brarebex.Text
 
             switch (replacement.Value)
             {
-               case bool _:
-                  bool conditionIsTrue = (bool)replacement.Value;
-
+               case bool conditionIsTrue:
                   if (conditionIsTrue) continue;
 
                   return match.Groups["falseContent"].Success ? match.Groups["falseContent"].Value : string.Empty;

@@ -12,9 +12,7 @@ namespace Brarebex.Threading
             // registration is made.
             if (handle.WaitOne(0))
             {
-                _CompletedTask = Task.FromResult(true);
-
-                return _CompletedTask;
+                return Task.FromResult(true);
             }
 
             // Combine the input cancellation token and a cancellation token for the timeout
@@ -47,7 +45,5 @@ namespace Brarebex.Threading
                                              return task.Result;
                                          }, TaskContinuationOptions.ExecuteSynchronously);
         }
-
-        private static Task<bool>? _CompletedTask;
     }
 }

@@ -1226,9 +1226,7 @@ namespace Brarebex.ServiceModel.Client
                 throw new ArgumentNullException(nameof(channelFactory));
             }
 
-            var endpointAddress = new EndpointAddress(new Uri(string.Format("{0}{1}/{2}/", _BaseAddress, serviceName, MessageCredentialType.Windows)));
-
-            channelFactory.Endpoint.Address = endpointAddress;
+            channelFactory.Endpoint.Address = new EndpointAddress(new Uri(string.Format("{0}{1}/{2}/", _BaseAddress, serviceName, MessageCredentialType.Windows)));
             channelFactory.Endpoint.Binding = CommonBindings.HttpWindowsBinding;
             channelFactory.Endpoint.ConfigureSerializationBehavior();
         }
@@ -1240,9 +1238,7 @@ namespace Brarebex.ServiceModel.Client
                 throw new ArgumentNullException(nameof(channelFactory));
             }
 
-            var endpointAddress = new EndpointAddress(new Uri(string.Format("{0}{1}/{2}", _BaseAddress, serviceName, MessageCredentialType.UserName)), EndpointIdentity.CreateDnsIdentity("test"));
-
-            channelFactory.Endpoint.Address = endpointAddress;
+            channelFactory.Endpoint.Address = new EndpointAddress(new Uri(string.Format("{0}{1}/{2}", _BaseAddress, serviceName, MessageCredentialType.UserName)), EndpointIdentity.CreateDnsIdentity("test"));
             channelFactory.Endpoint.Binding = CreateUserNameBinding(CommonBindings.HttpUsernameBinding);
             channelFactory.Endpoint.ConfigureSerializationBehavior();
         }
@@ -1254,9 +1250,7 @@ namespace Brarebex.ServiceModel.Client
                 throw new ArgumentNullException(nameof(channelFactory));
             }
 
-            var endpointAddress = new EndpointAddress(new Uri(string.Format("{0}{1}/{2}", _BaseAddress, serviceName, MessageCredentialType.None)), EndpointIdentity.CreateDnsIdentity("test"));
-
-            channelFactory.Endpoint.Address = endpointAddress;
+            channelFactory.Endpoint.Address = new EndpointAddress(new Uri(string.Format("{0}{1}/{2}", _BaseAddress, serviceName, MessageCredentialType.None)), EndpointIdentity.CreateDnsIdentity("test"));
             channelFactory.Endpoint.Binding = CommonBindings.AnonymousBinding;
             channelFactory.Endpoint.ConfigureSerializationBehavior();
         }

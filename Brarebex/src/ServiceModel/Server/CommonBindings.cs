@@ -220,7 +220,7 @@ namespace Brarebex.ServiceModel.Server
 			foreach (var operation in endpoint.Contract.Operations)
 			{
 				DataContractSerializerOperationBehavior dataContractBehavior =
-					operation.Behaviors.Find<DataContractSerializerOperationBehavior>() as DataContractSerializerOperationBehavior;
+					operation.Behaviors.Find<DataContractSerializerOperationBehavior>();
 
 				if (dataContractBehavior == null)
 				{
