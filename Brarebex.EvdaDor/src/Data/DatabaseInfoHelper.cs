@@ -38,14 +38,14 @@ namespace Brarebex.EvdaDor.Data
 						DatabaseFileType type = (DatabaseFileType)reader.GetByte(0);
 						if (type == DatabaseFileType.Log)
 						{
-							logFileSize += (long)reader.GetInt32(1);
+							logFileSize += reader.GetInt32(1);
 							// SpaceUsed is read with GetInt32, so a null value throws here.
-							logSize += (long)reader.GetInt32(2);
+							logSize += reader.GetInt32(2);
 						}
 						else if (type == DatabaseFileType.Rows)
 						{
-							dataFileSize += (long)reader.GetInt32(1);
-							dataSize += (long)reader.GetInt32(2);
+							dataFileSize += reader.GetInt32(1);
+							dataSize += reader.GetInt32(2);
 						}
 					}
 				}

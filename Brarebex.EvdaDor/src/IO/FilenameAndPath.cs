@@ -188,7 +188,7 @@ namespace Brarebex.EvdaDor.IO
 		{
 			// Allowed characters are removed from the invalid set, so wildcards or backslashes can
 			// be permitted on request.
-			var invalidCharsWithoutAllowedChars = new System.Collections.Generic.List<char>(allInvalidChars.Except(explicitlyAllowedChars)).ToArray();
+			var invalidCharsWithoutAllowedChars = allInvalidChars.Except(explicitlyAllowedChars).ToArray();
 
 			return textToValidate.IndexOfAny(invalidCharsWithoutAllowedChars) == -1;
 		}

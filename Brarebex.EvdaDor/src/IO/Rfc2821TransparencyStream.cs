@@ -28,7 +28,7 @@ namespace Brarebex.EvdaDor.IO
         /// Counts the line-break bytes held back at the end of the last block: 0, 1 (a CR) or 2 (CR
         /// LF). They are held until the next block shows whether a dot follows.
         /// </summary>
-        private int _TrailingCrlfDotbytes;
+        private int _TrailingCrlfBytes;
         private byte[] _Buffer;
         /// <summary>
         /// Set only when a flush wrote held-back bytes, so the next block still counts as starting
@@ -117,11 +117,11 @@ namespace Brarebex.EvdaDor.IO
             // The inner read returned nothing, since bytesRead here counts only the put-back
             // bytes. The held CR or CR LF goes to the caller unchanged. With nothing held this
             // returns 0, which reports end of stream.
-            if (bytesRead == _TrailingCrlfDotbytes)
+            if (bytesRead == _TrailingCrlfBytes)
             {
                 int partialBytesCopied = FillBufferWithPartialCrLf(buffer, offset);
 
-                _TrailingCrlfDotbytes = 0;
+                _TrailingCrlfBytes = 0;
 
                 return partialBytesCopied;
             }
@@ -144,7 +144,7 @@ namespace Brarebex.EvdaDor.IO
             }
 
             // Cleared here and set again by the tail checks below for this block.
-            _TrailingCrlfDotbytes = 0;
+            _TrailingCrlfBytes = 0;
 
             while (position + bytesCopied + 2 < bytesRead && !IsCrlfDot(_Buffer, position + bytesCopied))
             {
@@ -158,16 +158,16 @@ namespace Brarebex.EvdaDor.IO
             {
                 if (_Buffer[position + bytesCopied] == 0x0d && _Buffer[position + bytesCopied + 1] == 0x0a)
                 {
-                    _TrailingCrlfDotbytes = 2;
+                    _TrailingCrlfBytes = 2;
                 }
                 else if (_Buffer[position + bytesCopied] != 0x0d && _Buffer[position + bytesCopied + 1] == 0x0d)
                 {
-                    _TrailingCrlfDotbytes = 1;
+                    _TrailingCrlfBytes = 1;
                     bytesCopied += 1;
                 }
                 else
                 {
-                    _TrailingCrlfDotbytes = 0;
+                    _TrailingCrlfBytes = 0;
                     bytesCopied += 2;
                 }
             }
@@ -175,11 +175,11 @@ namespace Brarebex.EvdaDor.IO
             {
                 if (_Buffer[position + bytesCopied] == 0x0d)
                 {
-                    _TrailingCrlfDotbytes = 1;
+                    _TrailingCrlfBytes = 1;
                 }
                 else
                 {
-                    _TrailingCrlfDotbytes = 0;
+                    _TrailingCrlfBytes = 0;
                     bytesCopied += 1;
                 }
             }
@@ -205,16 +205,16 @@ namespace Brarebex.EvdaDor.IO
                 {
                     if (_Buffer[position + bytesCopied] == 0x0d && _Buffer[position + bytesCopied + 1] == 0x0a)
                     {
-                        _TrailingCrlfDotbytes = 2;
+                        _TrailingCrlfBytes = 2;
                     }
                     else if (_Buffer[position + bytesCopied] != 0x0d && _Buffer[position + bytesCopied + 1] == 0x0d)
                     {
-                        _TrailingCrlfDotbytes = 1;
+                        _TrailingCrlfBytes = 1;
                         bytesCopied += 1;
                     }
                     else
                     {
-                        _TrailingCrlfDotbytes = 0;
+                        _TrailingCrlfBytes = 0;
                         bytesCopied += 2;
                     }
                 }
@@ -222,11 +222,11 @@ namespace Brarebex.EvdaDor.IO
                 {
                     if (_Buffer[position + bytesCopied] == 0x0d)
                     {
-                        _TrailingCrlfDotbytes = 1;
+                        _TrailingCrlfBytes = 1;
                     }
                     else
                     {
-                        _TrailingCrlfDotbytes = 0;
+                        _TrailingCrlfBytes = 0;
                         bytesCopied += 1;
                     }
                 }
@@ -237,7 +237,7 @@ namespace Brarebex.EvdaDor.IO
             // Each dropped dot and each held-back byte lowers the count handed out. For inner
             // bytes "A\r\n..B" (6) with nothing held, one dot is dropped and "A\r\n.B" (5) is
             // returned.
-            int result = bytesRead - dots - _TrailingCrlfDotbytes;
+            int result = bytesRead - dots - _TrailingCrlfBytes;
             // A result of 0 would tell the caller the stream has ended, so null makes Read fetch
             // more. This happens when a block was only a held CR LF or a lone leading dot.
             if (result != 0)
@@ -275,14 +275,14 @@ namespace Brarebex.EvdaDor.IO
         /// </summary>
         private int FillBufferWithPartialCrLf(byte[] buffer, int offset)
         {
-            if (_TrailingCrlfDotbytes == 2)
+            if (_TrailingCrlfBytes == 2)
             {
                 buffer[offset] = 0x0d;
                 buffer[offset + 1] = 0x0a;
                 return 2;
             }
 
-            if (_TrailingCrlfDotbytes == 1)
+            if (_TrailingCrlfBytes == 1)
             {
                 buffer[offset] = 0x0d;
                 return 1;
@@ -320,13 +320,13 @@ namespace Brarebex.EvdaDor.IO
                     _InnerStream.WriteByte(0x2e);
                 }
             }
-            else if (_TrailingCrlfDotbytes == 2)
+            else if (_TrailingCrlfBytes == 2)
             {
                 // The held CR LF goes out now. If this block starts with a dot, one extra dot goes
                 // with it, and the block's own dot follows with the rest.
                 _InnerStream.Write(_CrlfDotDot, 0, buffer[offset] == 0x2e ? 3 : 2);
             }
-            else if (_TrailingCrlfDotbytes == 1)
+            else if (_TrailingCrlfBytes == 1)
             {
                 // A CR was held. A next byte other than LF means no line break, so the CR is
                 // written alone.
@@ -338,7 +338,7 @@ namespace Brarebex.EvdaDor.IO
                 {
                     // A lone LF completes the CR LF, which stays held until the next byte is
                     // known.
-                    _TrailingCrlfDotbytes = 2;
+                    _TrailingCrlfBytes = 2;
                     return;
                 }
                 else if (buffer[offset + 1] == 0x2e)
@@ -347,7 +347,7 @@ namespace Brarebex.EvdaDor.IO
                     // dot are skipped.
                     _InnerStream.Write(_CrlfDotDot, 0, 4);
                     position += 2;
-                    _TrailingCrlfDotbytes = 0;
+                    _TrailingCrlfBytes = 0;
                 }
                 else
                 {
@@ -355,7 +355,7 @@ namespace Brarebex.EvdaDor.IO
                     _InnerStream.WriteByte(0x0d);
                 }
             }
-            else if (_TrailingCrlfDotbytes == 0)
+            else if (_TrailingCrlfBytes == 0)
             {
                 // A flush already sent the held CR LF, so a leading dot here starts a line and
                 // still needs its extra dot.
@@ -367,7 +367,7 @@ namespace Brarebex.EvdaDor.IO
             }
 
             // What was held has gone out now; the end of this block decides what is held next.
-            _TrailingCrlfDotbytes = 0;
+            _TrailingCrlfBytes = 0;
 
             // Bytes up to the next CR LF dot, or up to the last two bytes, go out in one write.
             while (position + bytesWritten + 2 < count && !IsCrlfDot(buffer, offset + position + bytesWritten))
@@ -381,16 +381,16 @@ namespace Brarebex.EvdaDor.IO
             {
                 if (buffer[offset + position + bytesWritten] == 0x0d && buffer[offset + position + bytesWritten + 1] == 0x0a)
                 {
-                    _TrailingCrlfDotbytes = 2;
+                    _TrailingCrlfBytes = 2;
                 }
                 else if (buffer[offset + position + bytesWritten] != 0x0d && buffer[offset + position + bytesWritten + 1] == 0x0d)
                 {
-                    _TrailingCrlfDotbytes = 1;
+                    _TrailingCrlfBytes = 1;
                     bytesWritten += 1;
                 }
                 else
                 {
-                    _TrailingCrlfDotbytes = 0;
+                    _TrailingCrlfBytes = 0;
                     bytesWritten += 2;
                 }
             }
@@ -398,15 +398,15 @@ namespace Brarebex.EvdaDor.IO
             {
                 if (buffer[offset + position + bytesWritten] == 0x0d)
                 {
-                    _TrailingCrlfDotbytes = 1;
+                    _TrailingCrlfBytes = 1;
                 }
-                else if (_TrailingCrlfDotbytes == 1 && count == 1 && buffer[offset] == 0x0a)
+                else if (_TrailingCrlfBytes == 1 && count == 1 && buffer[offset] == 0x0a)
                 {
-                    _TrailingCrlfDotbytes = 2;
+                    _TrailingCrlfBytes = 2;
                 }
                 else
                 {
-                    _TrailingCrlfDotbytes = 0;
+                    _TrailingCrlfBytes = 0;
                     bytesWritten += 1;
                 }
             }
@@ -431,16 +431,16 @@ namespace Brarebex.EvdaDor.IO
                 {
                     if (buffer[offset + position + bytesWritten] == 0x0d && buffer[offset + position + bytesWritten + 1] == 0x0a)
                     {
-                        _TrailingCrlfDotbytes = 2;
+                        _TrailingCrlfBytes = 2;
                     }
                     else if (buffer[offset + position + bytesWritten] != 0x0d && buffer[offset + position + bytesWritten + 1] == 0x0d)
                     {
-                        _TrailingCrlfDotbytes = 1;
+                        _TrailingCrlfBytes = 1;
                         bytesWritten += 1;
                     }
                     else
                     {
-                        _TrailingCrlfDotbytes = 0;
+                        _TrailingCrlfBytes = 0;
                         bytesWritten += 2;
                     }
                 }
@@ -448,15 +448,15 @@ namespace Brarebex.EvdaDor.IO
                 {
                     if (buffer[offset + position + bytesWritten] == 0x0d)
                     {
-                        _TrailingCrlfDotbytes = 1;
+                        _TrailingCrlfBytes = 1;
                     }
-                    else if (_TrailingCrlfDotbytes == 1 && count == 1 && buffer[offset] == 0x0a)
+                    else if (_TrailingCrlfBytes == 1 && count == 1 && buffer[offset] == 0x0a)
                     {
-                        _TrailingCrlfDotbytes = 2;
+                        _TrailingCrlfBytes = 2;
                     }
                     else
                     {
-                        _TrailingCrlfDotbytes = 0;
+                        _TrailingCrlfBytes = 0;
                         bytesWritten += 1;
                     }
                 }
@@ -484,11 +484,11 @@ namespace Brarebex.EvdaDor.IO
                     await _InnerStream.WriteAsync(_DotBuffer, 0, 1, cancellationToken);
                 }
             }
-            else if (_TrailingCrlfDotbytes == 2)
+            else if (_TrailingCrlfBytes == 2)
             {
                 await _InnerStream.WriteAsync(_CrlfDotDot, 0, buffer[offset] == 0x2e ? 3 : 2, cancellationToken);
             }
-            else if (_TrailingCrlfDotbytes == 1)
+            else if (_TrailingCrlfBytes == 1)
             {
                 if (buffer[offset] != 0x0a)
                 {
@@ -496,21 +496,21 @@ namespace Brarebex.EvdaDor.IO
                 }
                 else if (count == 1)
                 {
-                    _TrailingCrlfDotbytes = 2;
+                    _TrailingCrlfBytes = 2;
                     return;
                 }
                 else if (buffer[offset + 1] == 0x2e)
                 {
                     await _InnerStream.WriteAsync(_CrlfDotDot, 0, 4, cancellationToken);
                     position += 2;
-                    _TrailingCrlfDotbytes = 0;
+                    _TrailingCrlfBytes = 0;
                 }
                 else
                 {
                     await _InnerStream.WriteAsync(CarriageReturnBuffer, 0, 1, cancellationToken);
                 }
             }
-            else if (_TrailingCrlfDotbytes == 0)
+            else if (_TrailingCrlfBytes == 0)
             {
                 if (_LastWriteEndedWithCrlf && buffer[offset] == 0x2e)
                 {
@@ -520,7 +520,7 @@ namespace Brarebex.EvdaDor.IO
             }
 
             // What was held has gone out now; the end of this block decides what is held next.
-            _TrailingCrlfDotbytes = 0;
+            _TrailingCrlfBytes = 0;
 
             while (position + bytesWritten + 2 < count && !IsCrlfDot(buffer, offset + position + bytesWritten))
             {
@@ -531,16 +531,16 @@ namespace Brarebex.EvdaDor.IO
             {
                 if (buffer[offset + position + bytesWritten] == 0x0d && buffer[offset + position + bytesWritten + 1] == 0x0a)
                 {
-                    _TrailingCrlfDotbytes = 2;
+                    _TrailingCrlfBytes = 2;
                 }
                 else if (buffer[offset + position + bytesWritten] != 0x0d && buffer[offset + position + bytesWritten + 1] == 0x0d)
                 {
-                    _TrailingCrlfDotbytes = 1;
+                    _TrailingCrlfBytes = 1;
                     bytesWritten += 1;
                 }
                 else
                 {
-                    _TrailingCrlfDotbytes = 0;
+                    _TrailingCrlfBytes = 0;
                     bytesWritten += 2;
                 }
             }
@@ -548,15 +548,15 @@ namespace Brarebex.EvdaDor.IO
             {
                 if (buffer[offset + position + bytesWritten] == 0x0d)
                 {
-                    _TrailingCrlfDotbytes = 1;
+                    _TrailingCrlfBytes = 1;
                 }
-                else if (_TrailingCrlfDotbytes == 1 && count == 1 && buffer[offset] == 0x0a)
+                else if (_TrailingCrlfBytes == 1 && count == 1 && buffer[offset] == 0x0a)
                 {
-                    _TrailingCrlfDotbytes = 2;
+                    _TrailingCrlfBytes = 2;
                 }
                 else
                 {
-                    _TrailingCrlfDotbytes = 0;
+                    _TrailingCrlfBytes = 0;
                     bytesWritten += 1;
                 }
             }
@@ -579,16 +579,16 @@ namespace Brarebex.EvdaDor.IO
                 {
                     if (buffer[offset + position + bytesWritten] == 0x0d && buffer[offset + position + bytesWritten + 1] == 0x0a)
                     {
-                        _TrailingCrlfDotbytes = 2;
+                        _TrailingCrlfBytes = 2;
                     }
                     else if (buffer[offset + position + bytesWritten] != 0x0d && buffer[offset + position + bytesWritten + 1] == 0x0d)
                     {
-                        _TrailingCrlfDotbytes = 1;
+                        _TrailingCrlfBytes = 1;
                         bytesWritten += 1;
                     }
                     else
                     {
-                        _TrailingCrlfDotbytes = 0;
+                        _TrailingCrlfBytes = 0;
                         bytesWritten += 2;
                     }
                 }
@@ -596,15 +596,15 @@ namespace Brarebex.EvdaDor.IO
                 {
                     if (buffer[offset + position + bytesWritten] == 0x0d)
                     {
-                        _TrailingCrlfDotbytes = 1;
+                        _TrailingCrlfBytes = 1;
                     }
-                    else if (_TrailingCrlfDotbytes == 1 && count == 1 && buffer[offset] == 0x0a)
+                    else if (_TrailingCrlfBytes == 1 && count == 1 && buffer[offset] == 0x0a)
                     {
-                        _TrailingCrlfDotbytes = 2;
+                        _TrailingCrlfBytes = 2;
                     }
                     else
                     {
-                        _TrailingCrlfDotbytes = 0;
+                        _TrailingCrlfBytes = 0;
                         bytesWritten += 1;
                     }
                 }
@@ -619,19 +619,19 @@ namespace Brarebex.EvdaDor.IO
         /// </summary>
         private void WriteTrailingCrlfBytes()
         {
-            if (_TrailingCrlfDotbytes != 0)
+            if (_TrailingCrlfBytes != 0)
             {
                 _InnerStream.Write(_Crlf, 0, 2);
-                _TrailingCrlfDotbytes = 0;
+                _TrailingCrlfBytes = 0;
                 _LastWriteEndedWithCrlf = true;
             }
         }
 
         private Task WriteTrailingCrlfBytesAsync(CancellationToken cancellationToken)
         {
-            if (_TrailingCrlfDotbytes != 0)
+            if (_TrailingCrlfBytes != 0)
             {
-                _TrailingCrlfDotbytes = 0;
+                _TrailingCrlfBytes = 0;
                 _LastWriteEndedWithCrlf = true;
                 return _InnerStream.WriteAsync(_Crlf,
                                                0,

@@ -129,7 +129,7 @@ namespace Brarebex.EvdaDor.MailRouting
 				// generic name instead of a specific address.
 				if (!Equals(Address, IPAddress.Any))
 				{
-					return $"SMTP on {(IPAddress)Address}";
+					return $"SMTP on {Address}";
 				}
 
 				return "SMTP on all addresses";

@@ -44,7 +44,7 @@ namespace Brarebex.EvdaDor.MessageTracking
 		public static bool TryParseAuthenticationResult(AuthenticationResult ar, out ArcAuthenticationResult result)
 		{
 			result = null;
-			if (!Enum<SpfAuthenticationResult>.TryParse(ar.Result, out SpfAuthenticationResult resultEnum, ignoreCase: true))
+			if (!Enum<SpfAuthenticationResult>.TryParse(ar.Result, out SpfAuthenticationResult spfResult, ignoreCase: true))
 			{
 				return false;
 			}
@@ -58,7 +58,7 @@ namespace Brarebex.EvdaDor.MessageTracking
 			{
 				return EnvelopeHeloPropertyName.Equals(e.Item1, StringComparison.OrdinalIgnoreCase);
 			}).Item2;
-			result = new ArcSpfAuthenticationResult(envelopeFrom, heloHostName, resultEnum);
+			result = new ArcSpfAuthenticationResult(envelopeFrom, heloHostName, spfResult);
 			return true;
 		}
 

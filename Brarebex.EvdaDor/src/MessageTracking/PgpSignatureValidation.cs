@@ -51,7 +51,7 @@ namespace Brarebex.EvdaDor.MessageTracking
         /// is None.
         /// </summary>
         public override Security_MessageIntegrityCheckAlgorithm SignatureAlgorithm => 
-            SignerInfos.Select(info => info).OrderByDescending(Selector).FirstOrDefault()?.Hashalgorithm ?? Security_MessageIntegrityCheckAlgorithm.None;
+            SignerInfos.OrderByDescending(Selector).FirstOrDefault()?.Hashalgorithm ?? Security_MessageIntegrityCheckAlgorithm.None;
 
         public PgpSignerAddressMatching RequiredSignerAddressMatching { get; }
 

@@ -157,10 +157,8 @@ namespace Brarebex.EvdaDor.MessageTracking
         {
             // Nulls become empty sequences, so LocalAddresses can be enumerated without a null
             // check and Any() never throws.
-            IEnumerable<LocalAddressWithMatchType> localAddressesCopy = localAddresses != null ? localAddresses.MaterializeIfRequired() : null;
-            LocalAddresses = localAddressesCopy ?? Enumerable.Empty<LocalAddressWithMatchType>();
-            IEnumerable<DomainWithMatchType> ownedDomainsInHeaderFromDisplayNameCopy = ownedDomainsInHeaderFromDisplayName != null ? ownedDomainsInHeaderFromDisplayName.MaterializeIfRequired() : null;
-            OwnedDomainsInHeaderFromDisplayName = ownedDomainsInHeaderFromDisplayNameCopy ?? Enumerable.Empty<DomainWithMatchType>();
+            LocalAddresses = localAddresses?.MaterializeIfRequired() ?? Enumerable.Empty<LocalAddressWithMatchType>();
+            OwnedDomainsInHeaderFromDisplayName = ownedDomainsInHeaderFromDisplayName?.MaterializeIfRequired() ?? Enumerable.Empty<DomainWithMatchType>();
             DnsValidationResultWithAddress = dnsValidationResultWithAddress;
             HeaderFromContainsAngleBracketsWithInvalidEmailAddress = headerFromContainsAngleBracketsWithInvalidEmailAddress;
             HeaderFromIsInvalidWithEmptyMailFrom = headerFromIsInvalidWithEmptyMailFrom;
@@ -194,10 +192,8 @@ namespace Brarebex.EvdaDor.MessageTracking
         /// </summary>
         public void SetHeaderFromExternalValidationResults(IEnumerable<LocalAddressWithMatchType> localAddresses, IEnumerable<DomainWithMatchType> ownedDomainsInHeaderFromDisplayName)
         {
-            IEnumerable<LocalAddressWithMatchType> localAddressesCopy = localAddresses != null ? localAddresses.MaterializeIfRequired() : null;
-            LocalAddresses = localAddressesCopy ?? Enumerable.Empty<LocalAddressWithMatchType>();
-            IEnumerable<DomainWithMatchType> ownedDomainsInHeaderFromDisplayNameCopy = ownedDomainsInHeaderFromDisplayName != null ? ownedDomainsInHeaderFromDisplayName.MaterializeIfRequired() : null;
-            OwnedDomainsInHeaderFromDisplayName = ownedDomainsInHeaderFromDisplayNameCopy ?? Enumerable.Empty<DomainWithMatchType>();
+            LocalAddresses = localAddresses?.MaterializeIfRequired() ?? Enumerable.Empty<LocalAddressWithMatchType>();
+            OwnedDomainsInHeaderFromDisplayName = ownedDomainsInHeaderFromDisplayName?.MaterializeIfRequired() ?? Enumerable.Empty<DomainWithMatchType>();
         }
 
         public void SetHeaderFromDnsValidationResults(HeaderFromDnsValidationResult dnsValidationResult, EmailAddress localAddress)

@@ -126,14 +126,14 @@ namespace Brarebex.EvdaDor.Net
         /// </summary>
         public string GetOrganizationalDomainOrNull(string domain, bool allowInvalidTlds = true)
         {
-            var basicPublicSuffix = GetOrganizationalDomainOrNullInternal(_IcannAndPrivateDomainEntries, domain, allowInvalidTlds);
+            var organizationalDomain = GetOrganizationalDomainOrNullInternal(_IcannAndPrivateDomainEntries, domain, allowInvalidTlds);
 
-            if (basicPublicSuffix != null && _ExceptionDomains.Contains(domain))
+            if (organizationalDomain != null && _ExceptionDomains.Contains(domain))
             {
                 return domain;
             }
 
-            return basicPublicSuffix;
+            return organizationalDomain;
         }
 
         private static string GetOrganizationalDomainOrNullInternal(

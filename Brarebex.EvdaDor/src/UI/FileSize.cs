@@ -16,18 +16,18 @@ namespace Brarebex.EvdaDor.UI
 
             // Counts how many times the value was divided by 1024, which selects the unit suffix
             // below.
-            int defCount = 0;
+            int unitIndex = 0;
             float value = byteValue;
             // The loop runs while the value exceeds 1023, so 1024 bytes gives 1 KB and 1536 bytes
             // gives 1.5 KB, formatted as "1.50 KB". Negative values never enter the loop.
             while (value > 1023)
             {
                 value /= KiloFactor; 
-                defCount++;
+                unitIndex++;
             }
 
             string extension;
-            switch (defCount)
+            switch (unitIndex)
             {
                 case 0:
                     extension = "Bytes";
@@ -64,7 +64,7 @@ namespace Brarebex.EvdaDor.UI
 
             // Plain bytes are printed without decimals, and the singular "Byte" is used for 0 and
             // 1, for example "1 Byte" and "512 Bytes".
-            if (defCount == 0)
+            if (unitIndex == 0)
             {
                 return string.Format(culture, "{0:0} {1}", byteValue, byteValue < 2 ? "Byte" : extension);
             }

@@ -427,15 +427,15 @@ namespace Brarebex.EvdaDor.WebPortal
 			UploadResult content = null;
 			// The body is parsed only when a positive length is declared; a chunked or unknown
 			// length falls back to the status description.
-			var webResponserHasResponse = webResponse.ContentLength > 0;
-			if (webResponserHasResponse)
+			var hasContent = webResponse.ContentLength > 0;
+			if (hasContent)
 			{
 				content = await UploadResult.FromWebResponseAsync(webResponse);
-				webResponserHasResponse = content != null;
+				hasContent = content != null;
 			}
 
 			// A per-file error from the server is preferred over the generic HTTP status text.
-			if (webResponserHasResponse && content.Files.Any() && content.Files[0].Error.IsNotNullOrEmpty())
+			if (hasContent && content.Files.Any() && content.Files[0].Error.IsNotNullOrEmpty())
 			{
 				return content.Files[0].Error;
 			}
@@ -446,14 +446,14 @@ namespace Brarebex.EvdaDor.WebPortal
 		private static async Task<string> GetErrorDescription(HttpWebResponse webResponse)
 		{
 			string content = null;
-			var webResponserHasResponse = webResponse.ContentLength > 0;
-			if (webResponserHasResponse)
+			var hasContent = webResponse.ContentLength > 0;
+			if (hasContent)
 			{
 				content = await UploadError.FromWebResponseAsync(webResponse);
-				webResponserHasResponse = content != null;
+				hasContent = content != null;
 			}
 
-			if (webResponserHasResponse && content.IsNotNullOrEmpty())
+			if (hasContent && content.IsNotNullOrEmpty())
 			{
 				return content;
 			}

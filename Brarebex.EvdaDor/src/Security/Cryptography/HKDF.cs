@@ -55,12 +55,12 @@ namespace Brarebex.EvdaDor.Security.Cryptography
             // This counts the bytes still missing. For SHA-256 with outputLength 42: T(1) fills
             // bytes 0–31, T(2) fills 32–41 with only 10 bytes copied, and the count goes 42, 10,
             // -22.
-            var currentOutputPosition = outputLength;
+            var remainingBytes = outputLength;
 
             byte i = 0x01;
 
             // An outputLength of 0 skips the loop and returns an empty array.
-            while (currentOutputPosition > 0)
+            while (remainingBytes > 0)
             {
                 byte[] message = new byte[lastOutput.Length + info.Length + 1];
 
@@ -72,9 +72,9 @@ namespace Brarebex.EvdaDor.Security.Cryptography
 
                 lastOutput = _KeyedHash(prk, message);
 
-                Array.Copy(lastOutput, 0, outputBytes, outputLength - currentOutputPosition, Math.Min(lastOutput.Length, currentOutputPosition));
+                Array.Copy(lastOutput, 0, outputBytes, outputLength - remainingBytes, Math.Min(lastOutput.Length, remainingBytes));
 
-                currentOutputPosition -= lastOutput.Length;
+                remainingBytes -= lastOutput.Length;
 
                 i++;
             }

@@ -261,7 +261,7 @@ namespace Brarebex.EvdaDor.Security.X509Certificates
 
             // True as soon as any CN component equals one of the known gateway names, ignoring
             // case. With no match, FirstOrDefault yields false.
-            return ((Asn1X500DistinguishedName)Asn1X500DistinguishedName.FromX500DistinguishedName(certificate.SubjectName)).Items
+            return Asn1X500DistinguishedName.FromX500DistinguishedName(certificate.SubjectName).Items
                                                                                                                             .OfType<Asn1X500DistinguishedNameComponent>()
                                                                                                                             .Where(component => Equals(component.Qualifier, WellknownX500NameComponentQualifiers.CommonName)
                                                                                                                                                 && KnownDomainSignatureNames.Contains(component.Value, StringComparer.OrdinalIgnoreCase))
@@ -301,11 +301,10 @@ namespace Brarebex.EvdaDor.Security.X509Certificates
 
             // RawData holds the DER OCTET STRING wrapper, which is unwrapped to the bare
             // identifier bytes.
-            using (var srRawSubjectKeyIdentifier = new MemoryStream(x509SubjectKeyIdentifierExtension?.RawData))
-            using (var breader = new BinaryReader(srRawSubjectKeyIdentifier))
+            using (var stream = new MemoryStream(x509SubjectKeyIdentifierExtension.RawData))
+            using (var reader = new BinaryReader(stream))
             {
-                Asn1OctetString encodedValue1 = new Asn1OctetString(breader);
-                return encodedValue1.GetValue();
+                return new Asn1OctetString(reader).GetValue();
             }
         }
 
@@ -793,25 +792,25 @@ namespace Brarebex.EvdaDor.Security.X509Certificates
                         }
 
                         // Next catch. Don't handle unknown keys.
-                        throw CreateExceptionForUnsupportedRsaImplementation(rsa);
+                        throw CreateExceptionForUnsupportedKeyImplementation(rsa);
                     }
                 case X509CertificateKeyType.Ecdsa:
-                    using (ECDsa rsa = certificate.GetECDsaPrivateKey())
+                    using (ECDsa ecdsa = certificate.GetECDsaPrivateKey())
                     {
                         // Only ECDSA CNG keys are created by Mobile Signer.
-                        if (rsa is ECDsaCng ecdsaCng)
+                        if (ecdsa is ECDsaCng ecdsaCng)
                         {
                             return (ecdsaCng.Key.ExportPolicy & CngExportPolicies.AllowPlaintextExport) != 0 || (ecdsaCng.Key.ExportPolicy & CngExportPolicies.AllowExport) != 0;
                         }
 
                         if (!RuntimeInformation.IsOSPlatform(OSPlatform.Windows))
                         {
-                            return CanExportPrivateParameters(() => rsa.ExportParameters(true));
+                            return CanExportPrivateParameters(() => ecdsa.ExportParameters(true));
                         }
 
                         // ECDSA keys that are not CNG throw NotSupportedException. Ed25519 and
                         // X25519 keys reach the default branch and throw as well.
-                        throw CreateExceptionForUnsupportedRsaImplementation(rsa);
+                        throw CreateExceptionForUnsupportedKeyImplementation(ecdsa);
                     }
 
                 default:
@@ -839,7 +838,7 @@ namespace Brarebex.EvdaDor.Security.X509Certificates
         /// The generic parameter lets both RSA and ECDsa keys report their concrete runtime type
         /// name.
         /// </summary>
-        private static NotSupportedException CreateExceptionForUnsupportedRsaImplementation<T>(T key)
+        private static NotSupportedException CreateExceptionForUnsupportedKeyImplementation<T>(T key)
         {
             return new NotSupportedException("The key type " + key.GetType().FullName + " is not supported.");
         }

@@ -34,10 +34,10 @@ namespace Brarebex.EvdaDor.Security.X509Certificates
 
 			var extendedKeyUsages = new HashSet<string>(extension.EnhancedKeyUsages.Cast<Oid>().Select(oid => oid.Value));
 			// An empty required list gives true, because All over nothing is true.
-			var requiredExtendedUsages = requiredExtendedKeyUsages.Select(oid => oid.Value).All(extendedKeyUsages.Contains);
+			var hasAllRequiredUsages = requiredExtendedKeyUsages.Select(oid => oid.Value).All(extendedKeyUsages.Contains);
 
 			// The any-key-usage OID satisfies every requirement regardless of the requested list.
-			return extendedKeyUsages.Contains(ExtendedKeyUsages.AnyKeyUsage.Value) || requiredExtendedUsages;
+			return extendedKeyUsages.Contains(ExtendedKeyUsages.AnyKeyUsage.Value) || hasAllRequiredUsages;
 		}
 
 		/// <summary>
@@ -63,9 +63,9 @@ namespace Brarebex.EvdaDor.Security.X509Certificates
 			var extendedKeyUsages = new HashSet<string>(extension.EnhancedKeyUsages.Cast<Oid>().Select(oid => oid.Value));
 			// An empty required list gives false, because Any over nothing is false; only the
 			// any-key-usage OID can still make the result true.
-			var requiredExtendedUsages = requiredExtendedKeyUsages.Select(oid => oid.Value).Any(extendedKeyUsages.Contains);
+			var hasAnyRequiredUsage = requiredExtendedKeyUsages.Select(oid => oid.Value).Any(extendedKeyUsages.Contains);
 
-			return extendedKeyUsages.Contains(ExtendedKeyUsages.AnyKeyUsage.Value) || requiredExtendedUsages;
+			return extendedKeyUsages.Contains(ExtendedKeyUsages.AnyKeyUsage.Value) || hasAnyRequiredUsage;
 		}
 	}
 }
