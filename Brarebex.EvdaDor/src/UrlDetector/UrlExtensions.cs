@@ -4,7 +4,7 @@ using System.Text;
 
 using InfiniTec.Diagnostics;
 
-using Brarebex.EvdaDor.Nunycode;
+using Brarebex.EvdaDor.Punycode;
 using Brarebex.EvdaDor.ServiceConfiguration;
 using Brarebex.EvdaDor.WebPortal;
 

@@ -1,12 +1,12 @@
 using System;
 using System.Globalization;
 
-namespace Brarebex.EvdaDor.Nunycode
+namespace Brarebex.EvdaDor.Punycode
 {
     /// <summary>
     /// IDN conversion of host names (RFC 3492 punycode).
     /// </summary>
-    public static class NunycodeExtension
+    public static class PunycodeExtension
     {
         /// <summary>
         /// Converts the Unicode labels of a host name to their punycode (xn--) form; a name that is
