@@ -135,7 +135,7 @@ namespace Brarebex.Asn1.Primitives
             t = 14;
 
             var ch = value[14];
-            var miliSeconds = 0;
+            var milliseconds = 0;
             // Either a period or a comma starts the fraction. Only the first three digits are kept
             // and later ones skipped: ".5" becomes 500 ms and ".12345" becomes 123 ms.
             if (ch == '.' || ch == ',')
@@ -147,24 +147,24 @@ namespace Brarebex.Asn1.Primitives
                 {
                     if (fractionDigits < 3)
                     {
-                        miliSeconds = 10 * miliSeconds + digit;
+                        milliseconds = 10 * milliseconds + digit;
                         ++fractionDigits;
                     }
                     ++t;
                 }
 
                 for (; fractionDigits < 3; ++fractionDigits)
-                    miliSeconds *= 10;
+                    milliseconds *= 10;
             }
 
             if (value.Length == t)
             {
-                return new DateTime(year, month, day, hour, min, sec, miliSeconds, DateTimeKind.Local);
+                return new DateTime(year, month, day, hour, min, sec, milliseconds, DateTimeKind.Local);
             }
 
             if (value[t] == 'Z')
             {
-                return new DateTime(year, month, day, hour, min, sec, miliSeconds, DateTimeKind.Utc);
+                return new DateTime(year, month, day, hour, min, sec, milliseconds, DateTimeKind.Utc);
             }
 
             // An offset needs a sign and four digits, so a shorter tail is rejected here before
@@ -187,10 +187,10 @@ namespace Brarebex.Asn1.Primitives
             ++t;
 
             var offsetHour = GetDigit(value, t) * 10 + GetDigit(value, t + 1);
-            var offsetMinut = GetDigit(value, t + 2) * 10 + GetDigit(value, t + 3);
+            var offsetMinute = GetDigit(value, t + 2) * 10 + GetDigit(value, t + 3);
 
             // The sign applies to both parts, so "-0130" means minus one hour thirty.
-            return new DateTimeOffset(year, month, day, hour, min, sec, miliSeconds, new TimeSpan(offsetHour * sign, offsetMinut * sign, 0));
+            return new DateTimeOffset(year, month, day, hour, min, sec, milliseconds, new TimeSpan(offsetHour * sign, offsetMinute * sign, 0));
         }
     }
 }

@@ -85,12 +85,12 @@ namespace Brarebex.Asn1.Primitives
             if (value == null)
                 throw new ArgumentNullException("value");
 
-            var v = new byte[value.Length];
+            var littleEndian = new byte[value.Length];
             for (var i = 0; i < value.Length; ++i)
             {
-                v[v.Length - 1 - i] = value[i];
+                littleEndian[littleEndian.Length - 1 - i] = value[i];
             }
-            return new BigInteger(v);
+            return new BigInteger(littleEndian);
         }
 
 

@@ -31,8 +31,8 @@ namespace Brarebex.Asn1.Primitives
         /// <summary>
         /// This never ends by itself; ReadElements on the reader must stop at the terminator.
         /// </summary>
-        private static IEnumerable<Asn1UnknownObject> ReadElements(BinaryReader arg) {
-            while(true) yield return new Asn1UnknownObject(arg, Asn1IdentifierValidation.Ignore);
+        private static IEnumerable<Asn1UnknownObject> ReadElements(BinaryReader reader) {
+            while(true) yield return new Asn1UnknownObject(reader, Asn1IdentifierValidation.Ignore);
         }
 
         protected override Length? ExpectedLength { get { return null; } }

@@ -7,7 +7,7 @@ namespace Brarebex.EvdaDor.Mime.Detection.External
 		/// <summary>
 		/// The content types of an Office Open XML package's main part.
 		/// </summary>
-		public static readonly HashSet<string> OpenDocumentMapping = new HashSet<string>
+		public static readonly HashSet<string> OfficeOpenXmlMainPartContentTypes = new HashSet<string>
 		{
 			MimeTypes.WordOpenXmlDocument,
 			MimeTypes.WordOpenXmlTemplate,

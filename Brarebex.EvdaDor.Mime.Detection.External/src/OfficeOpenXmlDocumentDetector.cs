@@ -90,7 +90,7 @@ namespace Brarebex.EvdaDor.Mime.Detection.External.Detectors
 
 			PackagePart? mainPackagePart = packageParts
 				.FirstOrDefault(p => mainPart.Equals(NormalizeUrl(p.Uri)) &&
-									OfficeDocumentContentTypes.OpenDocumentMapping.Contains(p.ContentType));
+									OfficeDocumentContentTypes.OfficeOpenXmlMainPartContentTypes.Contains(p.ContentType));
 
 			if (mainPackagePart == null)
 				return null;
@@ -370,7 +370,7 @@ namespace Brarebex.EvdaDor.Mime.Detection.External.Detectors
 		/// </summary>
 		private static string? GetContentTypeOrNull(string contentType, bool? hasOleObject)
 		{
-			if (OfficeDocumentContentTypes.OpenDocumentMapping.Contains(contentType))
+			if (OfficeDocumentContentTypes.OfficeOpenXmlMainPartContentTypes.Contains(contentType))
 			{
 				if (!(hasOleObject ?? false))
 					return contentType;

@@ -36,11 +36,11 @@ namespace Brarebex.Security.Cryptography.Keys
             _Originator = Register(r => new Asn1KeyAgreementOriginator(r));
             // UKM is optional, and _UniqueKeyMaterial stays null when it is absent.
             TryRegister(new Asn1TaggedValueFactory<Brarebex.Asn1.Primitives.Asn1OctetString>(1), out _UniqueKeyMaterial);
-            var kea = Register(Asn1AlgorithmIdentifier.Read);
+            var keyEncryptionAlgorithm = Register(Asn1AlgorithmIdentifier.Read);
             // Unknown algorithm OIDs are rejected, so the cast below never sees
             // Asn1UnknownAlgorithmIdentifier.
-            if (kea is Asn1UnknownAlgorithmIdentifier unknown) throw new UnsupportedKeyAlgorithmIdentifierException(unknown.ObjectIdentifier);
-            KeyEncryptionAlgorithm = (KeyEncryptionAlgorithmIdentifier)kea;
+            if (keyEncryptionAlgorithm is Asn1UnknownAlgorithmIdentifier unknown) throw new UnsupportedKeyAlgorithmIdentifierException(unknown.ObjectIdentifier);
+            KeyEncryptionAlgorithm = (KeyEncryptionAlgorithmIdentifier)keyEncryptionAlgorithm;
             _RecipientEncryptedKeys = Register(r => new Asn1RecipientEncryptedKeys(r));
             Freeze();
         }

@@ -56,11 +56,11 @@ namespace Brarebex.Security.Cryptography.Keys
             if (other == null)
                 return false;
 
-            var otherHash = new HashSet<Asn1X500DistinguishedNameComponent>(other.Items.OfType<Asn1X500DistinguishedNameComponent>());
+            var otherComponents = new HashSet<Asn1X500DistinguishedNameComponent>(other.Items.OfType<Asn1X500DistinguishedNameComponent>());
 
-            var thisHash = new HashSet<Asn1X500DistinguishedNameComponent>(Items.OfType<Asn1X500DistinguishedNameComponent>());
+            var thisComponents = new HashSet<Asn1X500DistinguishedNameComponent>(Items.OfType<Asn1X500DistinguishedNameComponent>());
 
-            return thisHash.SetEquals(otherHash);
+            return thisComponents.SetEquals(otherComponents);
         }
 
         /// <summary>

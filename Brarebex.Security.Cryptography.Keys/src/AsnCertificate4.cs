@@ -94,25 +94,25 @@ namespace Brarebex.Security.Cryptography.Keys
         /// </summary>
         public Func<byte[], byte[], bool> GetVerifyHashFunction(Asn1AlgorithmIdentifier signatureAlgorithmIdentifier = null)
         {
-            Asn1AlgorithmIdentifier signingAlgorithmId = this.CertificateInfo.SubjectPublicKeyInfo.AlgorithmIdentifier;
-            if (signingAlgorithmId.Oid == Oids.Algorithms.Rsa)
+            Asn1AlgorithmIdentifier publicKeyAlgorithmId = this.CertificateInfo.SubjectPublicKeyInfo.AlgorithmIdentifier;
+            if (publicKeyAlgorithmId.Oid == Oids.Algorithms.Rsa)
                 return GetRsaVerifyMethod(signatureAlgorithmIdentifier ?? SignatureAlgorithmIdentifier);
             throw new NotSupportedException();
         }
 
         public Func<byte[], byte[]> GetEncryptFunction()
         {
-            Asn1AlgorithmIdentifier signingAlgorithmId = this.CertificateInfo.SubjectPublicKeyInfo.AlgorithmIdentifier;
-            if (signingAlgorithmId.Oid == Oids.Algorithms.Rsa)
-                return GetRsaMethod((csp, data) => csp.Encrypt(data, RSAEncryptionPadding.Pkcs1));
+            Asn1AlgorithmIdentifier publicKeyAlgorithmId = this.CertificateInfo.SubjectPublicKeyInfo.AlgorithmIdentifier;
+            if (publicKeyAlgorithmId.Oid == Oids.Algorithms.Rsa)
+                return GetRsaMethod((rsa, data) => rsa.Encrypt(data, RSAEncryptionPadding.Pkcs1));
             throw new NotSupportedException();
         }
 
         public Func<byte[], byte[]> GetDecryptFunction()
         {
-            Asn1AlgorithmIdentifier signingAlgorithmId = this.CertificateInfo.SubjectPublicKeyInfo.AlgorithmIdentifier;
-            if (signingAlgorithmId.Oid == Oids.Algorithms.Rsa)
-                return GetRsaMethod((csp, data) => csp.Decrypt(data, RSAEncryptionPadding.Pkcs1));
+            Asn1AlgorithmIdentifier publicKeyAlgorithmId = this.CertificateInfo.SubjectPublicKeyInfo.AlgorithmIdentifier;
+            if (publicKeyAlgorithmId.Oid == Oids.Algorithms.Rsa)
+                return GetRsaMethod((rsa, data) => rsa.Decrypt(data, RSAEncryptionPadding.Pkcs1));
             throw new NotSupportedException();
         }
 
@@ -131,19 +131,19 @@ namespace Brarebex.Security.Cryptography.Keys
 
             Func<byte[], byte[], bool> method = (buffer, signature) =>
             {
-                using (RSA csp = RSA.Create())
+                using (RSA rsa = RSA.Create())
                 {
                     RSAParameters rsaParam = new RSAParameters()
                     {
                         Modulus = publicKey.GetModulus(),
                         Exponent = publicKey.GetExponent(),
                     };
-                    csp.ImportParameters(rsaParam);
+                    rsa.ImportParameters(rsaParam);
                     // A signature algorithm other than RsaHashAlgorithmIdentifier throws only when
                     // the returned function is invoked.
                     if (signatureAlgorithmIdentifier is RsaHashAlgorithmIdentifier hashAlgorithmIdentifier)
                     {
-                        return csp.VerifyData(buffer, signature, hashAlgorithmIdentifier.HashAlgorithmName, hashAlgorithmIdentifier.RsaSignaturePadding);
+                        return rsa.VerifyData(buffer, signature, hashAlgorithmIdentifier.HashAlgorithmName, hashAlgorithmIdentifier.RsaSignaturePadding);
                     }
                     throw new NotSupportedException($"Algorithm {signatureAlgorithmIdentifier.Oid} is not supported");
                 }
@@ -166,15 +166,15 @@ namespace Brarebex.Security.Cryptography.Keys
 
             Func<byte[], byte[]> getRsaMethod = (buffer) =>
             {
-                using (RSA csp = RSA.Create())
+                using (RSA rsa = RSA.Create())
                 {
                     RSAParameters rsaParam = new RSAParameters()
                     {
                         Modulus = publicKey.GetModulus(),
                         Exponent = publicKey.GetExponent(),
                     };
-                    csp.ImportParameters(rsaParam);
-                    byte[] encrypted = method(csp, buffer);
+                    rsa.ImportParameters(rsaParam);
+                    byte[] encrypted = method(rsa, buffer);
                     return encrypted;
                 }
             };
@@ -188,8 +188,8 @@ namespace Brarebex.Security.Cryptography.Keys
         /// </summary>
         public bool IsParentOf(X509Certificate4 childCertificate)
         {
-            var verifyer = this.GetVerifyHashFunction(childCertificate.SignatureAlgorithmIdentifier);
-            return verifyer(childCertificate.CertificateInfo.Save(), childCertificate.Signature);
+            var verifySignature = this.GetVerifyHashFunction(childCertificate.SignatureAlgorithmIdentifier);
+            return verifySignature(childCertificate.CertificateInfo.Save(), childCertificate.Signature);
         }
 
         /// <summary>

@@ -45,9 +45,9 @@ namespace Brarebex.Security.Cryptography.Keys
             {
                 // The counter goes before the sequence as four bytes, most significant first: 1
                 // gives 00 00 00 01. Without a counter, the output starts with the sequence.
-                for (var cntr = 3; cntr >= 0; cntr--)
+                for (var byteIndex = 3; byteIndex >= 0; byteIndex--)
                 {
-                    inputWriter.Write((byte)((counter >> (8 * cntr)) & 0xff));
+                    inputWriter.Write((byte)((counter >> (8 * byteIndex)) & 0xff));
                 }
             }
 

@@ -33,8 +33,8 @@ namespace Brarebex.Security.Cryptography.Keys {
 		public ECPublicKeyIdentifier(BinaryReader reader, Asn1IdentifierValidation mode = Asn1IdentifierValidation.Oid)
 			: base(reader, mode: mode, initialize: true) {
 			RegisterObjectIdentifier();
-			if(TryRegister(Asn1ChoiceFactory, out Asn1Object item) && item is Asn1ObjectIdentifier oi) {
-				CurveId = oi.Value;
+			if(TryRegister(Asn1ChoiceFactory, out Asn1Object item) && item is Asn1ObjectIdentifier curveOid) {
+				CurveId = curveOid.Value;
 			}
 			Freeze();
 		}

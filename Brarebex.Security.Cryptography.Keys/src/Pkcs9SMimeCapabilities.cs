@@ -92,9 +92,9 @@ namespace Brarebex.Security.Cryptography.Keys
         {
             // Union keeps the input order, with integrity-check identifiers ahead of encryption
             // ones, and drops repeats that compare equal.
-            IEnumerable<Asn1AlgorithmIdentifier> miscs = micAlgorithms.Select(x => x.ToAsn1AlgorithmIdentifier());
-            IEnumerable<EncryptionIdentifier> encs = encryptionAlgorithms.Select(x => x.ToAsn1AlgorithmIdentifier());
-            return new Asn1Sequence(miscs.Union(encs));
+            IEnumerable<Asn1AlgorithmIdentifier> micIdentifiers = micAlgorithms.Select(x => x.ToAsn1AlgorithmIdentifier());
+            IEnumerable<EncryptionIdentifier> encryptionIdentifiers = encryptionAlgorithms.Select(x => x.ToAsn1AlgorithmIdentifier());
+            return new Asn1Sequence(micIdentifiers.Union(encryptionIdentifiers));
         }
     }
 }

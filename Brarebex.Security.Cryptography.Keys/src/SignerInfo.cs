@@ -26,9 +26,9 @@ namespace Brarebex.Security.Cryptography.Keys
             Asn1AlgorithmIdentifier digestEncryptionAlgorithmIdentifier,
             byte[] signature = null,
             IEnumerable<MessageAttribute> signedAttributes = null,
-            IEnumerable<MessageAttribute> usingedMessageAttributes = null,
+            IEnumerable<MessageAttribute> unsignedAttributes = null,
             bool waitingForSignedAttributes = false)
-            : base(Encode(issuerAndSerialNumber, digestAlgorithmIdentifier, digestEncryptionAlgorithmIdentifier, signature, signedAttributes, usingedMessageAttributes, waitingForSignedAttributes))
+            : base(Encode(issuerAndSerialNumber, digestAlgorithmIdentifier, digestEncryptionAlgorithmIdentifier, signature, signedAttributes, unsignedAttributes, waitingForSignedAttributes))
         {
             AnalyzeContent();
         }
@@ -53,7 +53,7 @@ namespace Brarebex.Security.Cryptography.Keys
             Asn1AlgorithmIdentifier digestEncryptionAlgorithmIdentifier,
             byte[] signature,
             IEnumerable<MessageAttribute> signedAttributes,
-            IEnumerable<MessageAttribute> usingedMessageAttributes,
+            IEnumerable<MessageAttribute> unsignedAttributes,
             bool waitingForSignedAttributes)
         {
             yield return new Asn1Integer(1);
@@ -86,9 +86,9 @@ namespace Brarebex.Security.Cryptography.Keys
                 yield return Asn1MissingElement.Default;
             }
 
-            if (usingedMessageAttributes != null)
+            if (unsignedAttributes != null)
             {
-                Asn1Object[] items = usingedMessageAttributes.OfType<Asn1Object>().ToArray();
+                Asn1Object[] items = unsignedAttributes.OfType<Asn1Object>().ToArray();
                 // Unsigned attributes are written only when at least one exists. Null and empty
                 // both leave [1] out.
                 if (items.Length > 0)

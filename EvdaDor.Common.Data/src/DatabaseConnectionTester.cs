@@ -287,7 +287,7 @@ namespace EvdaDor.Common.Data
 
                     _Logger($@"Server version is {version}");
 
-                    if (DatabaseVersionIsToLow(version, engineType, out var failureResult))
+                    if (DatabaseVersionIsTooLow(version, engineType, out var failureResult))
                     {
                         return failureResult;
                     }
@@ -398,7 +398,7 @@ namespace EvdaDor.Common.Data
 
                     _Logger($@"Server version is {version}");
 
-                    if (DatabaseVersionIsToLow(version, engineType, out var failureResult))
+                    if (DatabaseVersionIsTooLow(version, engineType, out var failureResult))
                     {
                         return failureResult;
                     }
@@ -494,7 +494,7 @@ namespace EvdaDor.Common.Data
 
                     _Logger($@"Server version is {version}");
 
-                    if (DatabaseVersionIsToLow(version, engineType, out var failureResult))
+                    if (DatabaseVersionIsTooLow(version, engineType, out var failureResult))
                     {
                         throw new SqlServerConnectionTestFailedException(failureResult);
                     }
@@ -611,7 +611,7 @@ namespace EvdaDor.Common.Data
             return true;
         }
 
-        private bool DatabaseVersionIsToLow(Version version, EngineType engineType, out DatabaseConnectionTestResultInfo result)
+        private bool DatabaseVersionIsTooLow(Version version, EngineType engineType, out DatabaseConnectionTestResultInfo result)
         {
             Version minimumToleratedVersion = engineType switch
             {

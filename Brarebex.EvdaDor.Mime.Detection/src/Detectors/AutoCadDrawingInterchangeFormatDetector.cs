@@ -34,16 +34,16 @@ namespace Brarebex.EvdaDor.Mime.Detection.Detectors
 		private static bool DetectAutoCadDrawingInterchangeFormat(byte[] buffer)
 		{
 			// Den 'DetectorFormat' mit dem ersten (und einzigen) Byteschlüssel suchen...
-			long d = buffer.IndexOf(AutoCadDrawingInterchangeFormatMagicBytes);
-			// wenn gefunden, diesen um die Länge des Byteschlüssels + d (Index) in Bytes kürzen
-			if (d == -1)
+			long markerIndex = buffer.IndexOf(AutoCadDrawingInterchangeFormatMagicBytes);
+			// wenn gefunden, diesen um die Länge des Byteschlüssels + markerIndex (Index) in Bytes kürzen
+			if (markerIndex == -1)
 			{
 				return false;
 			}
 
 			// Example: a marker at index 10 skips 18 bytes and takes up to 32. Near the end of the
 			// buffer fewer bytes remain.
-			var versionBuffer = buffer.Skip(AutoCadDrawingInterchangeFormatMagicBytes.Length + (int)d).Take(32).ToArray();
+			var versionBuffer = buffer.Skip(AutoCadDrawingInterchangeFormatMagicBytes.Length + (int)markerIndex).Take(32).ToArray();
 
 			return AutoCadDrawingMagicBytes.Any(x => versionBuffer.IndexOf(x) != -1);
 		}
