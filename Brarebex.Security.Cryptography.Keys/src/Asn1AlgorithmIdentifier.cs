@@ -21,7 +21,7 @@ namespace Brarebex.Security.Cryptography.Keys
             { Oids.Algorithms.Sha512, r => new Sha512HashAlgorithmIdentifier(r) },
             { Oids.Algorithms.Rsa, r => new RsaEncryptionIdentifier(r) },
             { Oids.Algorithms.RsaOaep, r => new RsaesOaepEncryptionIdentifier(r) },
-            { Oids.Algorithms.Mfg1, r => new Mfg1MaskGenerationFunction(r) },
+            { Oids.Algorithms.Mgf1, r => new Mgf1MaskGenerationFunction(r) },
             { Oids.Algorithms.Label, r => new Asn1RsaesOaepLabelAlgorithmIdentifier(r) },
             { Oids.Algorithms.RsaSsaPss, r => new RsaSsaPssSignatureAlgorithmIdentifier(r) },
             { Oids.Algorithms.Md2Rsa, r => new Md2RsaSignatureIdentifier(r) },

@@ -5,12 +5,12 @@ namespace Brarebex.Security.Cryptography.Keys
     /// <summary>
     /// Only the algorithm identifier differs; parsing and encoding come from the base class.
     /// </summary>
-    public class Asn1Ed25519PrivateKey : Asn1Curve25591PrivateKey
+    public class Asn1Ed25519PrivateKey : Asn1Curve25519PrivateKey
     {
         /// <summary>
         /// Reads text input with the "ED25519" label passed to the base parser.
         /// </summary>
-        public static new Asn1Ed25519PrivateKey Open(System.IO.TextReader reader) => new Asn1Ed25519PrivateKey(Asn1Curve25591PrivateKey.ParseFromReader(reader, "ED25519"));
+        public static new Asn1Ed25519PrivateKey Open(System.IO.TextReader reader) => new Asn1Ed25519PrivateKey(Asn1Curve25519PrivateKey.ParseFromReader(reader, "ED25519"));
 
         public Asn1Ed25519PrivateKey(System.IO.BinaryReader reader, Brarebex.Asn1.Primitives.Asn1IdentifierValidation  mode = Brarebex.Asn1.Primitives.Asn1IdentifierValidation.Universal) : base(reader, mode)
         {

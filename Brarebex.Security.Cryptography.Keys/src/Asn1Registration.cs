@@ -25,8 +25,8 @@ namespace Brarebex.Security.Cryptography.Keys
             Asn1FactoryMapping.Register<Asn1AlgorithmIdentifier>(
                 (reader, mode) => Asn1AlgorithmIdentifier.Read(reader)
             );
-            Asn1FactoryMapping.Register<Mfg1MaskGenerationFunction>(
-                (reader, mode) => new Mfg1MaskGenerationFunction(reader, Asn1IdentifierValidation.Enforce)
+            Asn1FactoryMapping.Register<Mgf1MaskGenerationFunction>(
+                (reader, mode) => new Mgf1MaskGenerationFunction(reader, Asn1IdentifierValidation.Enforce)
             );
             Asn1FactoryMapping.Register<RsaSsaPssParameters>(
                 (reader, mode) => new RsaSsaPssParameters(reader, Asn1IdentifierValidation.Enforce)
@@ -96,8 +96,8 @@ namespace Brarebex.Security.Cryptography.Keys
             Asn1FactoryMapping.Register<UnauthenticatedAttributes>(
                 (reader, mode) => new UnauthenticatedAttributes(reader, Asn1IdentifierValidation.Enforce)
             );
-            Asn1FactoryMapping.Register<Mfg1MaskGenerationFunction>(
-                (reader, mode) => new Mfg1MaskGenerationFunction(reader, Asn1IdentifierValidation.Enforce)
+            Asn1FactoryMapping.Register<Mgf1MaskGenerationFunction>(
+                (reader, mode) => new Mgf1MaskGenerationFunction(reader, Asn1IdentifierValidation.Enforce)
             );
             Asn1FactoryMapping.Register<RsaSsaPssParameters>(
                 (reader, mode) => new RsaSsaPssParameters(reader, Asn1IdentifierValidation.Enforce)

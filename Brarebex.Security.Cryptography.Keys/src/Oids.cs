@@ -20,7 +20,7 @@ namespace Brarebex.Security.Cryptography.Keys
             public static readonly OidSlim Md5Rsa = new OidSlim("1.2.840.113549.1.1.4");
             public static readonly OidSlim Sha1Rsa = new OidSlim("1.2.840.113549.1.1.5");
             public static readonly OidSlim RsaOaep = new OidSlim("1.2.840.113549.1.1.7");
-            public static readonly OidSlim Mfg1 = new OidSlim("1.2.840.113549.1.1.8");
+            public static readonly OidSlim Mgf1 = new OidSlim("1.2.840.113549.1.1.8");
             public static readonly OidSlim Label = new OidSlim("1.2.840.113549.1.1.9");
             public static readonly OidSlim RsaSsaPss = new OidSlim("1.2.840.113549.1.1.10");
             public static readonly OidSlim Sha256Rsa = new OidSlim("1.2.840.113549.1.1.11");

@@ -13,7 +13,7 @@ namespace Brarebex.Security.Cryptography.Keys
         /// </summary>
         public RsaSsaPssParameters(
             RsaHashAlgorithmIdentifier hashAlgorithmIdentifier,
-            Mfg1MaskGenerationFunction maskGenerationFunction,
+            Mgf1MaskGenerationFunction maskGenerationFunction,
             int? saltLength = default,
             int? trailerField = default)
             : base(Encode(hashAlgorithmIdentifier, maskGenerationFunction, saltLength, trailerField))
@@ -31,7 +31,7 @@ namespace Brarebex.Security.Cryptography.Keys
 
         public RsaHashAlgorithmIdentifier HashAlgorithmIdentifier { get; private set; }
 
-        public Mfg1MaskGenerationFunction MaskGenerationFunction { get; private set; }
+        public Mgf1MaskGenerationFunction MaskGenerationFunction { get; private set; }
 
         public int SaltLength { get; private set; }
 
@@ -39,7 +39,7 @@ namespace Brarebex.Security.Cryptography.Keys
 
         private static System.Collections.Generic.IEnumerable<Asn1Object> Encode(
             RsaHashAlgorithmIdentifier hashAlgorithmIdentifier,
-            Mfg1MaskGenerationFunction maskGenerationFunction,
+            Mgf1MaskGenerationFunction maskGenerationFunction,
             int? saltLength,
             int? trailerField)
         {
@@ -49,7 +49,7 @@ namespace Brarebex.Security.Cryptography.Keys
                 yield return new Asn1TaggedValue<RsaHashAlgorithmIdentifier>(0, hashAlgorithmIdentifier);
 
             if (maskGenerationFunction != null)
-                yield return new Asn1TaggedValue<Mfg1MaskGenerationFunction>(1, maskGenerationFunction);
+                yield return new Asn1TaggedValue<Mgf1MaskGenerationFunction>(1, maskGenerationFunction);
 
             if (saltLength != null)
                 yield return new Asn1TaggedValue<Asn1Integer>(2, new Asn1Integer(saltLength.Value));
@@ -63,7 +63,7 @@ namespace Brarebex.Security.Cryptography.Keys
             // Defaults for absent fields are a SHA-1 hash, the default MGF1, a 20-byte salt equal
             // to the SHA-1 digest length, and trailer field 1.
             HashAlgorithmIdentifier = Sha1HashAlgorithmIdentifier.Default;
-            MaskGenerationFunction = Mfg1MaskGenerationFunction.Default;
+            MaskGenerationFunction = Mgf1MaskGenerationFunction.Default;
             SaltLength = 20;
             TrailerField = 1;
 
@@ -78,7 +78,7 @@ namespace Brarebex.Security.Cryptography.Keys
                         break;
 
                     case 1:
-                        MaskGenerationFunction = (Mfg1MaskGenerationFunction)item.Value;
+                        MaskGenerationFunction = (Mgf1MaskGenerationFunction)item.Value;
                         break;
 
                     case 2:
@@ -106,8 +106,8 @@ namespace Brarebex.Security.Cryptography.Keys
 
             if (Asn1Optional.Read(
                 reader: reader,
-                asn1Factory: new Asn1TaggedValueFactory<Mfg1MaskGenerationFunction>(1),
-                value: out Asn1TaggedValue<Mfg1MaskGenerationFunction> maskGenerationFunction))
+                asn1Factory: new Asn1TaggedValueFactory<Mgf1MaskGenerationFunction>(1),
+                value: out Asn1TaggedValue<Mgf1MaskGenerationFunction> maskGenerationFunction))
                 yield return maskGenerationFunction;
 
             if (Asn1Optional.Read(

@@ -23,13 +23,13 @@ namespace Brarebex.Security.Cryptography.Keys
         /// digest. The SHA-384 and SHA-512 presets below follow the same pattern.
         /// </summary>
         public static readonly RsaesOaepParameters Sha256 =
-            new RsaesOaepParameters(Sha256HashAlgorithmIdentifier.Default, new Mfg1MaskGenerationFunction(Sha256HashAlgorithmIdentifier.Default.Oid));
+            new RsaesOaepParameters(Sha256HashAlgorithmIdentifier.Default, new Mgf1MaskGenerationFunction(Sha256HashAlgorithmIdentifier.Default.Oid));
 
         public static readonly RsaesOaepParameters Sha384 =
-            new RsaesOaepParameters(Sha384HashAlgorithmIdentifier.Default, new Mfg1MaskGenerationFunction(Sha384HashAlgorithmIdentifier.Default.Oid));
+            new RsaesOaepParameters(Sha384HashAlgorithmIdentifier.Default, new Mgf1MaskGenerationFunction(Sha384HashAlgorithmIdentifier.Default.Oid));
 
         public static readonly RsaesOaepParameters Sha512 =
-            new RsaesOaepParameters(Sha512HashAlgorithmIdentifier.Default, new Mfg1MaskGenerationFunction(Sha512HashAlgorithmIdentifier.Default.Oid));
+            new RsaesOaepParameters(Sha512HashAlgorithmIdentifier.Default, new Mgf1MaskGenerationFunction(Sha512HashAlgorithmIdentifier.Default.Oid));
 
         /// <summary>
         /// Private, so a hash-only encoding is produced only through the Sha1 preset.
@@ -42,11 +42,11 @@ namespace Brarebex.Security.Cryptography.Keys
 
         public RsaesOaepParameters(
             RsaHashAlgorithmIdentifier hashAlgorithmIdentifier,
-            Mfg1MaskGenerationFunction maskGenerationFunction,
+            Mgf1MaskGenerationFunction maskGenerationFunction,
             Asn1RsaesOaepLabelAlgorithmIdentifier labelAlgorithmIdentifier)
             : base(
                   new Asn1TaggedValue<RsaHashAlgorithmIdentifier>(0, hashAlgorithmIdentifier),
-                  new Asn1TaggedValue<Mfg1MaskGenerationFunction>(1, maskGenerationFunction),
+                  new Asn1TaggedValue<Mgf1MaskGenerationFunction>(1, maskGenerationFunction),
                   new Asn1TaggedValue<Asn1RsaesOaepLabelAlgorithmIdentifier>(2, labelAlgorithmIdentifier))
         {
             HashAlgorithmIdentifier = hashAlgorithmIdentifier;
@@ -56,10 +56,10 @@ namespace Brarebex.Security.Cryptography.Keys
 
         public RsaesOaepParameters(
             RsaHashAlgorithmIdentifier hashAlgorithmIdentifier,
-            Mfg1MaskGenerationFunction maskGenerationFunction)
+            Mgf1MaskGenerationFunction maskGenerationFunction)
             : base(
                   new Asn1TaggedValue<RsaHashAlgorithmIdentifier>(0, hashAlgorithmIdentifier),
-                  new Asn1TaggedValue<Mfg1MaskGenerationFunction>(1, maskGenerationFunction))
+                  new Asn1TaggedValue<Mgf1MaskGenerationFunction>(1, maskGenerationFunction))
         {
             HashAlgorithmIdentifier = hashAlgorithmIdentifier;
             MaskGenerationFunction = maskGenerationFunction;
@@ -77,7 +77,7 @@ namespace Brarebex.Security.Cryptography.Keys
                 .FirstOrDefault()?.Value;
 
             MaskGenerationFunction = base.Items
-                .OfType<Asn1TaggedValue<Mfg1MaskGenerationFunction>>()
+                .OfType<Asn1TaggedValue<Mgf1MaskGenerationFunction>>()
                 .FirstOrDefault()?.Value;
 
             Label = base.Items
@@ -87,7 +87,7 @@ namespace Brarebex.Security.Cryptography.Keys
 
         public RsaHashAlgorithmIdentifier HashAlgorithmIdentifier { get; }
 
-        public Mfg1MaskGenerationFunction MaskGenerationFunction { get; }
+        public Mgf1MaskGenerationFunction MaskGenerationFunction { get; }
 
         public Asn1RsaesOaepLabelAlgorithmIdentifier Label { get; }
 
@@ -105,8 +105,8 @@ namespace Brarebex.Security.Cryptography.Keys
 
             if (Asn1Optional.Read(
                 reader: reader,
-                asn1Factory: new Asn1TaggedValueFactory<Mfg1MaskGenerationFunction>(1),
-                value: out Asn1TaggedValue<Mfg1MaskGenerationFunction> maskGenerationFunction))
+                asn1Factory: new Asn1TaggedValueFactory<Mgf1MaskGenerationFunction>(1),
+                value: out Asn1TaggedValue<Mgf1MaskGenerationFunction> maskGenerationFunction))
             {
                 yield return maskGenerationFunction;
             }

@@ -10,11 +10,11 @@ namespace Brarebex.Security.Cryptography.Keys
     /// OCTET STRING wrapped in the private key OCTET STRING.
     /// </summary>
     [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
-    public abstract class Asn1Curve25591PrivateKey : Asn1Sequence, IAsn1PrivateKey
+    public abstract class Asn1Curve25519PrivateKey : Asn1Sequence, IAsn1PrivateKey
     {
         private readonly Lazy<byte[]> _Seed;
 
-        protected Asn1Curve25591PrivateKey(BinaryReader reader, Asn1IdentifierValidation mode)
+        protected Asn1Curve25519PrivateKey(BinaryReader reader, Asn1IdentifierValidation mode)
             : base(reader, mode)
         {
             RegisterInt32();
@@ -27,7 +27,7 @@ namespace Brarebex.Security.Cryptography.Keys
             Freeze();
         }
 
-        protected Asn1Curve25591PrivateKey(byte[] seed)
+        protected Asn1Curve25519PrivateKey(byte[] seed)
         {
             Register(0);
             Register(AlgorithmIdentifier);

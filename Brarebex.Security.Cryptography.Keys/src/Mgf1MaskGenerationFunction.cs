@@ -8,10 +8,10 @@ using Brarebex.Asn1.Primitives;
 namespace Brarebex.Security.Cryptography.Keys
 {
     [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
-    public class Mfg1MaskGenerationFunction : Asn1AlgorithmIdentifier
+    public class Mgf1MaskGenerationFunction : Asn1AlgorithmIdentifier
     {
-        public Mfg1MaskGenerationFunction(OidSlim hashFunction) : 
-            base(Oids.Algorithms.Mfg1, new Asn1Sequence(new Asn1ObjectIdentifier(hashFunction)))
+        public Mgf1MaskGenerationFunction(OidSlim hashFunction) : 
+            base(Oids.Algorithms.Mgf1, new Asn1Sequence(new Asn1ObjectIdentifier(hashFunction)))
         {
             HashAlgorithm = hashFunction;
         }
@@ -20,7 +20,7 @@ namespace Brarebex.Security.Cryptography.Keys
         /// Expects exactly two elements: the MGF1 OID followed by a parameters SEQUENCE whose first
         /// item is the hash OID.
         /// </summary>
-        public Mfg1MaskGenerationFunction(BinaryReader reader, Asn1IdentifierValidation mode = Asn1IdentifierValidation.Strict) :
+        public Mgf1MaskGenerationFunction(BinaryReader reader, Asn1IdentifierValidation mode = Asn1IdentifierValidation.Strict) :
             base(reader, ReadElements, mode)
         {
             // parameters
@@ -66,6 +66,6 @@ namespace Brarebex.Security.Cryptography.Keys
         /// This is a public, mutable static field; reassigning it changes the default for every
         /// caller.
         /// </summary>
-        public static Mfg1MaskGenerationFunction Default = new Mfg1MaskGenerationFunction(Oids.Algorithms.Sha1);
+        public static Mgf1MaskGenerationFunction Default = new Mgf1MaskGenerationFunction(Oids.Algorithms.Sha1);
     }
 }
