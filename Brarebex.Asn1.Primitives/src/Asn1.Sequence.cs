@@ -9,7 +9,7 @@ namespace Brarebex.Asn1.Primitives
 	/// <summary>
 	/// Universal constructed tag 16, the same tag as a plain sequence.
 	/// </summary>
-	[Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+	[Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
 	public class Asn1TaggedAttribute : Asn1Sequence
 	{
 		private readonly Lazy<int> _BodyPartId;

@@ -7,7 +7,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// <summary>
     /// Represents an AES-128 encryption identifier.
     /// </summary>
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public sealed class Aes128EncryptionIdentifier : AesEncryptionIdentifier
     {
         /// <summary>

@@ -7,7 +7,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// <summary>
     /// Represents an AES-256 encryption identifier.
     /// </summary>
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public class Aes256EncryptionIdentifier : AesEncryptionIdentifier
     {
         /// <summary>

@@ -7,7 +7,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// <summary>
     /// Encapsulates an encryption identifier for the AES-256 GCM algorithm
     /// </summary>
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public sealed class Aes256GcmEncryptionIdentifier : AesGcmEncryptionIdentifier
     {
         /// <summary>

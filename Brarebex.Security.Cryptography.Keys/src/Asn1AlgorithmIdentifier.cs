@@ -9,7 +9,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// SEQUENCE of an algorithm OID and optional parameters. Read picks the identifier class by
     /// the OID.
     /// </summary>
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public abstract class Asn1AlgorithmIdentifier : Asn1Sequence
     {
         private static readonly Dictionary<OidSlim, Func<BinaryReader, Asn1AlgorithmIdentifier>> _Readers = new Dictionary<OidSlim, Func<BinaryReader, Asn1AlgorithmIdentifier>>

@@ -6,7 +6,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// Universal constructed tag 16 is the ASN.1 SEQUENCE, which algorithm identifiers encode as.
     /// </summary>
     [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed,
-        16)]
+        (int)Asn1Type.Sequence)]
     public class Asn1ArbitraryAlgorithmIdentifier : Asn1AlgorithmIdentifier
     {
         public Asn1ArbitraryAlgorithmIdentifier(OidSlim oid,

@@ -9,7 +9,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// authenticated encrypted content, optional [1] authenticated attributes, the MAC and
     /// optional [2] unauthenticated attributes.
     /// </summary>
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public class Asn1AuthEnvelopedData : Asn1Sequence, IEnvelopedData
     {
         private readonly Lazy<int> _Version;

@@ -9,7 +9,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// CMC status info (RFC 5272): the status, the body parts it covers, an optional status text
     /// and optional further information, kept as read.
     /// </summary>
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public class Asn1CmcStatusInfo : Asn1Sequence
     {
         private readonly Lazy<int> _Status;

@@ -9,7 +9,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// A Curve25519 private key (RFC 8410): version, algorithm identifier and the key seed as an
     /// OCTET STRING wrapped in the private key OCTET STRING.
     /// </summary>
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public abstract class Asn1Curve25519PrivateKey : Asn1Sequence, IAsn1PrivateKey
     {
         private readonly Lazy<byte[]> _Seed;

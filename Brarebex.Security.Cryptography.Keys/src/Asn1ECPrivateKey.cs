@@ -10,7 +10,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// Parsed as a universal SEQUENCE: version, private scalar D, optional [0] parameters and
     /// optional [1] public key.
     /// </summary>
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public class Asn1ECPrivateKey : Asn1Sequence, IAsn1PrivateKey
     {
         private static readonly Asn1TaggedValueFactory<Asn1BitString> PublicKeyFactory = new Asn1TaggedValueFactory<Asn1BitString>(1);

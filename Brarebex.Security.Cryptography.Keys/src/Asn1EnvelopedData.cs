@@ -9,7 +9,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// Universal SEQUENCE: version, optional [0] originator info, recipient infos, encrypted
     /// content, optional [1] unauthenticated attributes.
     /// </summary>
-    [Brarebex.Asn1.Primitives.Asn1Identifier(Brarebex.Asn1.Primitives.IdentifierClass.Universal, Brarebex.Asn1.Primitives.IdentifierType.Constructed, 16)]
+    [Brarebex.Asn1.Primitives.Asn1Identifier(Brarebex.Asn1.Primitives.IdentifierClass.Universal, Brarebex.Asn1.Primitives.IdentifierType.Constructed, (int)Brarebex.Asn1.Primitives.Asn1Type.Sequence)]
     public class Asn1EnvelopedData : Brarebex.Asn1.Primitives.Asn1Sequence, IEnvelopedData
     {
          private static readonly Brarebex.Asn1.Primitives.Asn1Integer Version0 = new Brarebex.Asn1.Primitives.Asn1Integer(0);

@@ -6,7 +6,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// <summary>
     /// Universal SEQUENCE made of the issuer name followed by the serial number INTEGER.
     /// </summary>
-    [Brarebex.Asn1.Primitives.Asn1Identifier(Brarebex.Asn1.Primitives.IdentifierClass.Universal, Brarebex.Asn1.Primitives.IdentifierType.Constructed, 16)]
+    [Brarebex.Asn1.Primitives.Asn1Identifier(Brarebex.Asn1.Primitives.IdentifierClass.Universal, Brarebex.Asn1.Primitives.IdentifierType.Constructed, (int)Brarebex.Asn1.Primitives.Asn1Type.Sequence)]
     public class Asn1IssuerAndSerialNumber : Brarebex.Asn1.Primitives.Asn1Sequence
     {
         private readonly Lazy<CertificateSerialNumber> _SerialNumber;

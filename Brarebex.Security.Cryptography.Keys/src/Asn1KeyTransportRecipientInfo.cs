@@ -7,7 +7,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// <summary>
     /// Universal SEQUENCE: version, recipient identifier, algorithm, encrypted key.
     /// </summary>
-    [Brarebex.Asn1.Primitives.Asn1Identifier(Brarebex.Asn1.Primitives.IdentifierClass.Universal, Brarebex.Asn1.Primitives.IdentifierType.Constructed, 16)]
+    [Brarebex.Asn1.Primitives.Asn1Identifier(Brarebex.Asn1.Primitives.IdentifierClass.Universal, Brarebex.Asn1.Primitives.IdentifierType.Constructed, (int)Brarebex.Asn1.Primitives.Asn1Type.Sequence)]
     public sealed class Asn1KeyTransportRecipientInfo : Asn1RecipientInfo, IRecipientIdentifier
     {
         private readonly Lazy<Brarebex.Asn1.Primitives.Asn1OctetString> _SubjectKeyIdentifier;

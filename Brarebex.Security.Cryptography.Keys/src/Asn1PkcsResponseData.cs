@@ -8,7 +8,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// A CMC response (PKIResponse): the control attributes, the content infos and the other
     /// messages, each a SEQUENCE OF.
     /// </summary>
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public class Asn1PkcsResponseData : Asn1Sequence
     {
         private readonly Asn1Sequence<Asn1TaggedAttribute> _ControlSequence;

@@ -7,7 +7,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// <summary>
     /// SubjectPublicKeyInfo: the key's algorithm identifier followed by the key bits.
     /// </summary>
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public class Asn1PublicKeyInfo : Asn1Sequence
     {
         private readonly Lazy<byte[]> _PublicKey;

@@ -9,7 +9,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// One recipient of a key agreement: issuer and serial number or an implicit [0] key
     /// identifier, followed by the encrypted key.
     /// </summary>
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public class Asn1RecipientEncryptedKey : Asn1Sequence
     {
         private static readonly IAsn1Factory[] _RecipientFactories =

@@ -7,7 +7,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// <summary>
     /// PKCS#1 RSAPrivateKey: version 0 and the eight key numbers, each an unsigned INTEGER.
     /// </summary>
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public sealed class Asn1RsaPrivateKey : Asn1Sequence, IAsn1PrivateKey
     {
         public Asn1RsaPrivateKey(RSA rsa)

@@ -10,7 +10,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// This is the universal constructed tag 16, the ASN.1 SEQUENCE, so a read fails unless the
     /// element is a SEQUENCE.
     /// </summary>
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public class Asn1RsaesOaepLabelAlgorithmIdentifier : Asn1AlgorithmIdentifier
     {
         /// <summary>

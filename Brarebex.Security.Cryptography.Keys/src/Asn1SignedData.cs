@@ -10,7 +10,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// SignedData: version, digest algorithms, the encapsulated content, optional [0] certificates,
     /// optional [1] revocation lists and the signer infos.
     /// </summary>
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public class Asn1SignedData : Asn1Sequence
     {
         private static readonly IAsn1Factory _DigestAlgorithmFactory = Asn1Factory<Asn1AlgorithmIdentifier>.Default;

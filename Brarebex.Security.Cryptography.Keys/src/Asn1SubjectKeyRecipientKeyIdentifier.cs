@@ -8,7 +8,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// RecipientKeyIdentifier: the subject key identifier and an optional date; a further other
     /// key attribute is kept as read.
     /// </summary>
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public class Asn1SubjectKeyRecipientKeyIdentifier : Asn1Sequence
     {
         private readonly Lazy<byte[]> _SubjectKeyIdentifier;

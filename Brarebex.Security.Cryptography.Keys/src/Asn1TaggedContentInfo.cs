@@ -7,7 +7,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// <summary>
     /// A CMC body part holding a content info.
     /// </summary>
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public class Asn1TaggedContentInfo : Asn1Sequence
     {
         private readonly Lazy<int> _BodyPartId;

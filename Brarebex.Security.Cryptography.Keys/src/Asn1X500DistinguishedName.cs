@@ -12,7 +12,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// <summary>
     /// Universal constructed tag 16 is the ASN.1 SEQUENCE, the outer wrapper of an encoded name.
     /// </summary>
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public class Asn1X500DistinguishedName : Asn1Sequence
     {
         /// <summary>

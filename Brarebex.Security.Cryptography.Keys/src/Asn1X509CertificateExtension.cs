@@ -8,7 +8,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// One certificate extension: its OID, the critical flag (FALSE when absent) and the encoded
     /// value, which DecodeAs parses.
     /// </summary>
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public class Asn1X509CertificateExtension : Asn1Sequence
     {
         private readonly Asn1OctetString _Value;

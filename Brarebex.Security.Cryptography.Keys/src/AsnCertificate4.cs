@@ -12,7 +12,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// Certificate SEQUENCE holding exactly three items in the order ReadElements yields them. The
     /// accessors below fetch items by position, so that order must not change.
     /// </summary>
-    [Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Constructed, 0x10)]
+    [Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public sealed class X509Certificate4 : Asn1Sequence
     {
         public X509Certificate4(BinaryReader reader, Asn1IdentifierValidation mode = Asn1IdentifierValidation.EnforceConstructed) : base(reader, ReadElements, mode)
@@ -220,7 +220,7 @@ namespace Brarebex.Security.Cryptography.Keys
         { }
     }
 
-    [Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Constructed, 0x10)]
+    [Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public static class X509Certificate4Extensions
     { 
         public static System.Security.Cryptography.X509Certificates.X509Certificate2 ToX509Certificate2(this X509Certificate4 certificate)

@@ -6,7 +6,7 @@ using System.Security.Cryptography;
 
 namespace Brarebex.Security.Cryptography.Keys
 {
-	[Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+	[Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
 	public class DesEncryptionIdentifier
 		: EncryptionIdentifier
 	{

@@ -7,7 +7,7 @@ namespace Brarebex.Security.Cryptography.Keys
 	/// <summary>
 	/// Defines the cofactor Diffie-Hellman single pass SHA1 KDF <see cref="EncryptionSchemeAlgorithmIdentifier"/>.
 	/// </summary>
-	[Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+	[Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
 	public class DiffieHellmanCofactorSha1KdfSchemaIdentifier
 		: DiffieHellmanCofactorKdfSchemaIdentifier
 	{

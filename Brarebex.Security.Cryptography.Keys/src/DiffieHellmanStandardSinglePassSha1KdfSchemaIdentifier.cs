@@ -11,7 +11,7 @@ namespace Brarebex.Security.Cryptography.Keys
 	/// - <see cref="HashAlgorithmName.SHA1"/>
 	/// - The key wrap algorithm given to the ctor.
 	/// </summary>
-	[Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+	[Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
 	public class DiffieHellmanStandardSinglePassSha1KdfSchemaIdentifier
 		: DiffieHellmanStandardSinglePassShaKdfSchemaIdentifier
 	{

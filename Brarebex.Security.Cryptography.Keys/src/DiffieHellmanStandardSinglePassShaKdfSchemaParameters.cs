@@ -8,7 +8,7 @@ namespace Brarebex.Security.Cryptography.Keys
 	/// Defines the parameters of the standard Diffie-Hellman single pass SHA KDF schemes,
 	/// holding the key wrap algorithm.
 	/// </summary>
-	[Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+	[Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
 	public sealed class DiffieHellmanStandardSinglePassShaKdfSchemaParameters
 		: Asn1Sequence
 	{

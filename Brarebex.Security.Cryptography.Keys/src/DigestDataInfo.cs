@@ -4,7 +4,7 @@ using System.IO;
 
 namespace Brarebex.Security.Cryptography.Keys
 {
-	[Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+	[Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
 	public class DigestDataInfo
 		: Asn1Sequence
 	{

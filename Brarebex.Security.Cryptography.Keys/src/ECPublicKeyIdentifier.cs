@@ -3,7 +3,7 @@ using System.IO;
 
 namespace Brarebex.Security.Cryptography.Keys {
 
-	[Asn1Identifier(IdentifierClass.Universal, IdentifierType.Composite, 16)]
+	[Asn1Identifier(IdentifierClass.Universal, IdentifierType.Composite, (int)Asn1Type.Sequence)]
 	public class ECPublicKeyIdentifier
 		: Asn1AlgorithmIdentifier {
 

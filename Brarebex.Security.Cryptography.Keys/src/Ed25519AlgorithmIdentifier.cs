@@ -8,7 +8,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// Encoded as a universal constructed SEQUENCE (tag 16); Default omits the parameters field
     /// while DefaultWithParameter carries an explicit NULL.
     /// </summary>
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public class Ed25519AlgorithmIdentifier : HashAlgorithmIdentifier
     {
         public static Ed25519AlgorithmIdentifier Default { get; } = new Ed25519AlgorithmIdentifier();

@@ -4,7 +4,7 @@ using System.IO;
 
 namespace Brarebex.Security.Cryptography.Keys
 {
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public class EncryptedData : Asn1Sequence
     {
         public EncryptedData(BinaryReader reader, Asn1IdentifierValidation mode = Asn1IdentifierValidation.IdentifierOnly) : base(reader, ReadElements, mode)

@@ -6,7 +6,7 @@ using System.Security.Cryptography;
 
 namespace Brarebex.Security.Cryptography.Keys
 {
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public sealed class GcmParameters : Asn1Sequence
     {
         private const int DefaultAesIVLength = 12;

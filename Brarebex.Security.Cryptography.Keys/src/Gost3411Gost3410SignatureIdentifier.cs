@@ -7,7 +7,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// Holds only the algorithm OID with no parameters; reading accepts whatever the stream
     /// contains.
     /// </summary>
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public class Gost3411Gost3410SignatureIdentifier : Asn1AlgorithmIdentifier
     {
         public Gost3411Gost3410SignatureIdentifier() : base(Oids.Algorithms.Gost3411Gost3410)

@@ -4,7 +4,7 @@ using System.Security.Cryptography;
 using Brarebex.Asn1.Primitives;
 
 namespace Brarebex.Security.Cryptography.Keys {
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public class Md5HashAlgorithmIdentifier : RsaHashAlgorithmIdentifier {
 
         /// <summary>

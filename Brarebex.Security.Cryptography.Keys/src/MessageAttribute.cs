@@ -6,10 +6,10 @@ using Brarebex.Asn1.Primitives;
 
 namespace Brarebex.Security.Cryptography.Keys
 {
-    [Asn1Identifier(Asn1.Primitives.IdentifierClass.Universal, Asn1.Primitives.IdentifierType.Constructed, 16)]
+    [Asn1Identifier(Asn1.Primitives.IdentifierClass.Universal, Asn1.Primitives.IdentifierType.Constructed, (int)Asn1.Primitives.Asn1Type.Sequence)]
     public abstract class MessageAttribute : Asn1Sequence
     {
-        private static readonly Identifier _Identifier = new Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16);
+        private static readonly Identifier _Identifier = new Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence);
 
         private readonly Lazy<IReadOnlyList<Asn1Object>> _Values;
 

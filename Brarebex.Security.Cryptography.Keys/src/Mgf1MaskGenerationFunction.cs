@@ -7,7 +7,7 @@ using Brarebex.Asn1.Primitives;
 
 namespace Brarebex.Security.Cryptography.Keys
 {
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public class Mgf1MaskGenerationFunction : Asn1AlgorithmIdentifier
     {
         public Mgf1MaskGenerationFunction(OidSlim hashFunction) : 

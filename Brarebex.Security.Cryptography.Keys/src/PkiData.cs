@@ -10,7 +10,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// Encoded as a universal constructed SEQUENCE (tag 16) holding four inner sequences in a fixed
     /// order.
     /// </summary>
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.PC, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.PC, (int)Asn1Type.Sequence)]
     public class PkiData : Asn1Sequence
     {
         public PkiData(BinaryReader reader, Asn1IdentifierValidation mode = Asn1IdentifierValidation.Loose)

@@ -6,7 +6,7 @@ using System.Security.Cryptography;
 
 namespace Brarebex.Security.Cryptography.Keys
 {
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public class Rc2EncryptionIdentifier : EncryptionIdentifier
     {
         /// <summary>
@@ -187,7 +187,7 @@ namespace Brarebex.Security.Cryptography.Keys
         public override bool ProvidesAuthenticatedEncryption => false;
     }
 
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public class RsaEncryptionIdentifier : Asn1AlgorithmIdentifier
     {
         /// <summary>
@@ -219,7 +219,7 @@ namespace Brarebex.Security.Cryptography.Keys
         public virtual RSAEncryptionPadding RSAEncryptionPadding => RSAEncryptionPadding.Pkcs1;
     }
 
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public class RsaesOaepEncryptionIdentifier : RsaEncryptionIdentifier
     {
         public static readonly RsaesOaepEncryptionIdentifier OaepSha1 = new RsaesOaepEncryptionIdentifier(RsaesOaepParameters.Sha1);

@@ -7,7 +7,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// <summary>
     /// An algorithm identifier is a universal constructed SEQUENCE (tag 16).
     /// </summary>
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.PC, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.PC, (int)Asn1Type.Sequence)]
     public class Ripemd160RsaSignatureIdentifier : Asn1AlgorithmIdentifier
     {
         /// <summary>

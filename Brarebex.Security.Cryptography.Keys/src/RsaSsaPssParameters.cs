@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace Brarebex.Security.Cryptography.Keys
 {
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public class RsaSsaPssParameters : Asn1Sequence
     {
         /// <summary>

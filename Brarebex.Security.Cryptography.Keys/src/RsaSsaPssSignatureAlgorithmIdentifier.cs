@@ -5,7 +5,7 @@ using System.Security.Cryptography;
 
 namespace Brarebex.Security.Cryptography.Keys
 {
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public class RsaSsaPssSignatureAlgorithmIdentifier : RsaHashAlgorithmIdentifier
     {
         public RsaSsaPssSignatureAlgorithmIdentifier(RsaSsaPssParameters parameters)

@@ -8,7 +8,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// Encoded as a SEQUENCE of up to three context-tagged fields: [0] hash, [1] mask generation
     /// function, [2] label source.
     /// </summary>
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public class RsaesOaepParameters : Asn1Sequence
     {
         /// <summary>

@@ -8,7 +8,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// ECDSA with SHA-1. The overrides below map this OID to SHA-1 for hashing, naming and
     /// integrity checks.
     /// </summary>
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public sealed class Sha1EcdsaSignatureAlgorithmIdentifier : EcdsaSignatureAlgorithmIdentifier
     {
         /// <summary>

@@ -8,7 +8,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// The SHA-1 digest identifier. The protected OID constructor lets signature identifiers reuse
     /// the SHA-1 mapping under their own OID.
     /// </summary>
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public class Sha1HashAlgorithmIdentifier : RsaHashAlgorithmIdentifier
     {
         private Sha1HashAlgorithmIdentifier(Asn1Object details)

@@ -7,7 +7,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// RSA with SHA-1. It inherits the SHA-1 hash mapping, swaps only the OID, and is encoded
     /// without parameters.
     /// </summary>
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public class Sha1RsaSignatureAlgorithmIdentifier : Sha1HashAlgorithmIdentifier
     {
         public Sha1RsaSignatureAlgorithmIdentifier()

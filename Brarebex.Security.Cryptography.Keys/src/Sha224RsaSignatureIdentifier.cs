@@ -7,7 +7,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// Only the OID is set here. This class defines no hash name, instance or integrity-check
     /// mapping.
     /// </summary>
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public class Sha224RsaSignatureIdentifier : Asn1AlgorithmIdentifier
     {
         public Sha224RsaSignatureIdentifier()

@@ -8,7 +8,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// ECDSA with SHA-256. The overrides below map this OID to SHA-256 for hashing, naming and
     /// integrity checks.
     /// </summary>
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public sealed class Sha256EcdsaSignatureAlgorithmIdentifier : EcdsaSignatureAlgorithmIdentifier
     {
         public Sha256EcdsaSignatureAlgorithmIdentifier()

@@ -8,7 +8,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// The SHA-256 digest identifier. The protected OID constructor lets signature identifiers
     /// reuse the SHA-256 mapping under their own OID.
     /// </summary>
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public class Sha256HashAlgorithmIdentifier : RsaHashAlgorithmIdentifier
     {
         /// <summary>

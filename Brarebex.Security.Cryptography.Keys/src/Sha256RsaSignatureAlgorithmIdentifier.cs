@@ -7,7 +7,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// RSA with SHA-256. It inherits the SHA-256 hash mapping, swaps only the OID, and is encoded
     /// without parameters.
     /// </summary>
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public class Sha256RsaSignatureAlgorithmIdentifier : Sha256HashAlgorithmIdentifier
     {
         public Sha256RsaSignatureAlgorithmIdentifier()

@@ -8,7 +8,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// DSA with SHA-384. It derives from the plain hash base rather than the RSA one, and the
     /// overrides map it to SHA-384.
     /// </summary>
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public sealed class Sha384DsaSignatureAlgorithmIdentifier : HashAlgorithmIdentifier
     {
         /// <summary>

@@ -9,7 +9,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// Marks this type as a universal constructed SEQUENCE, tag 16, the same tag the other
     /// algorithm identifiers use.
     /// </summary>
-    [Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Composite, 16)]
+    [Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Composite, (int)Asn1Type.Sequence)]
     public sealed class Sha384EcdsaSignatureAlgorithmIdentifier : EcdsaSignatureAlgorithmIdentifier
     {
         public Sha384EcdsaSignatureAlgorithmIdentifier()

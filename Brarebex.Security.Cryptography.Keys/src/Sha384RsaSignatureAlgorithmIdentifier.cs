@@ -8,7 +8,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// Only the OID changes. The hash choice and the integrity-check mapping come from the SHA-384
     /// base class.
     /// </summary>
-    [Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Composite, 16)]
+    [Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Composite, (int)Asn1Type.Sequence)]
     public class Sha384RsaSignatureAlgorithmIdentifier : Sha384HashAlgorithmIdentifier
     {
         public Sha384RsaSignatureAlgorithmIdentifier()

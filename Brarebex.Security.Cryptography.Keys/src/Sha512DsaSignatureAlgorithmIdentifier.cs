@@ -8,7 +8,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// <summary>
     /// Derives straight from HashAlgorithmIdentifier and not from the RSA or ECDSA bases.
     /// </summary>
-    [Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Composite, 16)]
+    [Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Composite, (int)Asn1Type.Sequence)]
     public sealed class Sha512DsaSignatureAlgorithmIdentifier : HashAlgorithmIdentifier
     {
         public Sha512DsaSignatureAlgorithmIdentifier() : base(Oids.Algorithms.Sha512Dsa)

@@ -8,7 +8,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// <summary>
     /// Tag 16 is the universal SEQUENCE number, written here as a literal.
     /// </summary>
-    [Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Composite, 16)]
+    [Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Composite, (int)Asn1Type.Sequence)]
     public sealed class Sha512EcdsaSignatureAlgorithmIdentifier : EcdsaSignatureAlgorithmIdentifier
     {
         public Sha512EcdsaSignatureAlgorithmIdentifier()

@@ -7,7 +7,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// <summary>
     /// Inherits SHA-512 hashing and only replaces the OID.
     /// </summary>
-    [Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Composite, 16)]
+    [Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Composite, (int)Asn1Type.Sequence)]
     public class Sha512RsaSignatureAlgorithmIdentifier : Sha512HashAlgorithmIdentifier
     {
         public Sha512RsaSignatureAlgorithmIdentifier()

@@ -11,7 +11,7 @@ namespace Brarebex.Security.Cryptography.Keys
     /// Certificate body (TBS). Elements appear in ReadElements order, and which optional ones are
     /// present depends on the version.
     /// </summary>
-    [Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Constructed, 0x10)]
+    [Asn1IdentifierAttribute(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public class X509CertificateInfo : Asn1Sequence
     {
         /// <summary>

@@ -6,7 +6,7 @@ using System.Resources;
 
 namespace Brarebex.Security.Cryptography.X509Certificates
 {
-    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, 16)]
+    [Asn1Identifier(IdentifierClass.Universal, IdentifierType.Constructed, (int)Asn1Type.Sequence)]
     public class Asn1GeneralNames : Asn1Sequence
     {
         private readonly IReadOnlyCollection<ISubjectAlternativeName> _Names;
