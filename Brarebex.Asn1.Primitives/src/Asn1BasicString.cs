@@ -61,8 +61,7 @@ namespace Brarebex.Asn1.Primitives
             // a primitive one is decoded straight from its content bytes.
             if (Identifier.Type == IdentifierType.Constructed)
             {
-                var items = reader.ReadElements(Length, binaryReader => ReadElementsInternal(binaryReader, readChild)).ToList();
-                return items;
+                return reader.ReadElements(Length, binaryReader => ReadElementsInternal(binaryReader, readChild)).ToList();
             }
             else
             {

@@ -99,8 +99,7 @@ namespace Brarebex.Asn1.Primitives
                 throw new ArgumentNullException(nameof(readChild));
             if (Identifier.Type == IdentifierType.Constructed)
             {
-                var items = reader.ReadElements(Length, binaryReader => ReadElementsInternal(binaryReader, readChild)).ToList();
-                return items;
+                return reader.ReadElements(Length, binaryReader => ReadElementsInternal(binaryReader, readChild)).ToList();
             }
             else
             {

@@ -11,8 +11,7 @@ namespace Brarebex.Asn1.Primitives
         public Asn1Boolean(BinaryReader reader, Asn1IdentifierValidation mode = Asn1IdentifierValidation.Validate)
             : base(reader, mode)
         {
-            var value = reader.ReadByte();
-            Value = value != 0;
+            Value = reader.ReadByte() != 0;
         }
 
         public Asn1Boolean(bool value)

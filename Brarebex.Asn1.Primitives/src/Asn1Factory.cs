@@ -47,8 +47,7 @@ namespace Brarebex.Asn1.Primitives
             // An unregistered OID falls back to a factory that reads an unknown object.
             if (!_Mapping.TryGetValue(oid, out var factory)) return UnknownObjectFactory;
 
-            IAsn1Factory result = new DelegateAsn1Factory(factory);
-            return result;
+            return new DelegateAsn1Factory(factory);
         }
 
         public static Asn1Object Create(OidSlim objectIdentifier, BinaryReader reader, Asn1IdentifierValidation mode = Asn1IdentifierValidation.Validate)

@@ -304,8 +304,7 @@ namespace Brarebex.Asn1.Primitives
 
 			// The selector is not checked for null here; a null selector throws only when Value is
 			// first read.
-			var resolvedObject = new Lazy<TResult>(() => selector(input), LazyThreadSafetyMode.None);
-			return resolvedObject;
+			return new Lazy<TResult>(() => selector(input), LazyThreadSafetyMode.None);
 		}
 
 		protected Asn1Object RegisterChoice(params IAsn1Factory[] factories)
@@ -355,8 +354,7 @@ namespace Brarebex.Asn1.Primitives
 
 			Register(input);
 
-			var resolvedObject = new Lazy<TResult>(() => selector(input), LazyThreadSafetyMode.None);
-			return resolvedObject;
+			return new Lazy<TResult>(() => selector(input), LazyThreadSafetyMode.None);
 		}
 
 		/// <summary>

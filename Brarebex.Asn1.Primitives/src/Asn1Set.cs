@@ -71,9 +71,7 @@ namespace Brarebex.Asn1.Primitives {
                 
                 // ToList forces the lazy loop to run while the bounded reader is still open;
                 // deferring it past the using block would read after disposal.
-                var items = ReadElementsInternal(reader, singleFactory, multipleFactories, hasAllDataBeenRead).ToList();
-
-                return items;
+                return ReadElementsInternal(reader, singleFactory, multipleFactories, hasAllDataBeenRead).ToList();
             }
         }
 

@@ -41,7 +41,7 @@ namespace Brarebex.Asn1.Primitives
             // With an open-ended length, the inner value is followed by a terminator that must be
             // consumed here.
             if(this.Length.Value == null) {
-                var terminator = new Asn1Terminator(reader);
+                new Asn1Terminator(reader);
             }
         }
 

@@ -20,10 +20,10 @@ namespace Brarebex.Asn1.Primitives
             if (!baseStream.CanSeek) throw new ArgumentException("The baseStream must be seekable", "baseStream");
 
             this.BaseStream = baseStream;
-            if (offset < 0L) throw new ArgumentOutOfRangeException("offset", (object)offset, "The offset must be greater or equal to zero");
+            if (offset < 0L) throw new ArgumentOutOfRangeException("offset", offset, "The offset must be greater or equal to zero");
             // The whole window must lie inside the base stream as it is when the window is
             // created.
-            if (offset + length > baseStream.Length) throw new ArgumentOutOfRangeException("length", (object)length, "The sum of the offset plus length must be within the length of the basestream");
+            if (offset + length > baseStream.Length) throw new ArgumentOutOfRangeException("length", length, "The sum of the offset plus length must be within the length of the basestream");
 
             _Size = length;
             Offset = offset;

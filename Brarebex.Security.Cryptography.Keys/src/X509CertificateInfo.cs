@@ -35,9 +35,7 @@ namespace Brarebex.Security.Cryptography.Keys
                 // Only the [3] extensions wrapper is a tagged Sequence at top level. With no
                 // extensions the result is empty, not null.
                 var sequence = Items.OfType < Asn1TaggedValue<Asn1Sequence>>().FirstOrDefault()?.Value;
-                var extensions = sequence?.Items.Cast<Asn1X509CertificateExtension>();
-                extensions = extensions ?? Enumerable.Empty<Asn1X509CertificateExtension>();
-                return extensions;
+                return sequence?.Items.Cast<Asn1X509CertificateExtension>() ?? Enumerable.Empty<Asn1X509CertificateExtension>();
             }
         }
 
@@ -170,8 +168,7 @@ namespace Brarebex.Security.Cryptography.Keys
         public Asn1IssuerAndSerialNumber GetIssuerAndSerialNumber()
         {
             // Pairs this certificate's issuer with its serial number.
-            Asn1IssuerAndSerialNumber issuerAndSerialNumber = new Asn1IssuerAndSerialNumber(this.Issuer, this.SerialNumber);
-            return issuerAndSerialNumber;
+            return new Asn1IssuerAndSerialNumber(this.Issuer, this.SerialNumber);
         }       
     }
 }

@@ -49,11 +49,7 @@ public class CyrenSandboxCheckResultKnown : CyrenSandboxCheckResult
                     "The parameter threatName has to be null if status is Clean.");
         }
 
-        // The ternary yields the same value either way, so ThreatCategory always equals the
-        // argument, including null.
-        ThreatCategory = threatCategory == CyrenSandboxThreatCategory.ConfirmedClean 
-            ? CyrenSandboxThreatCategory.ConfirmedClean 
-            : threatCategory;
+        ThreatCategory = threatCategory;
         // No length or format rule; an empty string is stored as given.
         ThreatName = threatName;
     }
