@@ -143,8 +143,6 @@ namespace Brarebex.EvdaDor.Setup.UI.DatabaseUser
                 .ToList();
         }
 
-        private string DatabaseName => ComponentDatabaseProvider().First().GetDatabaseName(Settings);
-
         /// <summary>
         /// Used in the major-upgrade flow with no error dialogs. It only sets the validity flag and
         /// the upgrade blocks.

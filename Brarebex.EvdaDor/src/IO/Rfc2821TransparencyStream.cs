@@ -400,10 +400,6 @@ namespace Brarebex.EvdaDor.IO
                 {
                     _TrailingCrlfBytes = 1;
                 }
-                else if (_TrailingCrlfBytes == 1 && count == 1 && buffer[offset] == 0x0a)
-                {
-                    _TrailingCrlfBytes = 2;
-                }
                 else
                 {
                     _TrailingCrlfBytes = 0;
@@ -449,10 +445,6 @@ namespace Brarebex.EvdaDor.IO
                     if (buffer[offset + position + bytesWritten] == 0x0d)
                     {
                         _TrailingCrlfBytes = 1;
-                    }
-                    else if (_TrailingCrlfBytes == 1 && count == 1 && buffer[offset] == 0x0a)
-                    {
-                        _TrailingCrlfBytes = 2;
                     }
                     else
                     {
@@ -550,10 +542,6 @@ namespace Brarebex.EvdaDor.IO
                 {
                     _TrailingCrlfBytes = 1;
                 }
-                else if (_TrailingCrlfBytes == 1 && count == 1 && buffer[offset] == 0x0a)
-                {
-                    _TrailingCrlfBytes = 2;
-                }
                 else
                 {
                     _TrailingCrlfBytes = 0;
@@ -597,10 +585,6 @@ namespace Brarebex.EvdaDor.IO
                     if (buffer[offset + position + bytesWritten] == 0x0d)
                     {
                         _TrailingCrlfBytes = 1;
-                    }
-                    else if (_TrailingCrlfBytes == 1 && count == 1 && buffer[offset] == 0x0a)
-                    {
-                        _TrailingCrlfBytes = 2;
                     }
                     else
                     {
