@@ -2,6 +2,7 @@ using Brarebex.Asn1.Primitives;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
 
 namespace Brarebex.Security.Cryptography.Keys
@@ -64,11 +65,8 @@ namespace Brarebex.Security.Cryptography.Keys
 		/// </summary>
 		public override byte[] GetIv()
 		{
-			Asn1OctetString octets = null;
-			for (int i = 1; i < Items.Count && octets == null; i++)
-				octets = Items[i] as Asn1OctetString;
-			if (octets == null)
-				throw new InvalidOperationException("No IV is present.");
+			var octets = Items.Skip(1).OfType<Asn1OctetString>().FirstOrDefault()
+				?? throw new InvalidOperationException("No IV is present.");
 			return octets.GetValue();
 		}
 

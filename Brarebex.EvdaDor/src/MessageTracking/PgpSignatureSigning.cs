@@ -26,7 +26,6 @@ namespace Brarebex.EvdaDor.MessageTracking
         public PgpSignatureSigning([NotNull] EmailAddress sender, SigningStatus status, Security_MessageIntegrityCheckAlgorithm algorithm, string error = null)
             : base(error)
         {
-            // The error argument is passed to the base in this constructor.
             _Status = status;
             Sender = sender ?? throw new ArgumentNullException(nameof(sender));
             Algorithm = algorithm;

@@ -194,14 +194,12 @@ namespace Brarebex.EvdaDor.UI.ViewModels.Collections
             try
             {
                 // The extra row is what lets ClearItemsAndAddRange set _IsNextPageAllowed.
-                int requestedOffset;
                 do
                 {
-                    requestedOffset = _InternalRowOffset;
-                    _LoadingRowOffset = requestedOffset;
-                    await GetDataPageAsync(requestedOffset, RowCountPerRequest + 1);
+                    _LoadingRowOffset = _InternalRowOffset;
+                    await GetDataPageAsync(_LoadingRowOffset, RowCountPerRequest + 1);
                 }
-                while (requestedOffset != _InternalRowOffset && !SearchHasChanged);
+                while (_LoadingRowOffset != _InternalRowOffset && !SearchHasChanged);
             }
             finally
             {

@@ -30,18 +30,8 @@ namespace Brarebex.EvdaDor.UI.ViewModels.Collections
         public T? SaveToModel()
         {
             // SelectedItem is default(T) when nothing is selected, so it is read only when some
-            // item is selected; otherwise the result stays null.
-            T? result = null;
-            foreach (var item in Items)
-            {
-                if (item.IsSelected)
-                {
-                    result = SelectedItem;
-                    break;
-                }
-            }
-
-            return result;
+            // item is selected; otherwise the result is null.
+            return SelectedItemCount > 0 ? SelectedItem : (T?)null;
         }
     }
 }

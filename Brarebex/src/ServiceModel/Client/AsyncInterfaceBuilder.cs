@@ -65,15 +65,7 @@ namespace Brarebex.ServiceModel.Client
             // name, so it matches the synchronous service. Source ServiceContract attributes are
             // skipped below so that only one remains.
             var contract = (ServiceContractAttribute)Attribute.GetCustomAttribute(sourceType, typeof(ServiceContractAttribute), false);
-            var contractName = contract != null && contract.Name != null ? contract.Name : sourceType.Name;
-            if (contract != null && contract.Namespace != null)
-            {
-                AddContractAttribute(type, contractName, contract.Namespace);
-            }
-            else
-            {
-                AddRequiredAttributes(type, contractName);
-            }
+            AddRequiredAttributes(type, contract?.Name ?? sourceType.Name, contract?.Namespace);
 
             var sourceAttributes = from c in sourceType.GetCustomAttributesData()
                                    where c.Constructor.DeclaringType != typeof(ServiceContractAttribute)
@@ -125,35 +117,24 @@ namespace Brarebex.ServiceModel.Client
             return type.CreateType();
         }
 
-        private static void AddRequiredAttributes(TypeBuilder type, string interfaceName)
+        /// <summary>
+        /// The namespace is set only when the source contract gives one, so the default applies
+        /// otherwise.
+        /// </summary>
+        private static void AddRequiredAttributes(TypeBuilder type, string interfaceName, string contractNamespace)
         {
             var constructor = typeof(ServiceContractAttribute).GetConstructor(new Type[0]);
-            var name = typeof(ServiceContractAttribute).GetProperty("Name");
+            var properties = new List<PropertyInfo> { typeof(ServiceContractAttribute).GetProperty("Name") };
+            var values = new List<object> { interfaceName };
+            if (contractNamespace != null)
+            {
+                properties.Add(typeof(ServiceContractAttribute).GetProperty("Namespace"));
+                values.Add(contractNamespace);
+            }
 
-            var nameBuilder = new CustomAttributeBuilder(constructor, new object[0], new[]
-            {
-                name
-            }, new object[]
-            {
-                interfaceName
-            });
+            var nameBuilder = new CustomAttributeBuilder(constructor, new object[0], properties.ToArray(), values.ToArray());
 
             type.SetCustomAttribute(nameBuilder);
-        }
-
-        private static void AddContractAttribute(TypeBuilder type, string contractName, string contractNamespace)
-        {
-            var constructor = typeof(ServiceContractAttribute).GetConstructor(new Type[0]);
-            var properties = new[]
-            {
-                typeof(ServiceContractAttribute).GetProperty("Name"),
-                typeof(ServiceContractAttribute).GetProperty("Namespace")
-            };
-
-            type.SetCustomAttribute(new CustomAttributeBuilder(constructor, new object[0], properties, new object[]
-            {
-                contractName, contractNamespace
-            }));
         }
 
         private static CustomAttributeBuilder CreateAttributeBuilder(CustomAttributeData data)
