@@ -19,7 +19,7 @@ namespace Brarebex.EvdaDor.UI.Converter
             var behaviour = (EvaluateConditionConverterBehaviour)parameter;
             bool result = Evaluate(value, behaviour);
 
-            if (behaviour <= ReturnTrueIfStringIsNotNullOrEmpty)
+            if (behaviour <= ReturnTrueIfPositive)
             {
                 return result;
             }
@@ -66,6 +66,7 @@ namespace Brarebex.EvdaDor.UI.Converter
                     return number > 1;
                 case ReturnVisibleIfNotGreaterThanOne:
                     return number <= 1;
+                case ReturnTrueIfPositive:
                 case ReturnVisibleIfPositive:
                     return number > 0;
                 case ReturnVisibleIfNotPositive:

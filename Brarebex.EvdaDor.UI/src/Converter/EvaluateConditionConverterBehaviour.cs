@@ -10,6 +10,7 @@ namespace Brarebex.EvdaDor.UI.Converter
         ReturnTrueIfZero,
         ReturnTrueIfStringIsNullOrEmpty,
         ReturnTrueIfStringIsNotNullOrEmpty,
+        ReturnTrueIfPositive,
         ReturnVisibleIfTrue,
         ReturnVisibleIfFalse,
         ReturnVisibleIfNull,

@@ -9,8 +9,7 @@ using Brarebex.EvdaDor.UI.Converter;
 namespace Brarebex.EvdaDor.UI.Extension
 {
     /// <summary>
-    /// Binding shorthand that evaluates its source with ReturnVisibleIfPositive, although the class
-    /// name says it yields true.
+    /// Binding shorthand that yields true if its source is a positive number.
     /// </summary>
     public class TrueIfPositiveBinding : BindingDecoratorBase
     {
@@ -28,7 +27,7 @@ namespace Brarebex.EvdaDor.UI.Extension
             // Assigned on every ProvideValue call, so values set in markup for Converter or
             // ConverterParameter do not survive.
             Converter = new EvaluateConditionConverter();
-            ConverterParameter = EvaluateConditionConverterBehaviour.ReturnVisibleIfPositive;
+            ConverterParameter = EvaluateConditionConverterBehaviour.ReturnTrueIfPositive;
 
             return base.ProvideValue(serviceProvider);
         }
