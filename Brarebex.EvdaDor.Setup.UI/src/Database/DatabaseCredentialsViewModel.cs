@@ -163,8 +163,9 @@ namespace Brarebex.EvdaDor.Setup.UI.Database
             }
 
             // Same acceptance rule as IsConfigurationValid: only SuccessButDatabaseDoesNotExist and
-            // Ok pass. No error dialog is raised on this path.
-            if ((await CheckAccessAsync()).Any(e => e.connectionTestResult != DatabaseConnectionTestResult.SuccessButDatabaseDoesNotExist &&
+            // Ok pass, and no result without a server name. No error dialog is raised on this path.
+            var results = await CheckAccessAsync();
+            if (results == null || results.Any(e => e.connectionTestResult != DatabaseConnectionTestResult.SuccessButDatabaseDoesNotExist &&
                                                     e.connectionTestResult != DatabaseConnectionTestResult.Success))
             {
                 return false;
