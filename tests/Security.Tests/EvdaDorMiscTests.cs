@@ -80,6 +80,7 @@ namespace Security.Tests
             var stream = new ClonableMemoryStream(new byte[] { 1, 2, 3 });
             var clone = stream.Clone();
             Assert.False(clone.CanWrite);
+            Assert.Throws<NotSupportedException>(() => clone.Write(new byte[] { 0 }, 0, 1));
             Assert.Equal(new byte[] { 1, 2, 3 }, Read(clone));
 
             stream.Seek(0, SeekOrigin.End);
@@ -88,6 +89,13 @@ namespace Security.Tests
             Assert.Equal(new byte[] { 1, 2, 3 }, Read(clone));
             Assert.Equal(new byte[] { 1, 2, 3, 4, 5, 6, 7 }, Read(stream.Clone()));
             Assert.Equal(new byte[] { 9, 8 }, Read(ClonableMemoryStream.FromMemoryStream(new MemoryStream(new byte[] { 9, 8 }))));
+
+            // Disposing the original twice leaves the clone's reference on the shared buffer.
+            var first = new ClonableMemoryStream(new byte[] { 1, 2, 3 });
+            var second = first.Clone();
+            first.Dispose();
+            first.Dispose();
+            Assert.Equal(new byte[] { 1, 2, 3 }, Read(second.Clone()));
         }
 
         private static byte[] Read(Stream stream)

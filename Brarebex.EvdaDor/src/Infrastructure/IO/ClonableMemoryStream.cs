@@ -74,10 +74,11 @@ public sealed class ClonableMemoryStream : ClonableStream
 
 	protected override void Dispose(bool disposing)
 	{
-		if (disposing)
+		if (disposing && !_IsDisposed)
 		{
 			// Each instance holds one reference on the shared state, so every clone and the
-			// original must be disposed to release it.
+			// original must be disposed to release it; a second dispose releases nothing more.
+			_IsDisposed = true;
 			_SharedState.RemoveReference();
 		}
 	}
@@ -120,7 +121,12 @@ public sealed class ClonableMemoryStream : ClonableStream
 	/// <inheritdoc />
 	public override void Write(byte[] buffer, int offset, int count)
 	{
-		if (!_IsReadOnly && _InnerStream.Position + count > Capacity)
+		if (_IsReadOnly)
+		{
+			throw new NotSupportedException();
+		}
+
+		if (_InnerStream.Position + count > Capacity)
 		{
 			Grow(_InnerStream.Position + count);
 		}
@@ -175,4 +181,5 @@ public sealed class ClonableMemoryStream : ClonableStream
 	private MemoryStream _InnerStream;
 	private MemoryStreamSharedState _SharedState;
 	private readonly bool _IsReadOnly;
+	private bool _IsDisposed;
 }
