@@ -69,6 +69,17 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void AttachmentsThatAreEqualHashAlike()
+        {
+            var sha256 = new byte[32];
+            var withTlsh = new AttachmentInfo("a.pdf", 10, "application/pdf", sha256, new byte[] { 1 }, null, null, false, null);
+            var withoutTlsh = new AttachmentInfo("a.pdf", 10, "application/pdf", sha256, null, null, null, false, null);
+
+            Assert.Equal(withTlsh, withoutTlsh);
+            Assert.Single(new[] { withTlsh, withoutTlsh }.Distinct());
+        }
+
+        [Fact]
         public void CryptographicOperationsOfOneMailAreCleanedUp()
         {
             var infos = new CryptographicOperationInfos { ContentEncryptionMode = ContentEncryptionMode.Required };

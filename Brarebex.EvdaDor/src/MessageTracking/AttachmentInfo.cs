@@ -115,9 +115,6 @@ namespace Brarebex.EvdaDor.MessageTracking
 				// Array hash codes are reference based, matching the reference comparison in
 				// Equals.
 				hashCode = (hashCode * 397) ^ (Sha256Hash != null ? Sha256Hash.GetHashCode() : 0);
-				// TlshHash is hashed but not compared; equal objects still hash alike only when
-				// they share the same TlshHash array or both have none.
-				hashCode = (hashCode * 397) ^ (TlshHash != null ? TlshHash.GetHashCode() : 0);
 				hashCode = (hashCode * 397) ^ (FolderId != null ? FolderId.GetHashCode() : 0);
 				hashCode = (hashCode * 397) ^ IsArchive.GetHashCode();
 				return hashCode;
