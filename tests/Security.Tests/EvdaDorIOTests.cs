@@ -20,6 +20,7 @@ namespace Security.Tests
         }
 
         [Theory]
+        [InlineData(1, 1)]
         [InlineData(1, 3)]
         [InlineData(2, 4)]
         [InlineData(4096, 4096)]

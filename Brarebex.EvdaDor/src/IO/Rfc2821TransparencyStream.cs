@@ -36,6 +36,13 @@ namespace Brarebex.EvdaDor.IO
         /// </summary>
         private bool _LastWriteEndedWithCrlf;
         private bool _IsFirstBlock = true;
+        /// <summary>
+        /// A read shorter than a held CR LF and the byte after it goes through this block; what
+        /// the caller had no room for is handed out by the next reads.
+        /// </summary>
+        private readonly byte[] _ShortReadBuffer = new byte[3];
+        private int _ShortReadOffset;
+        private int _ShortReadCount;
 
         public Rfc2821TransparencyStream(Stream innerStream)
         {
@@ -67,6 +74,17 @@ namespace Brarebex.EvdaDor.IO
 
         public override int Read(byte[] buffer, int offset, int count)
         {
+            if (_ShortReadCount > 0 || count < _ShortReadBuffer.Length)
+            {
+                if (_ShortReadCount == 0)
+                {
+                    _ShortReadOffset = 0;
+                    _ShortReadCount = Read(_ShortReadBuffer, 0, _ShortReadBuffer.Length);
+                }
+
+                return CopyShortRead(buffer, offset, count);
+            }
+
             EnsureBuffer(buffer, count);
 
             int bytesRead;
@@ -93,6 +111,17 @@ namespace Brarebex.EvdaDor.IO
 
         public override async Task<int> ReadAsync(byte[] buffer, int offset, int count, CancellationToken cancellationToken)
         {
+            if (_ShortReadCount > 0 || count < _ShortReadBuffer.Length)
+            {
+                if (_ShortReadCount == 0)
+                {
+                    _ShortReadOffset = 0;
+                    _ShortReadCount = await ReadAsync(_ShortReadBuffer, 0, _ShortReadBuffer.Length, cancellationToken);
+                }
+
+                return CopyShortRead(buffer, offset, count);
+            }
+
             EnsureBuffer(buffer, count);
 
             int bytesRead;
@@ -110,6 +139,15 @@ namespace Brarebex.EvdaDor.IO
 
 
             return processedBytes.Value;
+        }
+
+        private int CopyShortRead(byte[] buffer, int offset, int count)
+        {
+            int bytesCopied = Math.Min(count, _ShortReadCount);
+            Array.Copy(_ShortReadBuffer, _ShortReadOffset, buffer, offset, bytesCopied);
+            _ShortReadOffset += bytesCopied;
+            _ShortReadCount -= bytesCopied;
+            return bytesCopied;
         }
 
         private int? ProcessBuffer(byte[] buffer, int offset, int bytesRead)
